@@ -1,0 +1,4 @@
+/// <summary>
+/// Directions an arrow can point to.
+/// </summary>
+public enum ArrowDirection { Top, Bottom, Right, Left }

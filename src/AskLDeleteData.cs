@@ -1,0 +1,12 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class AskLDeleteData : MonoBehaviour 
+{
+	public void DeletData() 
+	{
+		// Deleting the key means the next LoadData finds no saved data, so the panels are hidden
+		// again.
+		SerializationManager.DestroyData (AskLanguage.saveDataFirst);
+	}
+}

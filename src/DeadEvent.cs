@@ -1,0 +1,57 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Mirrors health from a sibling Health via SendInfo and raises the static DieEvent once at zero or
+/// below.
+/// </summary>
+public class DeadEvent : MonoBehaviour
+{
+    #region Properties
+    public int Health { get; set; }
+    public int TotalHealth { get; set; }
+    public int Index { get; set; }
+    #endregion
+
+    private bool SetDeadE;
+
+    public static event EventHandler<EnemyInfo> DieEvent;
+
+    private void SendInfo(Health info)
+    {
+        Health = info.CurrentHealth;
+        TotalHealth = info.MaxHealth;
+    }
+
+    public void SetIndex(int index)
+    {
+        Index = index;
+    }
+
+    private void Update()
+    {
+        // Health defaults to 0, so the event fires on the first frame unless SendInfo runs first.
+        if(Health <= 0 && !SetDeadE)
+        {
+            CallEvent();
+            SetDeadE = true;
+        }
+    }
+
+
+    protected virtual void CallEvent()
+    {
+        DieEvent?.Invoke(this, new EnemyInfo(gameObject));
+    }
+}
+
+
+
+public class EnemyInfo : System.EventArgs
+{
+    public GameObject EObject;
+    public EnemyInfo(GameObject obj)
+    {
+        EObject = obj;
+    }
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class ExperienceListener : MonoBehaviour
+{
+    TrophyListener TL;
+
+    /// <summary>
+    /// Needs a TrophyListener on the same object; the handler is never removed.
+    /// </summary>
+    void Start()
+    {
+        TL = GetComponent<TrophyListener>();
+        ExperienceReward.ExperienceEvent += ReciveExperience;
+    }
+
+    void ReciveExperience(object sender, Exp exp)
+    {
+        TL.AddExperience(exp.Value);
+    }
+}

@@ -1,0 +1,72 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+[RequireComponent(typeof(GameManager))]
+public class InteractionManager : MonoBehaviour 
+{
+    
+    public static InteractionManager IManager;
+
+    public Button InteractionButton;
+
+    public Button[] OtherButtons;
+
+    public string[] ButtonMessages;
+
+    [System.NonSerialized]
+    public GameObject InteractionObject;
+
+    [System.NonSerialized]
+    public bool Interacting;
+
+    void Awake()
+    {
+        IManager = this;
+    }
+
+	// Use this for initialization
+	void Start () {
+        for(int i = 0; i < OtherButtons.Length; i ++)
+        {
+            // Every button calls the same handler, so one click sends every message in
+            // ButtonMessages, not just the one for that button.
+            OtherButtons[i].onClick.AddListener(() => OtherButtonsMessage());
+        }
+	}
+	
+	// Update is called once per frame
+	void Update () {
+
+        foreach (Button b in OtherButtons)
+        {
+            // Buttons are hidden every frame while not interacting, which overrides
+            // SetOtherButton(true, ...).
+            if(!Interacting)
+            {
+                b.gameObject.SetActive(false);
+            }
+        }
+	}
+
+    public void SetOtherButton(bool ButtonState, int Index)
+    {
+        OtherButtons[Index].gameObject.SetActive(ButtonState);
+    }
+
+    void OtherButtonsMessage()
+    {
+        for (int i = 0; i < OtherButtons.Length; i++)
+        {
+            if (InteractionObject)
+            {
+                // ButtonMessages needs at least as many entries as OtherButtons.
+                InteractionObject.SendMessage(ButtonMessages[i], SendMessageOptions.DontRequireReceiver);
+            }
+        }
+    }
+
+    public void SetInteractionButton(bool State)
+    {
+        InteractionButton.gameObject.SetActive(State);
+    }
+}

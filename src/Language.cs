@@ -1,0 +1,4 @@
+/// <summary>
+/// Available languages.
+/// </summary>
+public enum Language { Spanish, English, Chinese }

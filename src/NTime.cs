@@ -1,0 +1,344 @@
+using UnityEngine;
+
+[System.Serializable]
+public class NTimeSerializable {
+	int Years;
+	int Months;
+	int Days;
+
+	int Hours;
+	int Minutes;
+	int Seconds;
+
+	public NTimeSerializable () {}
+
+	public NTimeSerializable (int Years, int Months, int Days, int Hours, int Minutes, int Seconds) {
+		this.Years = Years;
+		this.Months = Months;
+		this.Days = Days;
+		this.Hours = Hours;
+		this.Minutes = Minutes;
+		this.Seconds = Seconds;
+	}
+
+	public int[] GetTime () {
+		return new int[6] {Years ,Months, Days, Hours, Minutes, Seconds};
+	}
+}
+
+/// <summary>
+/// Calendar fields with a fixed 365 day year and 30 day month; there are no leap years or real
+/// month lengths.
+/// </summary>
+[System.Serializable]
+public class NTime {
+	[SerializeField] int Year;
+	[SerializeField] int Month;
+	[SerializeField] int Day;
+
+	[SerializeField] int Hour;
+	[SerializeField] int Minutes;
+	[SerializeField] int Seconds;
+
+	float NextSecond;
+
+	public NTime () {}
+	public NTime (int Year, int Month, int Day, int Hour, int Minits, int Seconds) {
+		this.Year = Year;
+		this.Month = Month;
+		this.Day = Day;
+
+		this.Hour = Hour;
+		this.Minutes = Minits;
+		this.Seconds = Seconds;
+	}
+
+	public NTime (long sec) {
+		long totalsec = sec;
+
+		int yin = 0;
+		int m = 0;
+		int ddhy = 0;
+		int hdm = 0;
+		int mds = 0;
+		int s = 0;
+
+		// Seconds split with 31536000 per year, 2592000 per 30 day month, 86400 per day; e.g.
+		// 90061 gives 1 day 1 hour 1 minute 1 second.
+		yin = (int)(totalsec / 31536000);
+		m = (int)((totalsec % 31536000) / 2592000);
+		ddhy = (int)((totalsec % 31536000 % 2592000) / 86400);
+		hdm = (int)((totalsec % 86400) / 3600);
+		mds = (int)((totalsec % 3600) / 60);
+		s = (int)(totalsec % 60);
+
+		Year = yin;
+		Month = m;
+		Day = ddhy;
+		Hour = hdm;
+		Minutes = mds;
+		Seconds = s;
+	}
+	/// <summary>
+	/// Same split as the long overload, done in int.
+	/// </summary>
+	public NTime (int sec) {
+		int totalsec = sec;
+
+		int yin = 0;
+		int m = 0;
+		int ddhy = 0;
+		int hdm = 0;
+		int mds = 0;
+		int s = 0;
+
+		yin = (totalsec / 31536000);
+		m = (totalsec % 31536000) / 2592000;
+		ddhy = (totalsec % 31536000 % 2592000) / 86400;
+		hdm = (totalsec % 86400) / 3600;
+		mds = (totalsec % 3600) / 60;
+		s = totalsec % 60;
+
+		Year = yin;
+		Month = m;
+		Day = ddhy;
+		Hour = hdm;
+		Minutes = mds;
+		Seconds = s;
+	}
+
+	public int year {get{return Year;} set{Year = value;}}
+	public int month {get{return Month;} set{Month = value;}}
+	public int day {get{return Day;} set{Day = value;}}
+	public int hour {get{return Hour;} set{Hour = value;}}
+	public int minutes {get{return Minutes;} set{Minutes = value;}}
+	public int seconds {get{return Seconds;} set{Seconds = value;}}
+
+	public bool IsZero()
+	{
+		return (year == 0 && month == 0 && day == 0 && hour == 0 && minutes == 0 && seconds == 0);
+	}
+
+	/// <summary>
+	/// Inverse of the seconds constructors with the same fixed lengths; the int sum overflows
+	/// beyond about 68 years.
+	/// </summary>
+	public int GetSeconds () {
+		int sum = 0;
+
+		int syears = year * 31536000;
+		int smonths = month * 2592000;
+		int sdays = day * 86400;
+		int shours = hour * 3600;
+		int sminutes = minutes * 60;
+
+		sum = syears + smonths + sdays + shours + sminutes + seconds;
+
+		return sum;
+	}
+	public void ExecuteTime () {
+		// Advances at most one second per call, at most once per second of game time, so calls
+		// must come often.
+		if (Time.time > NextSecond) {
+			NextSecond = Time.time + 1;
+
+			if (seconds < 59) {
+				seconds += 1;
+			} else {
+				seconds = 0;
+				if (minutes < 59) {
+					minutes += 1;
+				} else {
+					minutes = 0;
+					// Hour goes up to 24 before wrapping, and day wraps from 30 to 1, month from
+					// 11 to 1.
+					if (hour < 24) {
+						hour += 1;
+					} else {
+						hour = 0;
+						if (day < 30) {
+							day += 1;
+						} else {
+							day = 1;
+
+							if (month < 11) {
+								month += 1;
+							} else {
+								month = 1;
+								year += 1;
+							}
+						}
+					}
+				}
+			}
+		}
+	}
+
+	/// <summary>
+	/// True when currentTime is at or after targetTime, comparing fields from year down to seconds.
+	/// </summary>
+	public static bool Ready(NTime currentTime, NTime targetTime) {
+		bool Status = false;
+
+		if (currentTime.year > targetTime.year)
+			Status = true;
+		else if (currentTime.year == targetTime.year)
+		{
+			if (currentTime.month > targetTime.month)
+				Status = true;
+			else if (currentTime.month == targetTime.month) {
+				if (currentTime.day > targetTime.day)
+					Status = true;
+				else if (currentTime.day == targetTime.day) {
+					if (currentTime.hour > targetTime.hour)
+						Status = true;
+					else if (currentTime.hour == targetTime.hour) {
+						if (currentTime.minutes > targetTime.minutes) {
+							Status = true;
+						}
+						else if (currentTime.minutes == targetTime.minutes) {
+							if (currentTime.seconds >= targetTime.seconds)
+								Status = true;
+							else
+								Status = false;
+						}
+						else if (currentTime.minutes < targetTime.minutes) {
+							Status = false;
+						}
+					} else if (currentTime.hour < targetTime.hour)
+						Status = false;
+				}
+				else if (currentTime.day < targetTime.day)
+					Status = false;
+			}
+			else if (currentTime.month < targetTime.month)
+				Status = false;
+		}
+		else if (currentTime.year < targetTime.year)
+			Status = false;
+
+		return Status;
+	}
+
+	/// <summary>
+	/// Each carry subtracts from the limit, e.g. minutes 50 plus 20 give 11 and one more hour; the
+	/// carry is not checked again against the next limit.
+	/// </summary>
+	public static NTime operator +(NTime a, NTime b) {
+		NTime time;
+		int sumy = a.year + b.year;
+		int sumd;
+		int sumh;
+		int summ;
+		int sums;
+		int sumsec;
+
+		if (a.month + b.month > 12) {
+			sumy += 1;
+			int nextDiff = 12 - a.month;
+			sumd = b.month - nextDiff;
+		} else {
+			sumd = a.month + b.month;
+		}
+		if (a.day + b.day > 30) {
+			int nextDiff = 30 - a.day;
+			sumh = b.day - nextDiff;
+			sumd += 1;
+		} else {
+			sumh = a.day + b.day;
+		}
+		if (a.hour + b.hour > 24) {
+			int nextDiff = 24 - a.hour;
+			summ = b.hour - nextDiff;
+			sumh += 1;
+		} else {
+			summ = a.hour + b.hour;
+		}
+		if (a.minutes + b.minutes > 59) {
+			int nextDiff = 59 - a.minutes;
+			sums = b.minutes - nextDiff;
+			summ += 1;
+		} else {
+			sums = a.minutes + b.minutes;
+		}
+		if (a.seconds + b.seconds > 59) {
+			int nextDiff = 59 - a.seconds;
+			sumsec = b.seconds - nextDiff;
+			sums += 1;
+		} else {
+			sumsec = a.seconds + b.seconds;
+		}
+
+		time = new NTime (sumy, sumd, sumh, summ, sums, sumsec);
+		return time;
+	}
+
+	/// <summary>
+	/// Whenever a higher field of from is larger than in to, that field and all lower ones stay
+	/// zero.
+	/// </summary>
+	public static NTime GetLessTime(NTime from, NTime to) {
+		NTime Less;
+		int Diffy = 0; 	// Years Diff
+		int Diffd = 0;	// Months Diff
+		int Diffh = 0;	// Days Diff
+		int Diffm = 0;	// Hours Diff
+		int Diffs = 0;	// Minutes Diff
+		int Diffsec = 0;	// Seconds Diff
+
+		if (from.year > to.year) {	// Years
+			Diffy = 0;
+
+		} else {
+			Diffy = to.year - from.year;
+
+			if (from.month > to.month) { // Months
+				Diffd = 0;
+
+			} else {
+				Diffd = to.month - from.month;
+
+				if (from.day > to.day) { // Days
+					Diffh = 0;
+
+				} else {
+					Diffh = to.day - from.day;
+
+					if (from.hour > to.hour) { // Hours
+						Diffm = 0;
+
+					} else {
+						Diffm = to.hour - from.hour;
+
+						if (from.minutes > to.minutes) {	// Minutes
+							Diffs = 0;
+
+						} else {
+							// First is computed but never read below.
+							bool First = (((to.minutes - from.minutes) - 1) <= 0) ? ((59 - from.seconds) == 0 ? true : false) : false;
+							if (to.minutes - from.minutes > 0)
+								Diffs = ((to.minutes) - from.minutes) - 1;
+
+							if (((to.minutes - from.minutes) - 1) <= 0) {
+								Diffs = 0;
+								if (to.seconds > from.seconds) {
+									Diffsec = to.seconds - from.seconds;
+								} else {
+									// Reached when to.seconds is not greater; e.g. from 50 to 10
+									// gives 0.
+									Diffsec = 60 - from.seconds - to.seconds;
+								}
+							} else {
+								Diffsec = 59 - from.seconds;
+							}
+						}
+					}
+				}
+			}
+		}
+
+		Less = new NTime(Diffy, Diffd, Diffh, Diffm, Diffs, Diffsec);
+		return Less;
+	}
+
+}

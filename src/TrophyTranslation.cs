@@ -1,0 +1,48 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Changes the completed text for language.
+/// <para>- Attach at Progress text.</para>
+/// </summary>
+public class TrophyTranslation : MonoBehaviour {
+
+	TrophyManager TManager;
+
+	/// <summary>
+	/// The string for show give English language.
+	/// </summary>
+	[SerializeField]
+	string EnglishText = "Completed";
+
+	/// <summary>
+	/// The string for show give Spanish language.
+	/// </summary>
+	[SerializeField]
+	string SpanishText = "Completado";
+
+	/// <summary>
+	/// The string for show give Chinese language.
+	/// </summary>
+	[SerializeField]
+	string ChineseText = string.Empty; 
+
+	void Start () 
+	{
+		TManager = TrophyManager.TManager;
+		// Subscribes without ever unsubscribing, and the prefix changes only when a language
+		// update fires, not right away.
+		TranslationManager.OnLanguageUpdate += UpdateLanguage;
+	}
+
+	void UpdateLanguage()
+	{
+		switch (TranslationManager.language)
+		{
+		case Language.English: TManager.Prefix = EnglishText;break;
+		case Language.Spanish: TManager.Prefix = SpanishText;break;
+		// Empty by default, so Chinese shows only the number unless this is set.
+		case Language.Chinese: TManager.Prefix = ChineseText;break;
+		}
+	}
+}

@@ -1,0 +1,142 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+/*ADMINISTRA LOS SISTEMAS DE INTERFAZ GENERADOS POR EL SISTEMA DE OLEADAS*/
+[RequireComponent(typeof(WaveSystem))]
+public class WaveSystemUI : MonoBehaviour 
+{
+    [Space(10)]
+    public Text[] TextBestWave;
+    public Text[] TextWaveValue;
+    public Text[] TextEnemiesKill;
+    public Text[] TextBossKills;
+    [Space(5)]
+    public Text TextCountWaves;
+    public Text TextRegresiveCount;
+
+    public DynamicPanel RegresivePanel;
+    public Text TextCoinsTaked;
+    public Text TextGemsTaked;
+
+    public string Prefix = "Wave";
+
+    WaveSystem mainWaveS;
+    GameManagerIsometric GMI;
+    bool SetSaveData;
+
+    [Space(10)]
+    public float SmoothEffectSpeed = 0.02f;
+
+    void Start ()
+    {
+        mainWaveS = GetComponent<WaveSystem>();
+        GMI = GameManagerIsometric.GManagerI;
+
+        AddStar.StarTaked += StarTakenEvent;
+
+        // The lambda is never removed, so the handler stays registered after this object is
+        // destroyed.
+        Pause.ExitSceneEvent += (object sender, EventArgs e) =>
+        {
+            SaveData();
+        };
+    }
+
+    void StarTakenEvent(object sender, EventArgs e)
+    {
+        AddStarCount();
+        SaveData();
+    }
+
+
+    /*EVENTOS DE FIN DE NIVEL*/
+    void AddStarCount()
+    {
+        MapsData.AddStarsCount(SelectMapMenu.CurrentMap, 1);
+    }
+
+    void SaveData()
+    {
+        // Best wave and totals are passed to the per-map store each time a star is taken or the
+        // scene is exited.
+        MapsData.AddBestWaveCount(SelectMapMenu.CurrentMap, mainWaveS.BestWave);
+        MapsData.AddDefeatedEnemies(SelectMapMenu.CurrentMap, mainWaveS.TotalEnemiesKill);
+        MapsData.AddDefeatedBoss(SelectMapMenu.CurrentMap, mainWaveS.TotalBossKill);
+        Debug.Log("Mapa data saved");
+    }
+
+	void Update () 
+    {
+        foreach (var Text in TextBestWave)
+        {
+            Text.text = mainWaveS.BestWave.ToString();
+        }
+        foreach (var Text in TextWaveValue)
+        {
+            Text.text = mainWaveS.CurrentWaveCount.ToString();
+        }
+        foreach(var Text in TextEnemiesKill)
+        {
+            Text.text = mainWaveS.TotalEnemiesKill.ToString();
+        }
+        foreach(var Text in TextBossKills)
+        {
+            Text.text = mainWaveS.TotalBossKill.ToString();
+        }
+        if(TextCoinsTaked)
+        {
+            TextCoinsTaked.text = GameManagerIsometric.Coins.ToString();
+        }
+        if(TextGemsTaked)
+        {
+            TextGemsTaked.text = GameManagerIsometric.Gems.ToString();
+        }
+
+        // SetSaveData makes the save on player death happen once.
+        if(GMI.Player.Dead && !SetSaveData)
+        {
+            MapsData.AddBestWaveCount(SelectMapMenu.CurrentMap, mainWaveS.BestWave);
+            MapsData.AddDefeatedEnemies(SelectMapMenu.CurrentMap, mainWaveS.TotalEnemiesKill);
+            MapsData.AddDefeatedBoss(SelectMapMenu.CurrentMap, mainWaveS.TotalBossKill);
+            SetSaveData = true;
+        }
+
+
+
+
+        TextCountWaves.text = Prefix + " " + mainWaveS.CurrentWaveCount.ToString();
+        if(mainWaveS.StartCount)
+        {
+            // Pads one-digit seconds, e.g. 7 shows "0 : 07", 12 shows "0 : 12".
+            if(mainWaveS.CurrentTime >= 10)
+            {TextRegresiveCount.text = "0 : " + mainWaveS.CurrentTime.ToString();}
+            else
+            {TextRegresiveCount.text = "0 : 0" + mainWaveS.CurrentTime.ToString();}
+
+            TextRegresiveCount.color = SetAlpha(TextRegresiveCount.color, 1, SmoothEffectSpeed);
+
+            RegresivePanel.OpenPanel();
+        }
+        else
+        {
+            TextRegresiveCount.color = SetAlpha(TextRegresiveCount.color, 0, SmoothEffectSpeed);
+
+            RegresivePanel.ClosePanel();
+        }
+	}
+    /*FUNCIÓN PARA CAMBIA EL COLOR DE ALGUN ELEMENTO DE FORMA SUAVE*/
+    public Color SetAlpha(Color color, float TargetAlpha, float Speed)
+    {
+        Color newColor = color;
+        // Fades alpha by Speed * 75 per second, e.g. 0.02 gives 1.5 per second, so a full fade
+        // takes about 0.67 s.
+        newColor = new Color(newColor.r, newColor.g, newColor.b, Mathf.MoveTowards(newColor.a, TargetAlpha, Speed * Time.deltaTime * 75));
+
+        return newColor;
+    }
+    void OnDestroy()
+    {
+        AddStar.StarTaked -= StarTakenEvent;
+    }
+}

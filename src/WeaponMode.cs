@@ -1,0 +1,4 @@
+/// <summary>
+/// Modes of a weapon.
+/// </summary>
+public enum WeaponMode { Default, Reheat }
