@@ -35,7 +35,7 @@ public class GetDeviceDPI : MonoBehaviour {
 
     private void SetDeviceResolution()
     {
-        if(DeviceResolution == ResolutionQuality.VeryGood)
+        if(DeviceResolution == ResolutionQuality.Maximun)
         {
             // An empty resolution list makes this index -1 and the lookup throws; the other tiers
             // clamp at 0.

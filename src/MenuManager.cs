@@ -133,7 +133,7 @@ public class MenuManager : MonoBehaviour
         CurrentInP = InP;
 
         //Start fade
-        FadeM.SetFade(1f,FadeDuration,FadeColor);
+        FadeM.SetFade(1f,FadeDuration,FadeColor,0);
 
         //Begin transition timer
         SetT = true;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityStandardAssets.CrossPlatformInput;
 using System.Collections;
 
 /// <summary>
@@ -120,10 +121,10 @@ public class PlayerIsometric : MonoBehaviour
     {
      if(GMI.MobileInput)
      {
-         VAxis = MobileInputManager.GetAxis("Vertical");
-         HAxis = MobileInputManager.GetAxis("Horizontal");
-         XAxis = MobileInputManager.GetAxis("Mouse X");
-         YAxis = MobileInputManager.GetAxis("Mouse Y");
+         VAxis = CrossPlatformInputManager.GetAxis("Vertical");
+         HAxis = CrossPlatformInputManager.GetAxis("Horizontal");
+         XAxis = CrossPlatformInputManager.GetAxis("Mouse X");
+         YAxis = CrossPlatformInputManager.GetAxis("Mouse Y");
      }
      else
      {

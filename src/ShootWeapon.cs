@@ -55,7 +55,7 @@ public class ShootWeapon : MonoBehaviour
          // other axis is firing in the same frame.
          for(int i=0; i< MobileShootAxes.Length; i++)
          {
-         if(MobileInputManager.GetAxis(MobileShootAxes[i]) !=0)
+         if(CrossPlatformInputManager.GetAxis(MobileShootAxes[i]) !=0)
          {
              // No firing while a weapon switch animation runs or the magazine is empty.
              if(!PIAnimations.swichting && ChangeOfWeapons.Weapons[ChangeOfWeapons.ActiveWeapon].Bullets> 0)

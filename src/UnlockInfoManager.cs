@@ -1,4 +1,3 @@
-using SerializationSystem;
 using UnityEngine;
 using UnityEngine.UI;
 using System;

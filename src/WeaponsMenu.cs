@@ -197,7 +197,7 @@ public class WeaponsMenu : MonoBehaviour
 		{
 			if(!currentI.mainItem.IsLocked())
 			{
-				if (currentI.mainItem.MoneyType == Item.Types.Cash) {
+				if (currentI.mainItem.MoneyType == Item.Types.Coins) {
 					IM.IProcessor.ProcessBuy (currentI.mainItem, false);
 				} else if (currentI.mainItem.MoneyType == Item.Types.Gems) {
 					IM.IProcessor.ProcessBuy (currentI.mainItem, true);

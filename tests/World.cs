@@ -1,0 +1,58 @@
+// Test helpers: each test starts from a reset stand-in world with its own save folder, and builds
+// its objects as a scene would (fields set before Awake).
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class World : IDisposable
+{
+    protected readonly string SaveDir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+
+    protected World()
+    {
+        Directory.CreateDirectory(SaveDir);
+        Host.Reset(SaveDir);
+        GoogleMobileAds.Api.RewardBasedVideoAd.Reset();
+        GoogleMobileAds.Api.InterstitialAd.Reset();
+        GoogleMobileAds.Api.BannerView.Reset();
+    }
+
+    public virtual void Dispose()
+    {
+        Host.Reset(null);
+        try { Directory.Delete(SaveDir, true); } catch (IOException) { }
+    }
+
+    protected static GameObject Make(string name, Transform parent = null)
+    {
+        var go = new GameObject(name);
+        if (parent != null) go.transform.SetParent(parent, false);
+        return go;
+    }
+
+    // Sets a field as the inspector would, public or [SerializeField] private, on the type or a base.
+    protected static T Set<T>(T target, string field, object value)
+    {
+        for (Type t = target.GetType(); t != null; t = t.BaseType)
+        {
+            FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+            if (f != null) { f.SetValue(target, value); return target; }
+        }
+        throw new MissingFieldException(target.GetType().Name, field);
+    }
+
+    protected static object Get(object target, string field)
+    {
+        for (Type t = target.GetType(); t != null; t = t.BaseType)
+        {
+            FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+            if (f != null) return f.GetValue(target);
+        }
+        throw new MissingFieldException(target.GetType().Name, field);
+    }
+
+    protected bool Saved(string pathID) { return File.Exists(Path.Combine(SaveDir, pathID + ".dat")); }
+}
