@@ -2,7 +2,6 @@
 // its objects as a scene would (fields set before Awake).
 using System;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -34,25 +33,8 @@ public abstract class World : IDisposable
     }
 
     // Sets a field as the inspector would, public or [SerializeField] private, on the type or a base.
-    protected static T Set<T>(T target, string field, object value)
-    {
-        for (Type t = target.GetType(); t != null; t = t.BaseType)
-        {
-            FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (f != null) { f.SetValue(target, value); return target; }
-        }
-        throw new MissingFieldException(target.GetType().Name, field);
-    }
-
-    protected static object Get(object target, string field)
-    {
-        for (Type t = target.GetType(); t != null; t = t.BaseType)
-        {
-            FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (f != null) return f.GetValue(target);
-        }
-        throw new MissingFieldException(target.GetType().Name, field);
-    }
+    protected static T Set<T>(T target, string field, object value) { return Host.SetField(target, field, value); }
+    protected static object Get(object target, string field) { return Host.GetField(target, field); }
 
     protected bool Saved(string pathID) { return File.Exists(Path.Combine(SaveDir, pathID + ".dat")); }
 }

@@ -97,5 +97,23 @@ namespace UnityEngine
             return true;
         }
         public static GameObject[] Objects { get { return Engine.Live().ToArray(); } }
+
+        // Sets a field as the inspector does, public or [SerializeField] private, on the type or a base.
+        public static T SetField<T>(T target, string field, object value)
+        {
+            Field(target, field).SetValue(target, value);
+            return target;
+        }
+        public static object GetField(object target, string field) { return Field(target, field).GetValue(target); }
+        static System.Reflection.FieldInfo Field(object target, string field)
+        {
+            const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly;
+            for (Type t = target.GetType(); t != null; t = t.BaseType)
+            {
+                System.Reflection.FieldInfo f = t.GetField(field, flags);
+                if (f != null) return f;
+            }
+            throw new MissingFieldException(target.GetType().Name, field);
+        }
     }
 }

@@ -58,21 +58,24 @@ namespace UnityEngine.SceneManagement
             if (index < 0 || index >= builders.Count) throw new ArgumentException("Scene with build index " + index + " couldn't be loaded: it is not in the build.");
             return builders[index].name;
         }
-        static void Check(string name)
+        // Like Unity, a scene that is not in the build is an error in the log, and nothing loads.
+        static bool Check(string name)
         {
-            if (builders.All(b => b.name != name)) throw new ArgumentException("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings.");
+            if (builders.Any(b => b.name == name)) return true;
+            Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings.");
+            return false;
         }
 
         // Like Unity, LoadScene finishes at the end of the current frame.
         public static void LoadScene(string sceneName) { LoadScene(sceneName, LoadSceneMode.Single); }
         public static void LoadScene(int sceneBuildIndex) { LoadScene(NameOf(sceneBuildIndex), LoadSceneMode.Single); }
-        public static void LoadScene(string sceneName, LoadSceneMode mode) { Check(sceneName); pending = (sceneName, mode); }
+        public static void LoadScene(string sceneName, LoadSceneMode mode) { if (Check(sceneName)) pending = (sceneName, mode); }
 
         public static AsyncOperation LoadSceneAsync(string sceneName) { return LoadSceneAsync(sceneName, LoadSceneMode.Single); }
         public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) { return LoadSceneAsync(NameOf(sceneBuildIndex), LoadSceneMode.Single); }
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
         {
-            Check(sceneName);
+            if (!Check(sceneName)) return null;
             var op = new AsyncOperation();
             op.onActivate = () => Load(sceneName, mode);
             loading.Add(op);
