@@ -39,6 +39,7 @@ public class GameAction : MonoBehaviour {
         DyT.Text.color = ActionColor;
         DyT.color = ActionColor;
         DyT.Duration = ActionDuration;
+        DyT.Show();
         DyT.rigidbody.AddForce(ActionForce);
     }
 }
