@@ -332,4 +332,17 @@ public class HeroTests : World
         Assert.False(vignette.enabled);
         NoErrors();
     }
+
+    [Fact]
+    public void Each_match_counts_its_gems_from_zero()
+    {
+        Host.RegisterScene("Map", () => { BuildMatch(); MakeGem(new Vector3(0, 1, 0)); });
+        Host.LoadScene("Map");
+        Host.RunSeconds(2);
+        Assert.Equal("1", gmi.TextGems.text);
+
+        Host.LoadScene("Map");
+        Host.RunSeconds(2);
+        Assert.Equal("1", gmi.TextGems.text);
+    }
 }
