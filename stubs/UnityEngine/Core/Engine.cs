@@ -28,7 +28,8 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            foreach (GameObject go in objects.ToArray()) Drop(go, false);
+            // Like quitting the player: OnDisable and OnDestroy run, so statics let go of the objects.
+            foreach (GameObject go in objects.Where(o => o.transform.parent == null).ToArray()) Drop(go, true);
             objects.Clear(); deferred.Clear(); destroyQueue.Clear();
             building = 0; fixedSteps = 0; fixedAccumulator = 0;
             Physics.Reset();

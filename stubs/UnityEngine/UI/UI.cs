@@ -181,6 +181,7 @@ namespace UnityEngine.UI
         public void OnPointerClick(PointerEventData eventData) { if (IsInteractable()) isOn = !isOn; }
     }
 
+    [RequireComponent(typeof(RectTransform))]
     public class Slider : Selectable
     {
         public class SliderEvent : UnityEvent<float> { }
@@ -204,6 +205,7 @@ namespace UnityEngine.UI
         public float normalizedValue { get { return m_MaxValue == m_MinValue ? 0 : Mathf.Clamp01((m_Value - m_MinValue) / (m_MaxValue - m_MinValue)); } set { this.value = Mathf.Lerp(m_MinValue, m_MaxValue, value); } }
     }
 
+    [RequireComponent(typeof(RectTransform))]
     public class Scrollbar : Selectable
     {
         public class ScrollEvent : UnityEvent<float> { }
