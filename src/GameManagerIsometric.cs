@@ -249,8 +249,9 @@ public class GameManagerIsometric : MonoBehaviour
 
 	void OnDestroy()
 	{
-		// Coins is static, so it would otherwise carry into the next scene.
+		// Coins and Gems are static, so they would otherwise carry into the next scene.
 		Coins = 0;
+		Gems = 0;
 	}
 
 	void Revive() 

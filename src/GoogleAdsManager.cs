@@ -20,7 +20,7 @@ public class GoogleAdsManager : MonoBehaviour
     private string interstitialUnitTestID = "ca-app-pub-3940256099942544/1033173712";
     [SerializeField] private string RewardVideoUnitID = "ADMOB_REWARD_VIDEO_UNIT_ID_PLACEHOLDER";
     private string rewardVideoUnitTestID = "ca-app-pub-3940256099942544/5224354917";
-    [SerializeField] private string Message = "AdReward";
+    [SerializeField] private string Message = "AdRewarded";
 
     /// <summary>
     /// Set in Awake, so other scripts must not read googleAdsM before this object has awoken; a

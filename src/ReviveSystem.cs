@@ -48,6 +48,15 @@ public class ReviveSystem : MonoBehaviour {
 
         ButtonBuyRevive.onClick.AddListener(BuyRevive);
         ButtonSkip.onClick.AddListener(SkipRevive);
+
+        RewardVideo.OnGameOver += OnGameOverHandler;
+        RewardVideo.AdStartedEditor += OnAdOpeningHandler;
+    }
+
+    private void OnDestroy()
+    {
+        RewardVideo.OnGameOver -= OnGameOverHandler;
+        RewardVideo.AdStartedEditor -= OnAdOpeningHandler;
     }
 
     private void OnRewardVideoCreatedHandler(object sender, EventArgs arg)
@@ -57,9 +66,12 @@ public class ReviveSystem : MonoBehaviour {
 
     private void BuyRevive()
     {
-        // Every listed receiver gets the revive message, but only if the player has enough gems.
+        // Every listed receiver gets the revive message, but only if the player has enough gems,
+        // which are taken from the wallet.
         if(ItemsManager.IsEnoughMoney(ValueResult, Item.Types.Gems))
         {
+            ItemsManager.Gems -= ValueResult;
+            ItemsManager.AddStaticGems(-ValueResult);
             for(int i = 0; i < ObjectReciveRevive.Length; i++)
             {
                 ObjectReciveRevive[i].SendMessage(SendMessageOptions.DontRequireReceiver, true);

@@ -105,12 +105,13 @@ public class RewardVideo : MonoBehaviour
        
         if (GMI.gameOverState)
         {
-            // Game over runs EndMatch on the first tick and a second OnGameOver event on the next
-            // tick.
+            // The first game over runs EndMatch, which raises OnGameOver; later ones only raise
+            // the event. Either way it is raised once per game over.
             if (!SetVideo)
             {
                 EndMatch();
                 SetVideo = true;
+                SetEvent = true;
             }
             else if(!SetEvent)
             {

@@ -1,8 +1,9 @@
 // Stand-in for the Unity Ads API (UnityEngine.Advertisements): written for this project; not the
 // plug-in's code. No network and no ad: after Initialize every placement is ready, and Show reports
 // the ad at once through ShowOptions.resultCallback, as watched (ShowResult.Finished) unless a test
-// sets Advertisement.NextResult. Before Initialize nothing is ready and Show reports Failed.
-// Test hooks: NextResult, ShowCount (ads shown since Reset), LastPlacementId, Reset().
+// sets Advertisement.NextResult. Before Initialize, or while a test sets NoFill (no ad to load),
+// nothing is ready and Show reports Failed.
+// Test hooks: NextResult, NoFill, ShowCount (ads shown since Reset), LastPlacementId, Reset().
 using System;
 
 namespace UnityEngine.Advertisements
@@ -19,6 +20,7 @@ namespace UnityEngine.Advertisements
         static bool initialized;
 
         public static ShowResult NextResult = ShowResult.Finished;
+        public static bool NoFill;
         public static int ShowCount;
         public static string LastPlacementId;
 
@@ -30,14 +32,14 @@ namespace UnityEngine.Advertisements
             initialized = true;
         }
 
-        public static bool IsReady(string placementId) { return initialized; }
+        public static bool IsReady(string placementId) { return initialized && !NoFill; }
 
         public static void Show(string placementId) { Show(placementId, null); }
 
         public static void Show(string placementId, ShowOptions showOptions)
         {
             ShowResult result = ShowResult.Failed;
-            if (initialized)
+            if (initialized && !NoFill)
             {
                 ShowCount++;
                 LastPlacementId = placementId;
@@ -51,6 +53,7 @@ namespace UnityEngine.Advertisements
             initialized = false;
             gameId = null;
             NextResult = ShowResult.Finished;
+            NoFill = false;
             ShowCount = 0;
             LastPlacementId = null;
         }
