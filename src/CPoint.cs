@@ -79,10 +79,12 @@ public CPointType Type;
                 PlayAnimation = true;
             }
 
-            // This type currently does nothing, so the point never sets Ended.
+            // The player is set at AnimationPosition, then the point plays its animation and ends
+            // as OnlyAnimation does.
             if (Type == CPointType.AnimationAndSetInPosition)
             {
-
+                CPlayer.transform.position = AnimationPosition.position;
+                PlayAnimation = true;
             }
         }
 
