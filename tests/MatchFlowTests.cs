@@ -116,7 +116,7 @@ public class MatchFlowTests : World
 
         var camera = Make("Camera");
         camera.AddComponent<Camera>();
-        var joystick = Make("MoveJoystick", gamePlay.transform.parent);
+        var joystick = Make("MoveJoystick", hud.transform);
         hud.AddComponent<PauseJoysticks>().Joysticks = new[] { joystick };
         hud.AddComponent<PauseObject>().Components = new Behaviour[] { player };
 
