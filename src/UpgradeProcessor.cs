@@ -160,6 +160,7 @@ public class UpgradeProcessor : MonoBehaviour
         State = false;
         if (CurrentWUI && !UpgradeManager.isUpgradingW && CurrentWUI.upgradeCount < UM.maxUpgradeCount)
         {
+            ItemsManager.IManager.BuySomething(CurrentWUI.cost, Item.Types.Coins);
             CurrentWUI.StartUpgrade();
             UpgradeManager.isUpgradingW = true;
             UM.SaveValue();
@@ -167,10 +168,14 @@ public class UpgradeProcessor : MonoBehaviour
 
         if (CurrentCUI && !UpgradeManager.isUpgradingC && CurrentCUI.upgradeCount < UM.maxUpgradeCount)
         {
+            ItemsManager.IManager.BuySomething(CurrentCUI.cost, Item.Types.Coins);
             CurrentCUI.StartUpgrade();
             UpgradeManager.isUpgradingC = true;
             UM.SaveValue();
         }
+
+        CurrentWUI = null;
+        CurrentCUI = null;
     }
 
     /// <summary>

@@ -88,8 +88,6 @@ public class WeaponUpgradeItem : MonoBehaviour
     {
         UM = UpgradeManager.UManager;
         WI = GetComponent<WeaponsItem>();
-        // NtimeDuration is built once from the inspector Duration, so later changes to Duration do
-        // not reach it.
         StartDuration = Duration;
         NtimeDuration = new NTime(Duration);
 
@@ -130,6 +128,7 @@ public class WeaponUpgradeItem : MonoBehaviour
         if (DurationPerCount)
         {
             Duration = StartDuration * (UpgradeCount + 1);
+            NtimeDuration = new NTime(Duration);
         }
 
         // Each upgrade adds UpgradePorcent percent of the menu maximum to the current stat, for

@@ -119,7 +119,7 @@ public class UpgradeManager : MonoBehaviour
         if (DeleteData)
         {
             DeleteUpgradeData();
-            DeleteData = true;
+            DeleteData = false;
         }
 
         LoadValue();
@@ -203,7 +203,7 @@ public class UpgradeManager : MonoBehaviour
             {
                 ResetScrollUpgrade();
             }
-            else if (CUI && !CUI.isUpgrading)
+            else if (WUI && !WUI.isUpgrading)
             {
                 ResetScrollUpgrade();
             }
