@@ -113,11 +113,7 @@ public class WeaponItemManager : MonoBehaviour
         }
         ShowWeaponEquiped();
         //Control action button show
-        if (!TargetWeaponItem.mainShopItem.Equiped)
-        {
-            ButtonAction.gameObject.SetActive(true);
-        }
-        else
+        if (TargetWeaponItem.mainShopItem.Equiped)
         {
             ButtonAction.gameObject.SetActive(false);
         }
