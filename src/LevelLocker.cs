@@ -25,10 +25,10 @@ public class LevelLocker : MonoBehaviour
 
     void Update()
     {
+		TextLock.text = string.Format("Require level {0}", LevelRequire);
+		
 		if (LevelManager.CurrentLevel >= LevelRequire)
 		{
-			TextLock.text = string.Format("Require level {0}", LevelRequire);
-			
 			if (Lock)
 			{
 				SendAction();
