@@ -119,6 +119,9 @@ public class EquipItem : MonoBehaviour {
             CurrentItem.Equip(false);
 
             Clear();
+
+            // The cleared slot is saved, so the empty slot persists.
+            SaveData();
         }
 
     }
@@ -156,11 +159,8 @@ public class EquipItem : MonoBehaviour {
 
 		TextItemName.text = string.Empty;
 
-		// Clearing also saves, so the empty slot persists.
 		ImageShowItem.sprite = IM.ClearSprite;
 
         Used = false;
-
-        SaveData();
     }
 }
