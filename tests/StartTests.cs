@@ -38,4 +38,85 @@ public class StartTests : World
         Assert.Equal("Guard", Host.ActiveScene);
         Assert.Contains(seen, t => t != "0%" && t.EndsWith("%"));
     }
+    [Fact]
+    public void J02_menu_buttons_fade_and_switch_panels_and_panel_buttons_open_with_blur()
+    {
+        var canvas = Make("Canvas");
+        var content = new Dictionary<string, GameObject>();
+        Button B(string name) => Make(name, canvas.transform).AddComponent<Button>();
+        MenuPanel P(string name)
+        {
+            var p = Make(name, canvas.transform).AddComponent<MenuPanel>();
+            p.Containers = new DynamicPanel[0];
+            p.ContentPanel = new[] { content[name] = Make(name + "Content", p.transform) };
+            p.ContentPanel[0].SetActive(name == "Principal");
+            return p;
+        }
+        DynamicPanel D(string name) => Make(name, canvas.transform).AddComponent<DynamicPanel>();
+        GeneralMenu.PanelButton PB(string name) => new GeneralMenu.PanelButton { ActionButton = B(name), BackButton = B(name + "Back"), IndexButton = new int[0] };
+        Image fade = null;
+        Host.Build(() =>
+        {
+            fade = Make("FadeImage", canvas.transform).AddComponent<Image>();
+            fade.color = new Color(1, 1, 1, 0);
+            Make("FadeM").AddComponent<Fade>().FadePanels = new[] { fade };
+            var menu = Make("MenuManager").AddComponent<MenuManager>();
+            menu.PrincipalPanel = P("Principal"); menu.PlayPanel = P("PlayP"); menu.OptionsPanel = P("OptionsP");
+            menu.CreditsPanel = P("CreditsP"); menu.ShopPanel = P("ShopP"); menu.TrophyPanel = P("TrophyP");
+            menu.CharacterAndWeaponsPanel = P("CWP"); menu.StatsPanel = P("StatsP");
+            menu.PlayButton = new[] { B("Play") }; menu.PlayBackButton = B("PlayBack");
+            menu.OptionsButton = B("Options"); menu.OptionsBackButton = B("OptionsBack");
+            menu.CreditsButton = B("Credits"); menu.CreditsBackButton = B("CreditsBack");
+            menu.StatsButton = B("Stats"); menu.StatsBackButton = B("StatsBack");
+            menu.TrophyButton = B("Trophy"); menu.TrophyBackButton = B("TrophyBack");
+            menu.CWButton = B("CW"); menu.CWBackButton = B("CWBack");
+            menu.ShopButton = B("Shop"); menu.ShopBackButton = B("ShopBack");
+
+            var camera = Make("Camera");
+            var general = Make("GeneralMenu").AddComponent<GeneralMenu>();
+            general.CameraBlur = camera.AddComponent<UnityStandardAssets.ImageEffects.Blur>();
+            general.cameraTransform = camera.transform;
+            general.CoinsText = new Text[0]; general.GemsText = new Text[0];
+            general.ManualButton = PB("Manual"); general.SettingsButton = PB("Settings"); general.ShopButton = PB("GShop");
+            general.SelectMapButton = PB("Map"); general.DailyMissionButton = PB("Daily");
+            general.ManualPanel = D("ManualPanel"); general.SettingsPanel = D("SettingsPanel"); general.CharAndWeaponsPanel = D("CWPanel");
+            general.ShopPanel = D("ShopPanel"); general.DailyMissionPanel = D("DailyPanel");
+            general.ManualPanel.OpenRect = new Rect(0, 0, 300, 200);
+            general.PanelsButton = new DynamicPanel[0];
+            general.StartTransform = new GeneralMenu.TransformInfo();
+            general.EventsTransform = new[] { new GeneralMenu.TransformInfo() };
+        });
+        Host.Frame();
+        GameObject Content(string name) => content[name];
+
+        foreach (var (button, panel) in new[] { ("Play", "PlayP"), ("Options", "OptionsP") })
+        {
+            Assert.True(Host.Click(button));
+            Host.RunSeconds(0.3f);
+            Assert.True(fade.color.a > 0.9f);
+            Assert.True(Content("Principal").activeSelf);
+            Host.RunSeconds(0.3f);
+            Assert.False(Content("Principal").activeSelf);
+            Assert.True(Content(panel).activeSelf);
+            Assert.True(Host.Click(button + "Back"));
+            Host.RunSeconds(0.6f);
+            Assert.True(Content("Principal").activeSelf);
+            Assert.False(Content(panel).activeSelf);
+            Host.RunSeconds(3f);
+            Assert.False(fade.enabled);
+        }
+
+        var blur = GameObject.Find("Camera").GetComponent<UnityStandardAssets.ImageEffects.Blur>();
+        var manual = GameObject.Find("ManualPanel").GetComponent<DynamicPanel>();
+        Assert.False(blur.enabled);
+        Assert.True(Host.Click("Manual"));
+        Host.RunSeconds(1f);
+        Assert.True(manual.IsOpen);
+        Assert.True(blur.enabled);
+        Assert.Equal(new Vector2(300, 200), manual.mainRect.sizeDelta);
+        Assert.True(Host.Click("ManualBack"));
+        Host.Frame();
+        Assert.False(manual.IsOpen);
+        Assert.False(blur.enabled);
+    }
 }
