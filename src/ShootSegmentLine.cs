@@ -48,11 +48,11 @@ public class ShootSegmentLine : MonoBehaviour
             {
                 // The step is SmoothSpeed * deltaTime * 75. For example, 0.05 at 60 fps gives
                 // 0.0625 per frame.
-                Renderer.material.SetColor(MatColorAccess, new Color(matColor.r, matColor.g, matColor.b, Mathf.MoveTowards(matColor.a, ShootingAlpha, SmoothSpeed * Time.deltaTime * 75)));
+                Renderer.material.SetColor(MatColorAccess, new Color(matColor.r, matColor.g, matColor.b, Mathf.MoveTowards(Renderer.material.GetColor(MatColorAccess).a, ShootingAlpha, SmoothSpeed * Time.deltaTime * 75)));
             }
             else
             {
-                Renderer.material.SetColor(MatColorAccess, new Color(matColor.r, matColor.g, matColor.b, Mathf.MoveTowards(matColor.a, StartAlpha, SmoothSpeed * Time.deltaTime * 75)));
+                Renderer.material.SetColor(MatColorAccess, new Color(matColor.r, matColor.g, matColor.b, Mathf.MoveTowards(Renderer.material.GetColor(MatColorAccess).a, StartAlpha, SmoothSpeed * Time.deltaTime * 75)));
             }
         }
     }

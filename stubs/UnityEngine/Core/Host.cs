@@ -50,6 +50,11 @@ namespace UnityEngine
             try { return build(); } finally { Engine.EndBuild(); }
         }
 
+        // A prefab: an object kept as an asset, outside every scene. Like Unity's prefab assets it is
+        // never active in the hierarchy (no messages, physics or Find) and survives scene loads;
+        // Instantiate makes live copies of it.
+        public static GameObject Prefab(string name) { return new GameObject(name) { asset = true, keepOnLoad = true }; }
+
         public static void Frame() { Frame(FrameTime); }
         public static void Frame(float deltaTime) { Engine.Frame(deltaTime); Input.EndFrame(); }
         public static void RunFrames(int count) { for (int i = 0; i < count; i++) Frame(); }

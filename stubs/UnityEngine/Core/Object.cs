@@ -74,7 +74,7 @@ namespace UnityEngine
     {
         internal readonly List<Component> components = new List<Component>();
         internal Transform transformRef;
-        internal bool keepOnLoad;
+        internal bool keepOnLoad, asset;
         internal string sceneName;
         bool active = true;
 
@@ -97,7 +97,7 @@ namespace UnityEngine
         public int layer { get; set; }
         public bool isStatic { get; set; }
         public bool activeSelf { get { return active; } }
-        public bool activeInHierarchy { get { return active && !isDestroyed && (transformRef.parent == null || transformRef.parent.gameObject.activeInHierarchy); } }
+        public bool activeInHierarchy { get { return active && !isDestroyed && !asset && (transformRef.parent == null || transformRef.parent.gameObject.activeInHierarchy); } }
         public SceneManagement.Scene scene { get { return SceneManagement.SceneManager.GetSceneByName(sceneName); } }
         public bool CompareTag(string t) { return tag == t; }
 
