@@ -308,16 +308,22 @@ namespace UnityEngine
     internal static class Messages
     {
         const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+        static readonly Dictionary<(Type, string), MethodInfo[]> named = new Dictionary<(Type, string), MethodInfo[]>();
         internal static MethodInfo Find(Type type, string name, object value)
         {
-            for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
-                foreach (MethodInfo m in t.GetMethods(Any | BindingFlags.DeclaredOnly))
-                {
-                    if (m.Name != name) continue;
-                    ParameterInfo[] p = m.GetParameters();
-                    if (p.Length == 0) return m;
-                    if (p.Length == 1 && (value == null ? !p[0].ParameterType.IsValueType : p[0].ParameterType.IsInstanceOfType(value))) return m;
-                }
+            if (!named.TryGetValue((type, name), out MethodInfo[] methods))
+            {
+                var list = new List<MethodInfo>();
+                for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+                    list.AddRange(t.GetMethods(Any | BindingFlags.DeclaredOnly).Where(m => m.Name == name));
+                named[(type, name)] = methods = list.ToArray();
+            }
+            foreach (MethodInfo m in methods)
+            {
+                ParameterInfo[] p = m.GetParameters();
+                if (p.Length == 0) return m;
+                if (p.Length == 1 && (value == null ? !p[0].ParameterType.IsValueType : p[0].ParameterType.IsInstanceOfType(value))) return m;
+            }
             return null;
         }
         internal static void Send(IEnumerable<GameObject> targets, string name, object value, SendMessageOptions options)
