@@ -226,6 +226,7 @@ public class ChangeJoystickPosition : MonoBehaviour
                         }
                         rectTransform.anchoredPosition = startPosition;
                         // Releases the reserved touch so a new press can take the joystick.
+                        TouchFinded = false;
                         ScreenLimit.NonTouchedState();
                         ScreenLimit.ClearTouch(SaveIndex);
 
