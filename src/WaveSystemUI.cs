@@ -24,6 +24,7 @@ public class WaveSystemUI : MonoBehaviour
     WaveSystem mainWaveS;
     GameManagerIsometric GMI;
     bool SetSaveData;
+    int SavedEnemies, SavedBoss;
 
     [Space(10)]
     public float SmoothEffectSpeed = 0.02f;
@@ -35,12 +36,13 @@ public class WaveSystemUI : MonoBehaviour
 
         AddStar.StarTaked += StarTakenEvent;
 
-        // The lambda is never removed, so the handler stays registered after this object is
-        // destroyed.
-        Pause.ExitSceneEvent += (object sender, EventArgs e) =>
-        {
-            SaveData();
-        };
+        // Removed in OnDestroy, so a destroyed match does not save again on a later exit.
+        Pause.ExitSceneEvent += ExitScene;
+    }
+
+    void ExitScene(object sender, EventArgs e)
+    {
+        SaveData();
     }
 
     void StarTakenEvent(object sender, EventArgs e)
@@ -58,11 +60,13 @@ public class WaveSystemUI : MonoBehaviour
 
     void SaveData()
     {
-        // Best wave and totals are passed to the per-map store each time a star is taken or the
-        // scene is exited.
+        // Best wave and totals are passed to the per-map store each time a star is taken, the
+        // player dies or the scene is exited; the totals add only the kills since the last save.
         MapsData.AddBestWaveCount(SelectMapMenu.CurrentMap, mainWaveS.BestWave);
-        MapsData.AddDefeatedEnemies(SelectMapMenu.CurrentMap, mainWaveS.TotalEnemiesKill);
-        MapsData.AddDefeatedBoss(SelectMapMenu.CurrentMap, mainWaveS.TotalBossKill);
+        MapsData.AddDefeatedEnemies(SelectMapMenu.CurrentMap, mainWaveS.TotalEnemiesKill - SavedEnemies);
+        MapsData.AddDefeatedBoss(SelectMapMenu.CurrentMap, mainWaveS.TotalBossKill - SavedBoss);
+        SavedEnemies = mainWaveS.TotalEnemiesKill;
+        SavedBoss = mainWaveS.TotalBossKill;
         Debug.Log("Mapa data saved");
     }
 
@@ -96,9 +100,7 @@ public class WaveSystemUI : MonoBehaviour
         // SetSaveData makes the save on player death happen once.
         if(GMI.Player.Dead && !SetSaveData)
         {
-            MapsData.AddBestWaveCount(SelectMapMenu.CurrentMap, mainWaveS.BestWave);
-            MapsData.AddDefeatedEnemies(SelectMapMenu.CurrentMap, mainWaveS.TotalEnemiesKill);
-            MapsData.AddDefeatedBoss(SelectMapMenu.CurrentMap, mainWaveS.TotalBossKill);
+            SaveData();
             SetSaveData = true;
         }
 
@@ -138,5 +140,6 @@ public class WaveSystemUI : MonoBehaviour
     void OnDestroy()
     {
         AddStar.StarTaked -= StarTakenEvent;
+        Pause.ExitSceneEvent -= ExitScene;
     }
 }

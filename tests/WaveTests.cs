@@ -1,0 +1,246 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// Match scene, the enemies' side: waves (J23), bosses (J25), the president's SWAT (J26).
+public class WaveTests : World
+{
+    readonly List<string> errors = new List<string>();
+    Transform assets;   // inactive holder: its children stand for prefab assets
+    PlayerIsometric hero;
+    GameAction actions;
+
+    public WaveTests()
+    {
+        Host.Logged += OnLog;
+        UnityEngine.Random.InitState(3);
+        Pause.sceneIndex = 0;
+        SelectMapMenu.CurrentMap = 0;
+        MapsData.MapsD = new[] { new MapsInfo(0, 0, 0, 0), new MapsInfo(0, 0, 0, 0), new MapsInfo(0, 0, 0, 0) };
+    }
+    void OnLog(LogType type, string text) { if (type == LogType.Exception || type == LogType.Error) errors.Add(text); }
+    public override void Dispose()
+    {
+        Host.Logged -= OnLog;
+        // Ends the scene as a scene change would, so OnDestroy drops the handlers of static events.
+        foreach (GameObject go in Host.Objects.Where(g => g.transform.parent == null)) UnityEngine.Object.DestroyImmediate(go);
+        base.Dispose();
+    }
+
+    GameObject Asset(string name)
+    {
+        if (assets == null) { assets = Make("Assets").transform; assets.gameObject.SetActive(false); }
+        return Make(name, assets);
+    }
+    // Adds a component with what Unity's serializer gives the fields the scene leaves unset:
+    // "" for strings, empty arrays, fresh [Serializable] classes.
+    static T Add<T>(GameObject go) where T : Component { T c = go.AddComponent<T>(); Defaults(c); return c; }
+    static void Defaults(object o)
+    {
+        for (Type t = o.GetType(); t != null && t.Assembly != typeof(GameObject).Assembly; t = t.BaseType)
+            foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            {
+                if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsNotSerialized || f.GetValue(o) != null) continue;
+                Type ft = f.FieldType;
+                if (ft == typeof(string)) f.SetValue(o, "");
+                else if (ft.IsArray) f.SetValue(o, Array.CreateInstance(ft.GetElementType(), 0));
+                else if (ft.IsClass && ft.IsSerializable && !typeof(UnityEngine.Object).IsAssignableFrom(ft) && !typeof(Delegate).IsAssignableFrom(ft))
+                { object v = Activator.CreateInstance(ft, true); Defaults(v); f.SetValue(o, v); }
+            }
+    }
+    static T Ui<T>(string name, Transform parent = null) where T : Component { return Add<T>(Make(name, parent)); }
+    static Transform Point(string name, Vector3 at, Transform parent = null) { var t = Make(name, parent).transform; t.position = at; return t; }
+
+    // The hero on the ground, the game manager with its HUD, and the action notices.
+    void BuildMatch()
+    {
+        var ground = Make("Ground").AddComponent<BoxCollider>();
+        ground.size = new Vector3(400, 1, 400);
+        ground.transform.position = new Vector3(0, -0.5f, 0);
+        var h = Make("Hero"); h.tag = "Player"; h.transform.position = new Vector3(0, 1, 0);
+        h.AddComponent<CapsuleCollider>();
+        hero = Add<PlayerIsometric>(h);
+
+        var gmi = Ui<GameManagerIsometric>("GameManager");
+        gmi.Player = hero;
+        gmi.ScrollHealth = Ui<Scrollbar>("HealthBar");
+        gmi.TextHealth = Ui<Text>("HealthText");
+        var action = Ui<Text>("ActionText");
+        var show = Add<ShowAction>(action.gameObject);
+        show.TextAction = action;
+        show.Renderers = new[] { action.canvasRenderer };
+        actions = Add<GameAction>(gmi.gameObject);
+        actions.SAction = show;
+
+        var notice = Add<ShowUI>(Asset("Notice"));
+        notice.transform = notice.gameObject.AddComponent<RectTransform>();
+        notice.image = Ui<Image>("Icon", notice.gameObject.transform);
+        notice.text = Ui<Text>("Message", notice.gameObject.transform);
+        var aga = Add<AdvancedGameAction>(gmi.gameObject);
+        aga.Parent = Ui<RectTransform>("Notices");
+        aga.textPrefab = notice;
+    }
+
+    GameObject Zombie(string name, int health)
+    {
+        var z = Asset(name);
+        z.AddComponent<CapsuleCollider>();
+        var ai = Add<AIZombie>(z);
+        ai.Anim = z.AddComponent<Animator>();
+        ai.Health = health;
+        return z;
+    }
+
+    AIZombieBoss ZombieBoss(int minions)
+    {
+        var b = Asset("ZombieBoss");
+        b.AddComponent<CapsuleCollider>();
+        var boss = Add<AIZombieBoss>(b);
+        boss.Anim = b.AddComponent<Animator>();
+        var m = Asset("Minion");
+        m.AddComponent<CapsuleCollider>();
+        var minion = Add<Minion>(m);
+        minion.Anim = m.AddComponent<Animator>();
+        var attack = boss.AttackSettings;
+        attack.EarthPrefab = Asset("EarthCrack");
+        attack.EPrefabPoint = attack.ShoutPoint = b.transform;
+        attack.EarthDamage = 15;
+        attack.ShoutPref = Asset("Shout");
+        attack.MinionsPrefab = minion;
+        attack.MinionsCount = minions;
+        attack.SpawnPoints = new[] { Point("MinionSpawn", new Vector3(2, 0, 0), b.transform) };
+        b.AddComponent<BossID>();
+        return boss;
+    }
+
+    static GameObject[] Alive(string prefabName) { return Host.Objects.Where(g => g.name == prefabName + "(Clone)" && g.activeInHierarchy).ToArray(); }
+    static void Kill(IEnumerable<GameObject> enemies) { foreach (var e in enemies) e.BroadcastMessage("ApplyDamage", 1000); }
+
+    [Fact]
+    public void J23_waves_spawn_end_count_down_bring_the_boss_wave_and_save_the_best_wave()
+    {
+        Text waveLabel = null, countdown = null, kills = null;
+        AudioClip incoming = new AudioClip(), outgoing = new AudioClip();
+        WaveSystem waves = null;
+        Host.Build(() =>
+        {
+            BuildMatch();
+            var zombie = Zombie("Zombie", 100);
+            Add<WaveEnemy>(zombie);
+            Add<ImproveZombiePerWave>(zombie);
+            Add<AIZombieLimitations>(zombie);
+            var boss = ZombieBoss(3).gameObject;
+            Add<WaveEnemy>(boss).IsBoss = true;
+
+            waves = Ui<WaveSystem>("WaveSystem");
+            waves.CurrentWaveCount = 1;
+            waves.EnemiesPrefab = new[] { zombie };
+            waves.SpecialEnemiesPrefab = boss;
+            waves.StartRequireEnemies = 3;
+            waves.RequireIncrementPerWave = 2;
+            waves.SpecialNumber = 3;
+            waves.TimeBetweenWaves = 3;
+            waves.AdvancedOptions.SpawnEffect = Asset("SpawnSmoke");
+            waves.AdvancedOptions.SpawnPoints = new[] { Point("SpawnA", new Vector3(20, 0, 0)), Point("SpawnB", new Vector3(-20, 0, 0)) };
+            var ui = Add<WaveSystemUI>(waves.gameObject);
+            ui.TextCountWaves = waveLabel = Ui<Text>("WaveLabel");
+            ui.TextRegresiveCount = countdown = Ui<Text>("Countdown");
+            ui.RegresivePanel = Ui<DynamicPanel>("CountdownPanel");
+            ui.TextEnemiesKill = new[] { kills = Ui<Text>("Kills") };
+            var sounds = Add<BossSoundManager>(waves.gameObject);
+            sounds.IncomingSounds = new[] { incoming };
+            sounds.OutcomingSounds = new[] { outgoing };
+        });
+        var action = GameObject.Find("ActionText").GetComponent<Text>();
+        var audio = waves.GetComponent<AudioSource>();
+
+        Host.RunSeconds(1);
+        Assert.Equal("Wave 1", waveLabel.text);
+        var first = Alive("Zombie");
+        Assert.Equal(3, first.Length);
+        Assert.All(first, z => Assert.Equal(20, Mathf.Abs(z.transform.position.x), 1));
+        Assert.Equal(1, BestWaveData.GetBestWave(0));
+
+        Host.RunSeconds(1.5f);   // they rise, then take their death
+        Kill(first);
+        Host.RunSeconds(0.5f);
+        Assert.Equal("Wave Completed", action.text);
+        Assert.Equal("3", kills.text);
+        Assert.True(GameObject.Find("CountdownPanel").GetComponent<DynamicPanel>().IsOpen);
+        Assert.True(Host.RunUntil(() => countdown.text == "0 : 01", 3));
+        Assert.True(Host.RunUntil(() => waveLabel.text == "Wave 2", 3));
+        Assert.Equal("Starting Wave 2", action.text);
+        Host.RunSeconds(2);
+        var second = Alive("Zombie");
+        Assert.Equal(5, second.Length);
+        Assert.Equal(105, second[0].GetComponent<AIZombie>().Health);   // ImproveZombiePerWave
+
+        Kill(second);
+        Assert.True(Host.RunUntil(() => waveLabel.text == "Wave 3", 6));
+        Assert.Contains(Host.Objects, g => g.GetComponent<ShowUI>() && g.GetComponent<ShowUI>().text.text == "BOSS COMING!!");
+        Host.RunSeconds(1);
+        Assert.Empty(Alive("Zombie"));
+        Assert.Single(Alive("ZombieBoss"));
+        Assert.Same(incoming, audio.lastPlayed);
+        Kill(Alive("ZombieBoss"));
+        Host.RunSeconds(0.5f);
+        Assert.Equal("Wave Completed", action.text);
+        Assert.Equal(1, waves.TotalBossKill);
+        Assert.Same(outgoing, audio.lastPlayed);
+        Assert.Equal(3, BestWaveData.GetBestWave(0));
+        Assert.Empty(errors);
+    }
+
+    [Fact]
+    public void Map_totals_count_each_kill_once_when_a_star_and_the_death_both_save()
+    {
+        StarSystem.StarCounts = new int[3];
+        WaveSystem waves = null;
+        Host.Build(() =>
+        {
+            BuildMatch();
+            Make("Camera").AddComponent<Camera>().tag = "MainCamera";
+            var popup = Ui<DynamicText>("Popup", Asset("Popups").transform);
+            popup.Text = Add<Text>(popup.gameObject);
+            popup.rigidbody = popup.gameObject.AddComponent<Rigidbody2D>();
+            actions.DynamicObject = popup;
+            actions.Forces = new[] { new Vector2(0, 50) };
+            waves = Ui<WaveSystem>("WaveSystem");
+            waves.CurrentWaveCount = 1;
+            waves.SpecialNumber = 1;
+            waves.SpecialEnemiesPrefab = ZombieBoss(0).gameObject;
+            Add<WaveEnemy>(waves.SpecialEnemiesPrefab).IsBoss = true;
+            waves.AdvancedOptions.SpawnEffect = Asset("SpawnSmoke");
+            waves.AdvancedOptions.SpawnPoints = new[] { Point("Spawn", new Vector3(30, 0, 0)) };
+            var ui = Add<WaveSystemUI>(waves.gameObject);
+            ui.TextCountWaves = Ui<Text>("WaveLabel");
+            ui.TextRegresiveCount = Ui<Text>("Countdown");
+            ui.RegresivePanel = Ui<DynamicPanel>("CountdownPanel");
+        });
+        Host.RunSeconds(0.5f);
+        Kill(Alive("ZombieBoss"));
+        Host.RunSeconds(0.5f);
+        Assert.Equal(1, waves.TotalBossKill);
+
+        Host.Build(() =>
+        {
+            var star = Make("Star");
+            star.transform.position = hero.transform.position;
+            star.AddComponent<SphereCollider>().isTrigger = true;
+            Add<Star>(star).DestructionEffect = Asset("Sparkle");
+            Add<AddStar>(star);
+        });
+        Host.RunSeconds(0.5f);
+        Assert.Equal(1, MapsData.GetData(DataType.StarsCount, 0));
+        hero.ApplyDamage(1000);
+        Host.RunSeconds(0.5f);
+        Assert.True(hero.Dead);
+
+        Assert.Equal(1, MapsData.GetData(DataType.DefeatedBoss, 0));
+        Assert.Empty(errors);
+    }
+}
