@@ -63,7 +63,7 @@ public class AdvanceEnemiesCreator : MonoBehaviour
         Audio = GetComponent<AudioSource>();
         // Static event subscription; dead enemies are removed from the collection by reference.
         DeadEvent.DieEvent += EnemyDead;
-        if (Mode == IndexMode.PerWave)
+        if (Mode == IndexMode.RandomIndex)
         {
             Index = Random.Range(0, Prefabs.Length);
         }

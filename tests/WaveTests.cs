@@ -243,4 +243,32 @@ public class WaveTests : World
         Assert.Equal(1, MapsData.GetData(DataType.DefeatedBoss, 0));
         Assert.Empty(errors);
     }
+
+    [Fact]
+    public void AdvanceEnemiesCreator_in_RandomIndex_mode_picks_its_prefab_at_random()
+    {
+        Host.Build(() =>
+        {
+            BuildMatch();
+            var waves = Ui<WaveSystem>("WaveSystem");
+            waves.CurrentWaveCount = 1;
+            waves.EnemiesPrefab = new[] { Zombie("Zombie", 100) };
+            waves.AdvancedOptions.SpawnEffect = Asset("SpawnSmoke");
+            waves.AdvancedOptions.SpawnPoints = new[] { Point("Spawn", new Vector3(30, 0, 0)) };
+            GameObject[] kinds = { Asset("Crawler"), Asset("Runner") };
+            for (int i = 0; i < 6; i++)
+            {
+                var creator = Add<AdvanceEnemiesCreator>(waves.gameObject);
+                creator.MinWave = 1;
+                creator.StartQuantity = 1;
+                creator.Mode = AdvanceEnemiesCreator.IndexMode.RandomIndex;
+                creator.Prefabs = kinds;
+                creator.InstancePoints = waves.AdvancedOptions.SpawnPoints;
+            }
+        });
+        Host.RunSeconds(0.5f);
+        Assert.NotEmpty(Alive("Crawler"));
+        Assert.NotEmpty(Alive("Runner"));
+        Assert.Empty(errors);
+    }
 }
