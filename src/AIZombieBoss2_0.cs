@@ -540,8 +540,9 @@ public class AIZombieBoss2_0 : MonoBehaviour
             if (Colls[i] != GetComponent<Collider>())
             {
                 // Damage falls off with distance. GroundDamage 30 at 3 m sends 10 and at 1.5 m
-                // sends 20; at under 1 m it is more than 30. The value is sent as a float.
-                Colls[i].SendMessage("ApplyDamage", groundDamage / Vector3.Distance(transform.position, Colls[i].transform.position), SendMessageOptions.DontRequireReceiver);
+                // sends 20; at under 1 m it is more than 30. The value is cut to an int, as the
+                // ApplyDamage receivers take.
+                Colls[i].SendMessage("ApplyDamage", (int)(groundDamage / Vector3.Distance(transform.position, Colls[i].transform.position)), SendMessageOptions.DontRequireReceiver);
             }
         }
         SetGroundAttack = false;

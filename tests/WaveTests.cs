@@ -271,4 +271,63 @@ public class WaveTests : World
         Assert.NotEmpty(Alive("Runner"));
         Assert.Empty(errors);
     }
+
+    [Fact]
+    public void J25_zombie_boss_attacks_by_health_band_sends_minions_at_the_hero_and_raises_DieEvent()
+    {
+        AIZombieBoss boss = null;
+        Host.Build(() =>
+        {
+            BuildMatch();
+            var asset = ZombieBoss(3);
+            asset.SpecialAttackPb = 100;
+            asset.caseRate = 1;
+            boss = UnityEngine.Object.Instantiate(asset, new Vector3(12, 0, 0), Quaternion.identity);
+        });
+        var died = new List<string>();
+        EventHandler<BossID.EventInfo> onDie = (sender, info) => died.Add(info.Name);
+        BossID.DieEvent += onDie;
+        try
+        {
+            Host.RunSeconds(4);   // full health: earth slams only
+            Assert.NotEmpty(Alive("EarthCrack"));
+            Assert.True(hero.Health <= 85);
+            Assert.Empty(Alive("Minion"));
+
+            boss.SendMessage("ApplyDamage", 500);   // half health: the shout calls minions
+            Assert.True(Host.RunUntil(() => Alive("Minion").Length == 3, 30));
+            Assert.NotEmpty(Alive("Shout"));
+            var minion = Alive("Minion")[0].transform;
+            float start = Vector3.Distance(minion.position, hero.transform.position);
+            Host.RunSeconds(2);
+            Assert.True(Vector3.Distance(minion.position, hero.transform.position) < start - 2);
+            Assert.Empty(died);
+
+            boss.SendMessage("ApplyDamage", 1000);
+            Host.RunSeconds(0.5f);
+            Assert.Equal(new[] { "ZombieBoss(Clone)" }, died);
+            Assert.All(Alive("Minion"), m => Assert.Equal(0, m.GetComponent<Minion>().Health));
+        }
+        finally { BossID.DieEvent -= onDie; }
+        Assert.Empty(errors);
+    }
+
+    [Fact]
+    public void ZombieBoss2_ground_slam_damages_the_hero_in_range()
+    {
+        Host.Build(() =>
+        {
+            BuildMatch();
+            var b = Make("ZombieBoss2");
+            b.transform.position = new Vector3(2, 1, 0);
+            b.AddComponent<CapsuleCollider>();
+            var boss = Add<AIZombieBoss2_0>(b);
+            Set(boss, "Anim", b.AddComponent<Animator>());
+            Set(boss, "ShoutPB", 1);
+            Set(boss, "GroundAttackPB", 100);
+        });
+        Host.RunSeconds(1.5f);
+        Assert.Equal(100 - 30 / 2, hero.Health);
+        Assert.Empty(errors);
+    }
 }
