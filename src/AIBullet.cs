@@ -122,9 +122,8 @@ public class AIBullet : MonoBehaviour {
 
 	void OnTriggerEnter(Collider other)
 	{
-		// Compares a layer index with a mask value, so the check only matches when the mask equals
-		// that layer number.
-		if (other.GetComponent<Collider>().gameObject.layer != IgnoreLayer.value)
+		// Colliders on a layer of the IgnoreLayer mask are passed through.
+		if ((IgnoreLayer.value & (1 << other.GetComponent<Collider>().gameObject.layer)) == 0)
 		{			
 			other.SendMessage("ApplyDamage", Damage, SendMessageOptions.DontRequireReceiver);
 			SetImpact(other);

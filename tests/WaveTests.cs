@@ -330,4 +330,96 @@ public class WaveTests : World
         Assert.Equal(100 - 30 / 2, hero.Health);
         Assert.Empty(errors);
     }
+
+    AISwatCar SwatCar()
+    {
+        var bullet = Asset("SBullet");
+        bullet.AddComponent<SphereCollider>().radius = 0.2f;
+        bullet.GetComponent<SphereCollider>().isTrigger = true;
+        bullet.AddComponent<Rigidbody>().isKinematic = true;
+        Add<SBullet>(bullet);
+        bullet.GetComponent<DestroyEvents>().destroyTime = 0;
+        var car = Asset("SwatCar");
+        car.AddComponent<Rigidbody>().isKinematic = true;
+        var ai = Add<AISwatCar>(car);
+        ai.Swats = new AISwat[2];
+        for (int i = 0; i < 2; i++)
+        {
+            var swat = Add<AISwat>(Make("Swat", car.transform));
+            swat.transform.localPosition = new Vector3(i * 2 - 1, 0, 0);
+            swat.Anim = swat.gameObject.AddComponent<Animator>();
+            swat.AttackDistance = 0.5f;
+            swat.ShootDistance = 20;
+            swat.BreakShootPb = false;
+            swat.Weapon = Ui<AISWeapon>("Rifle", swat.transform);
+            swat.Weapon.ShootPoint = swat.Weapon.FlashPoint = Point("Muzzle", Vector3.zero, swat.Weapon.transform);
+            swat.Weapon.ShootPoint.localPosition = new Vector3(0, 1, 1);
+            swat.Weapon.BulletPref = bullet.GetComponent<SBullet>();
+            swat.Weapon.Flash = Asset("Flash");
+            ai.Swats[i] = swat;
+        }
+        return ai;
+    }
+
+    static AISwat[] Troopers() { return UnityEngine.Object.FindObjectsOfType<AISwat>(); }
+
+    [Fact]
+    public void J26_president_calls_swat_cars_once_and_their_troopers_deploy_and_shoot_the_hero()
+    {
+        Host.Build(() =>
+        {
+            BuildMatch();
+            var president = Add<AIPresident>(Make("President"));
+            president.transform.position = new Vector3(20, 0, 0);
+            president.Anim = president.gameObject.AddComponent<Animator>();
+            president.SpeakerPB = 100;
+            president.ChangePosPB = 1;
+            Point("Stage", new Vector3(20, 0, 8), Point("PresidentPoints", new Vector3(20, 0, 8)));
+            var manager = Ui<SwatCarManager>("SwatCarManager");
+            manager.CarPrefab = SwatCar();
+            manager.CreationPoints = new[] { Point("Gate", new Vector3(40, 0, 10)) };
+            manager.Points = new[] { Point("DropA", new Vector3(8, 0, 10)), Point("DropB", new Vector3(-8, 0, 10)) };
+        });
+        Assert.True(Host.RunUntil(() => Alive("SwatCar").Length > 0, 8));
+        Assert.Equal(2, Alive("SwatCar").Length);
+        Assert.Equal(4, Troopers().Count(s => s.transform.parent != null));
+
+        Assert.True(Host.RunUntil(() => Alive("SwatCar").All(c => Mathf.Abs(c.transform.position.x) == 8), 8));
+        Host.Frame();
+        Assert.Equal(4, Troopers().Count(s => s.transform.parent == null));
+
+        Assert.True(Host.RunUntil(() => hero.Health < 100, 10));
+        Assert.Equal(0, hero.Health % 10);   // SBullet damage, 10 a hit
+        Host.RunSeconds(3);
+        Assert.Equal(2, Alive("SwatCar").Length);
+        Assert.Empty(errors);
+    }
+
+    [Fact]
+    public void AIBullet_passes_the_layers_it_ignores_and_hits_the_hero()
+    {
+        ObjectDestructiveProperty shooter = null;
+        AIBullet shot = null;
+        Host.Build(() =>
+        {
+            BuildMatch();
+            var robot = Make("Robot");
+            robot.layer = 9;
+            robot.transform.position = new Vector3(6, 1, 0);
+            robot.AddComponent<CapsuleCollider>();
+            shooter = Add<ObjectDestructiveProperty>(robot);
+            var bullet = Asset("Bullet");
+            bullet.AddComponent<SphereCollider>().isTrigger = true;
+            bullet.AddComponent<Rigidbody>().isKinematic = true;
+            shot = Add<AIBullet>(bullet);
+            Set(shot, "Speed", 0.5f);
+            Set(shot, "IgnoreLayer", (LayerMask)(1 << 9));
+        });
+        shot = UnityEngine.Object.Instantiate(shot, shooter.transform.position, Quaternion.identity);
+        shot.targetPos = hero.transform.position;
+        Host.RunSeconds(1);
+        Assert.Equal(100, shooter.Health);
+        Assert.Equal(90, hero.Health);
+        Assert.Empty(errors);
+    }
 }
