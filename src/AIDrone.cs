@@ -177,12 +177,12 @@ public class AIDrone : MonoBehaviour
 
     private void Shoot()
     {
-        if (FlightSound)
+        if (ShootShound)
         {
             // The shared AudioSource pitch stays at the new value, so the flight loop plays at
             // that pitch too.
             Audio.pitch = SoundPitch.GetPitch();
-            Audio.PlayOneShot(FlightSound);
+            Audio.PlayOneShot(ShootShound);
         }
 
         for (int i = 0; i < ShootPoint.Length; i++)

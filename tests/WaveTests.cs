@@ -422,4 +422,25 @@ public class WaveTests : World
         Assert.Equal(90, hero.Health);
         Assert.Empty(errors);
     }
+
+    [Fact]
+    public void AIDrone_plays_its_shoot_sound_when_it_fires()
+    {
+        AIDrone drone = null;
+        Host.Build(() =>
+        {
+            BuildMatch();
+            drone = Add<AIDrone>(Make("Drone"));
+            drone.transform.position = new Vector3(3, 1, 0);
+            drone.FtEffect = Make("Rotor", drone.transform).transform;
+            drone.ShootPoint = new[] { drone.FtEffect };
+            drone.Flash = Asset("Flash");
+            drone.bullet = Add<DroneBullet>(Asset("DroneBullet"));
+            drone.FlightSound = new AudioClip();
+            drone.ShootShound = new AudioClip();
+        });
+        Host.RunSeconds(0.5f);
+        Assert.Same(drone.ShootShound, drone.GetComponent<AudioSource>().lastPlayed);
+        Assert.Empty(errors);
+    }
 }
