@@ -256,7 +256,7 @@ public class WaveTests : World
             waves.AdvancedOptions.SpawnEffect = Asset("SpawnSmoke");
             waves.AdvancedOptions.SpawnPoints = new[] { Point("Spawn", new Vector3(30, 0, 0)) };
             GameObject[] kinds = { Asset("Crawler"), Asset("Runner") };
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < 10; i++)
             {
                 var creator = Add<AdvanceEnemiesCreator>(waves.gameObject);
                 creator.MinWave = 1;
