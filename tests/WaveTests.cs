@@ -1,0 +1,446 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// Match scene, the enemies' side: waves (J23), bosses (J25), the president's SWAT (J26).
+public class WaveTests : World
+{
+    readonly List<string> errors = new List<string>();
+    Transform assets;   // inactive holder: its children stand for prefab assets
+    PlayerIsometric hero;
+    GameAction actions;
+
+    public WaveTests()
+    {
+        Host.Logged += OnLog;
+        UnityEngine.Random.InitState(3);
+        Pause.sceneIndex = 0;
+        SelectMapMenu.CurrentMap = 0;
+        MapsData.MapsD = new[] { new MapsInfo(0, 0, 0, 0), new MapsInfo(0, 0, 0, 0), new MapsInfo(0, 0, 0, 0) };
+    }
+    void OnLog(LogType type, string text) { if (type == LogType.Exception || type == LogType.Error) errors.Add(text); }
+    public override void Dispose()
+    {
+        Host.Logged -= OnLog;
+        // Ends the scene as a scene change would, so OnDestroy drops the handlers of static events.
+        foreach (GameObject go in Host.Objects.Where(g => g.transform.parent == null)) UnityEngine.Object.DestroyImmediate(go);
+        base.Dispose();
+    }
+
+    GameObject Asset(string name)
+    {
+        if (assets == null) { assets = Make("Assets").transform; assets.gameObject.SetActive(false); }
+        return Make(name, assets);
+    }
+    // Adds a component with what Unity's serializer gives the fields the scene leaves unset:
+    // "" for strings, empty arrays, fresh [Serializable] classes.
+    static T Add<T>(GameObject go) where T : Component { T c = go.AddComponent<T>(); Defaults(c); return c; }
+    static void Defaults(object o)
+    {
+        for (Type t = o.GetType(); t != null && t.Assembly != typeof(GameObject).Assembly; t = t.BaseType)
+            foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            {
+                if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsNotSerialized || f.GetValue(o) != null) continue;
+                Type ft = f.FieldType;
+                if (ft == typeof(string)) f.SetValue(o, "");
+                else if (ft.IsArray) f.SetValue(o, Array.CreateInstance(ft.GetElementType(), 0));
+                else if (ft.IsClass && ft.IsSerializable && !typeof(UnityEngine.Object).IsAssignableFrom(ft) && !typeof(Delegate).IsAssignableFrom(ft))
+                { object v = Activator.CreateInstance(ft, true); Defaults(v); f.SetValue(o, v); }
+            }
+    }
+    static T Ui<T>(string name, Transform parent = null) where T : Component { return Add<T>(Make(name, parent)); }
+    static Transform Point(string name, Vector3 at, Transform parent = null) { var t = Make(name, parent).transform; t.position = at; return t; }
+
+    // The hero on the ground, the game manager with its HUD, and the action notices.
+    void BuildMatch()
+    {
+        var ground = Make("Ground").AddComponent<BoxCollider>();
+        ground.size = new Vector3(400, 1, 400);
+        ground.transform.position = new Vector3(0, -0.5f, 0);
+        var h = Make("Hero"); h.tag = "Player"; h.transform.position = new Vector3(0, 1, 0);
+        h.AddComponent<CapsuleCollider>();
+        hero = Add<PlayerIsometric>(h);
+
+        var gmi = Ui<GameManagerIsometric>("GameManager");
+        gmi.Player = hero;
+        gmi.ScrollHealth = Ui<Scrollbar>("HealthBar");
+        gmi.TextHealth = Ui<Text>("HealthText");
+        var action = Ui<Text>("ActionText");
+        var show = Add<ShowAction>(action.gameObject);
+        show.TextAction = action;
+        show.Renderers = new[] { action.canvasRenderer };
+        actions = Add<GameAction>(gmi.gameObject);
+        actions.SAction = show;
+
+        var notice = Add<ShowUI>(Asset("Notice"));
+        notice.transform = notice.gameObject.AddComponent<RectTransform>();
+        notice.image = Ui<Image>("Icon", notice.gameObject.transform);
+        notice.text = Ui<Text>("Message", notice.gameObject.transform);
+        var aga = Add<AdvancedGameAction>(gmi.gameObject);
+        aga.Parent = Ui<RectTransform>("Notices");
+        aga.textPrefab = notice;
+    }
+
+    GameObject Zombie(string name, int health)
+    {
+        var z = Asset(name);
+        z.AddComponent<CapsuleCollider>();
+        var ai = Add<AIZombie>(z);
+        ai.Anim = z.AddComponent<Animator>();
+        ai.Health = health;
+        return z;
+    }
+
+    AIZombieBoss ZombieBoss(int minions)
+    {
+        var b = Asset("ZombieBoss");
+        b.AddComponent<CapsuleCollider>();
+        var boss = Add<AIZombieBoss>(b);
+        boss.Anim = b.AddComponent<Animator>();
+        var m = Asset("Minion");
+        m.AddComponent<CapsuleCollider>();
+        var minion = Add<Minion>(m);
+        minion.Anim = m.AddComponent<Animator>();
+        var attack = boss.AttackSettings;
+        attack.EarthPrefab = Asset("EarthCrack");
+        attack.EPrefabPoint = attack.ShoutPoint = b.transform;
+        attack.EarthDamage = 15;
+        attack.ShoutPref = Asset("Shout");
+        attack.MinionsPrefab = minion;
+        attack.MinionsCount = minions;
+        attack.SpawnPoints = new[] { Point("MinionSpawn", new Vector3(2, 0, 0), b.transform) };
+        b.AddComponent<BossID>();
+        return boss;
+    }
+
+    static GameObject[] Alive(string prefabName) { return Host.Objects.Where(g => g.name == prefabName + "(Clone)" && g.activeInHierarchy).ToArray(); }
+    static void Kill(IEnumerable<GameObject> enemies) { foreach (var e in enemies) e.BroadcastMessage("ApplyDamage", 1000); }
+
+    [Fact]
+    public void J23_waves_spawn_end_count_down_bring_the_boss_wave_and_save_the_best_wave()
+    {
+        Text waveLabel = null, countdown = null, kills = null;
+        AudioClip incoming = new AudioClip(), outgoing = new AudioClip();
+        WaveSystem waves = null;
+        Host.Build(() =>
+        {
+            BuildMatch();
+            var zombie = Zombie("Zombie", 100);
+            Add<WaveEnemy>(zombie);
+            Add<ImproveZombiePerWave>(zombie);
+            Add<AIZombieLimitations>(zombie);
+            var boss = ZombieBoss(3).gameObject;
+            Add<WaveEnemy>(boss).IsBoss = true;
+
+            waves = Ui<WaveSystem>("WaveSystem");
+            waves.CurrentWaveCount = 1;
+            waves.EnemiesPrefab = new[] { zombie };
+            waves.SpecialEnemiesPrefab = boss;
+            waves.StartRequireEnemies = 3;
+            waves.RequireIncrementPerWave = 2;
+            waves.SpecialNumber = 3;
+            waves.TimeBetweenWaves = 3;
+            waves.AdvancedOptions.SpawnEffect = Asset("SpawnSmoke");
+            waves.AdvancedOptions.SpawnPoints = new[] { Point("SpawnA", new Vector3(20, 0, 0)), Point("SpawnB", new Vector3(-20, 0, 0)) };
+            var ui = Add<WaveSystemUI>(waves.gameObject);
+            ui.TextCountWaves = waveLabel = Ui<Text>("WaveLabel");
+            ui.TextRegresiveCount = countdown = Ui<Text>("Countdown");
+            ui.RegresivePanel = Ui<DynamicPanel>("CountdownPanel");
+            ui.TextEnemiesKill = new[] { kills = Ui<Text>("Kills") };
+            var sounds = Add<BossSoundManager>(waves.gameObject);
+            sounds.IncomingSounds = new[] { incoming };
+            sounds.OutcomingSounds = new[] { outgoing };
+        });
+        var action = GameObject.Find("ActionText").GetComponent<Text>();
+        var audio = waves.GetComponent<AudioSource>();
+
+        Host.RunSeconds(1);
+        Assert.Equal("Wave 1", waveLabel.text);
+        var first = Alive("Zombie");
+        Assert.Equal(3, first.Length);
+        Assert.All(first, z => Assert.Equal(20, Mathf.Abs(z.transform.position.x), 1));
+        Assert.Equal(1, BestWaveData.GetBestWave(0));
+
+        Host.RunSeconds(1.5f);   // they rise, then take their death
+        Kill(first);
+        Host.RunSeconds(0.5f);
+        Assert.Equal("Wave Completed", action.text);
+        Assert.Equal("3", kills.text);
+        Assert.True(GameObject.Find("CountdownPanel").GetComponent<DynamicPanel>().IsOpen);
+        Assert.True(Host.RunUntil(() => countdown.text == "0 : 01", 3));
+        Assert.True(Host.RunUntil(() => waveLabel.text == "Wave 2", 3));
+        Assert.Equal("Starting Wave 2", action.text);
+        Host.RunSeconds(2);
+        var second = Alive("Zombie");
+        Assert.Equal(5, second.Length);
+        Assert.Equal(105, second[0].GetComponent<AIZombie>().Health);   // ImproveZombiePerWave
+
+        Kill(second);
+        Assert.True(Host.RunUntil(() => waveLabel.text == "Wave 3", 6));
+        Assert.Contains(Host.Objects, g => g.GetComponent<ShowUI>() && g.GetComponent<ShowUI>().text.text == "BOSS COMING!!");
+        Host.RunSeconds(1);
+        Assert.Empty(Alive("Zombie"));
+        Assert.Single(Alive("ZombieBoss"));
+        Assert.Same(incoming, audio.lastPlayed);
+        Kill(Alive("ZombieBoss"));
+        Host.RunSeconds(0.5f);
+        Assert.Equal("Wave Completed", action.text);
+        Assert.Equal(1, waves.TotalBossKill);
+        Assert.Same(outgoing, audio.lastPlayed);
+        Assert.Equal(3, BestWaveData.GetBestWave(0));
+        Assert.Empty(errors);
+    }
+
+    [Fact]
+    public void Map_totals_count_each_kill_once_when_a_star_and_the_death_both_save()
+    {
+        StarSystem.StarCounts = new int[3];
+        WaveSystem waves = null;
+        Host.Build(() =>
+        {
+            BuildMatch();
+            Make("Camera").AddComponent<Camera>().tag = "MainCamera";
+            var popup = Ui<DynamicText>("Popup", Asset("Popups").transform);
+            popup.Text = Add<Text>(popup.gameObject);
+            popup.rigidbody = popup.gameObject.AddComponent<Rigidbody2D>();
+            actions.DynamicObject = popup;
+            actions.Forces = new[] { new Vector2(0, 50) };
+            waves = Ui<WaveSystem>("WaveSystem");
+            waves.CurrentWaveCount = 1;
+            waves.SpecialNumber = 1;
+            waves.SpecialEnemiesPrefab = ZombieBoss(0).gameObject;
+            Add<WaveEnemy>(waves.SpecialEnemiesPrefab).IsBoss = true;
+            waves.AdvancedOptions.SpawnEffect = Asset("SpawnSmoke");
+            waves.AdvancedOptions.SpawnPoints = new[] { Point("Spawn", new Vector3(30, 0, 0)) };
+            var ui = Add<WaveSystemUI>(waves.gameObject);
+            ui.TextCountWaves = Ui<Text>("WaveLabel");
+            ui.TextRegresiveCount = Ui<Text>("Countdown");
+            ui.RegresivePanel = Ui<DynamicPanel>("CountdownPanel");
+        });
+        Host.RunSeconds(0.5f);
+        Kill(Alive("ZombieBoss"));
+        Host.RunSeconds(0.5f);
+        Assert.Equal(1, waves.TotalBossKill);
+
+        Host.Build(() =>
+        {
+            var star = Make("Star");
+            star.transform.position = hero.transform.position;
+            star.AddComponent<SphereCollider>().isTrigger = true;
+            Add<Star>(star).DestructionEffect = Asset("Sparkle");
+            Add<AddStar>(star);
+        });
+        Host.RunSeconds(0.5f);
+        Assert.Equal(1, MapsData.GetData(DataType.StarsCount, 0));
+        hero.ApplyDamage(1000);
+        Host.RunSeconds(0.5f);
+        Assert.True(hero.Dead);
+
+        Assert.Equal(1, MapsData.GetData(DataType.DefeatedBoss, 0));
+        Assert.Empty(errors);
+    }
+
+    [Fact]
+    public void AdvanceEnemiesCreator_in_RandomIndex_mode_picks_its_prefab_at_random()
+    {
+        Host.Build(() =>
+        {
+            BuildMatch();
+            var waves = Ui<WaveSystem>("WaveSystem");
+            waves.CurrentWaveCount = 1;
+            waves.EnemiesPrefab = new[] { Zombie("Zombie", 100) };
+            waves.AdvancedOptions.SpawnEffect = Asset("SpawnSmoke");
+            waves.AdvancedOptions.SpawnPoints = new[] { Point("Spawn", new Vector3(30, 0, 0)) };
+            GameObject[] kinds = { Asset("Crawler"), Asset("Runner") };
+            for (int i = 0; i < 10; i++)
+            {
+                var creator = Add<AdvanceEnemiesCreator>(waves.gameObject);
+                creator.MinWave = 1;
+                creator.StartQuantity = 1;
+                creator.Mode = AdvanceEnemiesCreator.IndexMode.RandomIndex;
+                creator.Prefabs = kinds;
+                creator.InstancePoints = waves.AdvancedOptions.SpawnPoints;
+            }
+        });
+        Host.RunSeconds(0.5f);
+        Assert.NotEmpty(Alive("Crawler"));
+        Assert.NotEmpty(Alive("Runner"));
+        Assert.Empty(errors);
+    }
+
+    [Fact]
+    public void J25_zombie_boss_attacks_by_health_band_sends_minions_at_the_hero_and_raises_DieEvent()
+    {
+        AIZombieBoss boss = null;
+        Host.Build(() =>
+        {
+            BuildMatch();
+            var asset = ZombieBoss(3);
+            asset.SpecialAttackPb = 100;
+            asset.caseRate = 1;
+            boss = UnityEngine.Object.Instantiate(asset, new Vector3(12, 0, 0), Quaternion.identity);
+        });
+        var died = new List<string>();
+        EventHandler<BossID.EventInfo> onDie = (sender, info) => died.Add(info.Name);
+        BossID.DieEvent += onDie;
+        try
+        {
+            Host.RunSeconds(4);   // full health: earth slams only
+            Assert.NotEmpty(Alive("EarthCrack"));
+            Assert.True(hero.Health <= 85);
+            Assert.Empty(Alive("Minion"));
+
+            boss.SendMessage("ApplyDamage", 500);   // half health: the shout calls minions
+            Assert.True(Host.RunUntil(() => Alive("Minion").Length == 3, 30));
+            Assert.NotEmpty(Alive("Shout"));
+            var minion = Alive("Minion")[0].transform;
+            float start = Vector3.Distance(minion.position, hero.transform.position);
+            Host.RunSeconds(2);
+            Assert.True(Vector3.Distance(minion.position, hero.transform.position) < start - 2);
+            Assert.Empty(died);
+
+            boss.SendMessage("ApplyDamage", 1000);
+            Host.RunSeconds(0.5f);
+            Assert.Equal(new[] { "ZombieBoss(Clone)" }, died);
+            Assert.All(Alive("Minion"), m => Assert.Equal(0, m.GetComponent<Minion>().Health));
+        }
+        finally { BossID.DieEvent -= onDie; }
+        Assert.Empty(errors);
+    }
+
+    [Fact]
+    public void ZombieBoss2_ground_slam_damages_the_hero_in_range()
+    {
+        Host.Build(() =>
+        {
+            BuildMatch();
+            var b = Make("ZombieBoss2");
+            b.transform.position = new Vector3(2, 1, 0);
+            b.AddComponent<CapsuleCollider>();
+            var boss = Add<AIZombieBoss2_0>(b);
+            Set(boss, "Anim", b.AddComponent<Animator>());
+            Set(boss, "ShoutPB", 1);
+            Set(boss, "GroundAttackPB", 100);
+        });
+        Host.RunSeconds(1.5f);
+        Assert.Equal(100 - 30 / 2, hero.Health);
+        Assert.Empty(errors);
+    }
+
+    AISwatCar SwatCar()
+    {
+        var bullet = Asset("SBullet");
+        bullet.AddComponent<SphereCollider>().radius = 0.2f;
+        bullet.GetComponent<SphereCollider>().isTrigger = true;
+        bullet.AddComponent<Rigidbody>().isKinematic = true;
+        Add<SBullet>(bullet);
+        bullet.GetComponent<DestroyEvents>().destroyTime = 0;
+        var car = Asset("SwatCar");
+        car.AddComponent<Rigidbody>().isKinematic = true;
+        var ai = Add<AISwatCar>(car);
+        ai.Swats = new AISwat[2];
+        for (int i = 0; i < 2; i++)
+        {
+            var swat = Add<AISwat>(Make("Swat", car.transform));
+            swat.transform.localPosition = new Vector3(i * 2 - 1, 0, 0);
+            swat.Anim = swat.gameObject.AddComponent<Animator>();
+            swat.AttackDistance = 0.5f;
+            swat.ShootDistance = 20;
+            swat.BreakShootPb = false;
+            swat.Weapon = Ui<AISWeapon>("Rifle", swat.transform);
+            swat.Weapon.ShootPoint = swat.Weapon.FlashPoint = Point("Muzzle", Vector3.zero, swat.Weapon.transform);
+            swat.Weapon.ShootPoint.localPosition = new Vector3(0, 1, 1);
+            swat.Weapon.BulletPref = bullet.GetComponent<SBullet>();
+            swat.Weapon.Flash = Asset("Flash");
+            ai.Swats[i] = swat;
+        }
+        return ai;
+    }
+
+    static AISwat[] Troopers() { return UnityEngine.Object.FindObjectsOfType<AISwat>(); }
+
+    [Fact]
+    public void J26_president_calls_swat_cars_once_and_their_troopers_deploy_and_shoot_the_hero()
+    {
+        Host.Build(() =>
+        {
+            BuildMatch();
+            var president = Add<AIPresident>(Make("President"));
+            president.transform.position = new Vector3(20, 0, 0);
+            president.Anim = president.gameObject.AddComponent<Animator>();
+            president.SpeakerPB = 100;
+            president.ChangePosPB = 1;
+            Point("Stage", new Vector3(20, 0, 8), Point("PresidentPoints", new Vector3(20, 0, 8)));
+            var manager = Ui<SwatCarManager>("SwatCarManager");
+            manager.CarPrefab = SwatCar();
+            manager.CreationPoints = new[] { Point("Gate", new Vector3(40, 0, 10)) };
+            manager.Points = new[] { Point("DropA", new Vector3(8, 0, 10)), Point("DropB", new Vector3(-8, 0, 10)) };
+        });
+        Assert.True(Host.RunUntil(() => Alive("SwatCar").Length > 0, 8));
+        Assert.Equal(2, Alive("SwatCar").Length);
+        Assert.Equal(4, Troopers().Count(s => s.transform.parent != null));
+
+        Assert.True(Host.RunUntil(() => Alive("SwatCar").All(c => Mathf.Abs(c.transform.position.x) == 8), 8));
+        Host.Frame();
+        Assert.Equal(4, Troopers().Count(s => s.transform.parent == null));
+
+        Assert.True(Host.RunUntil(() => hero.Health < 100, 10));
+        Assert.Equal(0, hero.Health % 10);   // SBullet damage, 10 a hit
+        Host.RunSeconds(3);
+        Assert.Equal(2, Alive("SwatCar").Length);
+        Assert.Empty(errors);
+    }
+
+    [Fact]
+    public void AIBullet_passes_the_layers_it_ignores_and_hits_the_hero()
+    {
+        ObjectDestructiveProperty shooter = null;
+        AIBullet shot = null;
+        Host.Build(() =>
+        {
+            BuildMatch();
+            var robot = Make("Robot");
+            robot.layer = 9;
+            robot.transform.position = new Vector3(6, 1, 0);
+            robot.AddComponent<CapsuleCollider>();
+            shooter = Add<ObjectDestructiveProperty>(robot);
+            var bullet = Asset("Bullet");
+            bullet.AddComponent<SphereCollider>().isTrigger = true;
+            bullet.AddComponent<Rigidbody>().isKinematic = true;
+            shot = Add<AIBullet>(bullet);
+            Set(shot, "Speed", 0.5f);
+            Set(shot, "IgnoreLayer", (LayerMask)(1 << 9));
+        });
+        shot = UnityEngine.Object.Instantiate(shot, shooter.transform.position, Quaternion.identity);
+        shot.targetPos = hero.transform.position;
+        Host.RunSeconds(1);
+        Assert.Equal(100, shooter.Health);
+        Assert.Equal(90, hero.Health);
+        Assert.Empty(errors);
+    }
+
+    [Fact]
+    public void AIDrone_plays_its_shoot_sound_when_it_fires()
+    {
+        AIDrone drone = null;
+        Host.Build(() =>
+        {
+            BuildMatch();
+            drone = Add<AIDrone>(Make("Drone"));
+            drone.transform.position = new Vector3(3, 1, 0);
+            drone.FtEffect = Make("Rotor", drone.transform).transform;
+            drone.ShootPoint = new[] { drone.FtEffect };
+            drone.Flash = Asset("Flash");
+            drone.bullet = Add<DroneBullet>(Asset("DroneBullet"));
+            drone.FlightSound = new AudioClip();
+            drone.ShootShound = new AudioClip();
+        });
+        Host.RunSeconds(0.5f);
+        Assert.Same(drone.ShootShound, drone.GetComponent<AudioSource>().lastPlayed);
+        Assert.Empty(errors);
+    }
+}
