@@ -75,8 +75,33 @@ namespace UnityEngine
         {
             if (--building > 0) return;
             var list = deferred.ToList(); deferred.Clear();
+            foreach (Component c in list) if (c.GetType().Assembly != engineAssembly) FillSerialized(c, 0);
             foreach (Component c in list) Wake(c);
         }
+        // Like Unity's serializer for scene objects and clones: a serialized field left null reads as
+        // "", an empty array or list, or a new instance of its [Serializable] class.
+        static void FillSerialized(object target, int depth)
+        {
+            if (depth > 7) return;
+            foreach (FieldInfo f in Fields(target.GetType(), false))
+            {
+                Type t = f.FieldType;
+                object v = f.GetValue(target);
+                if (v == null)
+                {
+                    if (t == typeof(string)) v = "";
+                    else if (t.IsArray && t.GetArrayRank() == 1) v = Array.CreateInstance(t.GetElementType(), 0);
+                    else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) v = Activator.CreateInstance(t);
+                    else if (Plain(t) && t.GetConstructor(Type.EmptyTypes) != null) v = Activator.CreateInstance(t);
+                    else continue;
+                    f.SetValue(target, v);
+                }
+                if (Plain(t)) FillSerialized(v, depth + 1);
+                else if (v is Array a && Plain(t.GetElementType()))
+                    foreach (object e in a) if (e != null) FillSerialized(e, depth + 1);
+            }
+        }
+        static bool Plain(Type t) { return t.IsClass && !t.IsAbstract && t.IsSerializable && !typeof(Object).IsAssignableFrom(t) && t != typeof(string) && !t.IsArray && !t.IsGenericType; }
 
         internal static void Activate(GameObject go)
         {
