@@ -81,11 +81,21 @@ public class DynamicPanel : MonoBehaviour
             // MoveSpeed 30 at 1/60 s gives 37.5 units per frame.
             mainRect.anchoredPosition = Vector2.MoveTowards(mainRect.anchoredPosition,Pos,MoveSpeed * Time.deltaTime * 75);
             mainRect.sizeDelta = Vector2.MoveTowards(mainRect.sizeDelta,Size,MoveSpeed * Time.deltaTime * 75);
+
+            if (ShowGraphicOpen)
+            {
+                SetImages(1f, SmoothAlpha, true);
+            }
         }
         else
         {
             mainRect.anchoredPosition = Vector2.MoveTowards(mainRect.anchoredPosition, StartPos, MoveSpeed * Time.deltaTime * 75);
             mainRect.sizeDelta = Vector2.MoveTowards(mainRect.sizeDelta, StartSize, MoveSpeed * Time.deltaTime * 75); 
+
+            if (HideGraphicClose)
+            {
+                SetImages(0f, SmoothAlpha, false);
+            }
         }
     }
 

@@ -10,11 +10,12 @@ public class SetGraphics : MonoBehaviour
     public CustomDropDown DropShadow;
     public CustomDropDown DropTexture;
 
-    void Start()
+    // Awake, so the handlers are in place when the dropdowns raise their saved index from Start.
+    void Awake()
     {
-        // Only the texture dropdown gets a handler here; its index is passed straight to
-        // SetTextureQuality.
+        // Each index is passed straight to SetTextureQuality or SetShadows.
         DropTexture.OnValueChange += TextureChanged;
+        DropShadow.OnValueChange += ShadowChanged;
     }
     
     void Update()
@@ -25,5 +26,10 @@ public class SetGraphics : MonoBehaviour
     void TextureChanged(int index)
     {
         SGS.SetTextureQuality(index);
+    }
+
+    void ShadowChanged(int index)
+    {
+        SGS.SetShadows(index);
     }
 }

@@ -21,6 +21,7 @@ namespace UnityEngine
             Input.Reset();
             Time.fixedDelta = 0.02f;
             Handheld.vibrations = 0;
+            Screen.w = 1280; Screen.h = 720; QualitySettings.level = 2;
             Application.quitRequested = false;
             UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.Reset();
             Advertisements.Advertisement.Reset();
