@@ -19,11 +19,34 @@ public class CaptureScreen : MonoBehaviour
         return string.Format("{0}/screenshots/screen_{1}_{2}_{3}.png",
                              Application.dataPath,
                              Width, Height,
-                             System.DateTime.Now.ToString());
+                             System.DateTime.Now.ToString("yyyy-MM-dd_HH-mm-ss"));
     }
 
     public void TakeHitResShot()
     {
         tekHitResShot = true;
+    }
+
+    // Renders this camera at ResWidth x ResHeight and saves it as a PNG once a shot was asked for.
+    void LateUpdate()
+    {
+        if (tekHitResShot)
+        {
+            Camera cam = GetComponent<Camera>();
+            RenderTexture rt = new RenderTexture(ResWidth, ResHeight, 24);
+            cam.targetTexture = rt;
+            Texture2D screenShot = new Texture2D(ResWidth, ResHeight, TextureFormat.RGB24, false);
+            cam.Render();
+            RenderTexture.active = rt;
+            screenShot.ReadPixels(new Rect(0, 0, ResWidth, ResHeight), 0, 0);
+            cam.targetTexture = null;
+            RenderTexture.active = null;
+            Destroy(rt);
+
+            string fileName = ScreenShotName(ResWidth, ResHeight);
+            System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(fileName));
+            System.IO.File.WriteAllBytes(fileName, screenShot.EncodeToPNG());
+            tekHitResShot = false;
+        }
     }
 }

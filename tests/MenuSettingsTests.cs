@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -260,6 +262,45 @@ public class MenuSettingsTests : World
         Assert.Equal("A", atRandom[0]);
         Assert.DoesNotContain("A", atRandom.Skip(1)); // the start clip, index 0, is excluded by default
     }
+
+    [Fact]
+    public void J38_a_hi_res_shot_writes_a_png_of_the_asked_size_at_the_ScreenShotName_path()
+    {
+        Host.Build(() =>
+        {
+            var camera = Make("Main Camera");
+            camera.tag = "MainCamera";
+            camera.AddComponent<Camera>();
+            var capture = camera.AddComponent<CaptureScreen>();
+            capture.ResWidth = 640;
+            capture.ResHeight = 480;
+            Button("ScreenshotButton").onClick.AddListener(capture.TakeHitResShot);
+        });
+        string folder = Application.dataPath + "/screenshots";
+        if (Directory.Exists(folder)) Directory.Delete(folder, true);
+        try
+        {
+            Host.Click("ScreenshotButton");
+            string before = CaptureScreen.ScreenShotName(640, 480);
+            Host.Frame();
+            string after = CaptureScreen.ScreenShotName(640, 480);
+            string file = Assert.Single(Directory.GetFiles(folder, "*", SearchOption.AllDirectories));
+            Assert.Contains(file.Replace('\\', '/'), new[] { before, after });
+            Assert.Matches(@"^screen_640_480_[^:]+\.png$", Path.GetFileName(file)); // a plain file name in screenshots/, valid on every platform
+
+            byte[] png = File.ReadAllBytes(file);
+            Assert.Equal(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 }, png.Take(8));
+            Assert.Equal("IHDR", System.Text.Encoding.ASCII.GetString(png, 12, 4));
+            Assert.Equal((640, 480), (BigEndian(png, 16), BigEndian(png, 20)));
+            int idat = BigEndian(png, 33);
+            var pixels = new MemoryStream();
+            new ZLibStream(new MemoryStream(png, 41, idat), CompressionMode.Decompress).CopyTo(pixels);
+            Assert.Equal(480 * (1 + 640 * 3), pixels.Length);
+        }
+        finally { if (Directory.Exists(folder)) Directory.Delete(folder, true); }
+    }
+
+    static int BigEndian(byte[] b, int at) { return b[at] << 24 | b[at + 1] << 16 | b[at + 2] << 8 | b[at + 3]; }
 
     [Fact]
     public void DynamicPanel_fades_in_its_graphics_when_open_and_hides_them_when_closed()

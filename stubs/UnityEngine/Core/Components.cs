@@ -7,9 +7,14 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
     public class Texture : Object { public int width { get; set; } public int height { get; set; } }
+    public enum TextureFormat { RGB24 = 3, RGBA32 = 4 }
     public class Texture2D : Texture
     {
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
+        public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
+        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain) { this.width = width; this.height = height; format = textureFormat; }
+        public TextureFormat format { get; private set; }
+        // Nothing is drawn, so the pixels read from the active render target stay blank.
+        public void ReadPixels(Rect source, int destX, int destY) { }
     }
     public class Sprite : Object
     {
