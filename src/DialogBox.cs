@@ -104,7 +104,8 @@ public class DialogBox : MonoBehaviour
 
 	#region Start
 
-	private void Start()
+	// Awake, so a Write from TutorialManager.Start on the first frame is not cleared after it began.
+	private void Awake()
 	{
 		ClearText();
 		SetImage();

@@ -103,9 +103,10 @@ public class DialogSide : MonoBehaviour
 
 	#region Start
 
-	private void Start()
+	private void Awake()
 	{
-		// Never unsubscribed, so a destroyed instance stays on the static event.
+		// Awake, so the first event, fired from TutorialManager.Start, is not missed. Never
+		// unsubscribed, so a destroyed instance stays on the static event.
 		TutorialManager.OnMissionAndTaskChange += MissionAndTaskChange;
 	}
 

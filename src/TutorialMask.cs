@@ -17,7 +17,8 @@ public class TutorialMask : MonoBehaviour {
 
     public float moveSpeed { get { return MoveSpeed; } }
 
-    private void Start() {
+    // Awake, as TArrow does, so the first event, fired from TutorialManager.Start, is not missed.
+    private void Awake() {
         TutorialManager.OnMissionAndTaskChange += MissionAndTaskChange;
     }
 

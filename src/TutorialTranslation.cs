@@ -15,8 +15,8 @@ public class TutorialTranslation : MonoBehaviour
     void Start()
     {
         TManager = TutorialManager.tManager;
-        // Subscribes in Start; an event the manager raised before this runs is missed, so
-        // SetFirsLanguage exists to set the opening line directly.
+        // Subscribes in Start; the opening line may already be written when the language arrives,
+        // so LanguageUpdate sets it directly through SetFirsLanguage.
         TranslationManager.OnLanguageUpdate += LanguageUpdate;
     }
 
@@ -33,6 +33,11 @@ public class TutorialTranslation : MonoBehaviour
             case Language.Chinese:
                 SetChineseLanguage();
                 break;
+        }
+
+        if (TutorialManager.currentMission == 0)
+        {
+            SetFirsLanguage();
         }
     }
 

@@ -172,7 +172,8 @@ public class WaypointsPenguin : MonoBehaviour {
 
     /// <summary>
     /// Order matters: the switch action, capsule and switch start first, and the item is sent only
-    /// TimeToSendSoul seconds later; EndSwicht is set last.
+    /// TimeToSendSoul seconds later; EndSwicht is set last, and control then passes to the player
+    /// of the opened capsule, with its joystick panel.
     /// </summary>
     IEnumerator WaitToSetSwicht()
     {
@@ -184,6 +185,9 @@ public class WaypointsPenguin : MonoBehaviour {
         SoulBoxObject.ActiveSwicht(SIndex);
         EndSwicht = true;
         SetSwichtC = false;
+        PlayerControl = true;
+        Capsules[SIndex].Player.Active = true;
+        PanelJoystick.SetActive(true);
     }
 
     void OnDrawGizmos()
