@@ -130,7 +130,7 @@ namespace UnityEngine
         public static bool pause { get; set; }
     }
 
-    public class AudioSource : Behaviour
+    public class AudioSource : Behaviour, IEngineCallbacks
     {
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
@@ -151,9 +151,10 @@ namespace UnityEngine
         public void Stop() { isPlaying = false; }
         public void Pause() { isPlaying = false; }
         public void UnPause() { if (clip != null) isPlaying = true; }
-        void Update()
+        void IEngineCallbacks.EngineMessage(string message)
         {
-            if (!isPlaying || clip == null) return;
+            if (message == "OnEnable" && playOnAwake && clip != null) Play();
+            if (message != "Update" || !isPlaying || clip == null) return;
             time += Time.deltaTime * Mathf.Abs(pitch);
             if (time >= clip.length) { if (loop) time -= clip.length; else { isPlaying = false; time = 0; } }
         }
