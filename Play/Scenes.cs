@@ -14,9 +14,13 @@ static class Scenes
     }
     static T Set<T>(T target, string field, object value) { return Host.SetField(target, field, value); }
 
+    static Text Label(string name, Transform parent) { return Make(name, parent).AddComponent<Text>(); }
+    static Button Button(string name, Transform parent) { return Make(name, parent).AddComponent<Button>(); }
+
     public static void Register()
     {
         Host.RegisterScene("Preloader", Preloader);
+        Host.RegisterScene("Cementery", Cementery);
     }
 
     // The splash: an intro panel, a fade, then the loader panel while "Guard" loads.
@@ -34,5 +38,151 @@ static class Scenes
         Set(preloader, "LoaderPanel", loader);
         Set(preloader, "ImageLoader", Make("LoaderBar", loader.transform).AddComponent<Image>());
         Set(preloader, "TextLoaderProgress", Make("LoaderPercent", loader.transform).AddComponent<Text>());
+    }
+
+    // The first map: the hero with a rifle, the HUD, waves of zombies that drop coins, and pause.
+    static void Cementery()
+    {
+        var ground = Make("Ground").AddComponent<BoxCollider>();
+        ground.size = new Vector3(100, 1, 100);
+        ground.transform.position = new Vector3(0, -0.5f, 0);
+        var cam = Make("Camera");
+        cam.tag = "MainCamera";
+        cam.AddComponent<Camera>();
+        cam.transform.rotation = Quaternion.Euler(60, 0, 0);
+        var canvas = Make("Canvas").transform;
+        canvas.gameObject.AddComponent<Canvas>();
+
+        var heroGo = Make("Hero");
+        heroGo.tag = "Player";
+        heroGo.transform.position = new Vector3(0, 1, 0);
+        heroGo.AddComponent<CapsuleCollider>();
+        var hero = heroGo.AddComponent<PlayerIsometric>();
+        heroGo.GetComponent<Rigidbody>().freezeRotation = true;
+        Set(heroGo.AddComponent<PlayerIAnimations>(), "Anim", heroGo.AddComponent<Animator>());
+        var bullet = Host.Prefab("Bullet");
+        bullet.tag = "Ignored";
+        bullet.AddComponent<SphereCollider>().isTrigger = true;
+        bullet.GetComponent<SphereCollider>().radius = 0.1f;
+        bullet.AddComponent<Rigidbody>().isKinematic = true;
+        bullet.AddComponent<SelfDestroy>().DestroyTime = 1;
+        var rifle = Make("Rifle", heroGo.transform).AddComponent<Weapon>();
+        rifle.CloneBullet = bullet.AddComponent<Bullet>();
+        rifle.ShootPoint = Make("ShootPoint", rifle.transform).transform;
+        rifle.ShootPoint.localPosition = new Vector3(0, 0, 0.8f);
+        var weapons = heroGo.AddComponent<ChangeOfWeapons>();
+        weapons.Weapons = new[] { rifle };
+        var shoot = heroGo.AddComponent<ShootWeapon>();
+        shoot.ChangeOfWeapons = weapons;
+        shoot.FireKey = KeyCode.Space;
+        cam.AddComponent<CameraPlayerIsometric>().PlayerTarget = heroGo.transform;
+
+        var gmi = Make("GameManager").AddComponent<GameManagerIsometric>();
+        gmi.Player = hero;
+        gmi.PlayerCamera = cam.GetComponent<Camera>();
+        gmi.AddCoinsSpeed = gmi.AddGemsSpeed = 10;
+        gmi.IgnoredTags = new[] { "Ignored" };
+        gmi.TextBullets = Label("Bullets", canvas);
+        gmi.TextCartridge = Label("Cartridge", canvas);
+        gmi.TextCoins = Label("Coins", canvas);
+        gmi.TextGems = Label("Gems", canvas);
+        gmi.TextHealth = Label("Health", canvas);
+        gmi.ScrollHealth = Make("HealthBar", canvas).AddComponent<Scrollbar>();
+        gmi.ImageOverheat = Make("Overheat", canvas).AddComponent<Image>();
+        var banner = Make("Banner", canvas).AddComponent<ShowAction>();
+        banner.TextAction = Label("BannerText", banner.transform);
+        banner.Renderers = new[] { banner.TextAction.canvasRenderer };
+        var floating = Host.Prefab("FloatingText");
+        var dynamicText = floating.AddComponent<DynamicText>();
+        dynamicText.Text = floating.AddComponent<Text>();
+        dynamicText.rigidbody = floating.AddComponent<Rigidbody2D>();
+        floating.AddComponent<SelfDestroy>().DestroyTime = 2;
+        var actions = gmi.gameObject.AddComponent<GameAction>();
+        actions.SAction = banner;
+        actions.Parent = canvas;
+        actions.DynamicObject = dynamicText;
+        actions.Forces = new[] { new Vector2(0, 50) };
+        var combo = Make("Combo", canvas).AddComponent<ComboUI>();
+        combo.TextInfo = Label("ComboText", combo.transform);
+        combo.Renderers = new[] { combo.TextInfo.canvasRenderer };
+        Make("ComboManager").AddComponent<ComboManager>().combo = combo;
+
+        var coin = Host.Prefab("Coin");
+        coin.AddComponent<SphereCollider>().isTrigger = true;
+        var coinScript = coin.AddComponent<Coin>();
+        coin.GetComponent<Rigidbody>().isKinematic = true;
+        coinScript.DestructionEffect = Host.Prefab("CoinEffect");
+        coinScript.DestroyPoint = coin.transform;
+        coinScript.Colliders = new Collider[] { coin.GetComponent<Collider>() };
+        var zombie = Host.Prefab("Zombie");
+        zombie.tag = "Enemy";
+        zombie.AddComponent<CapsuleCollider>();
+        var ai = zombie.AddComponent<AIZombie>();
+        ai.Anim = zombie.AddComponent<Animator>();
+        ai.WalkSpeed = 2;
+        ai.CanRun = false;
+        ai.Damage = 5;
+        zombie.AddComponent<ObjectID>().ObjectName = "Zombie";
+        var reward = zombie.AddComponent<EnemyReward>();
+        reward.RewardProbability = 100;
+        reward.RewardObjects = new[] { coin };
+        reward.RewardPos = zombie.transform;
+        zombie.AddComponent<WaveEnemy>();
+
+        var waves = Make("WaveSystem").AddComponent<WaveSystem>();
+        waves.CurrentWaveCount = 1;
+        waves.EnemiesPrefab = new[] { zombie };
+        waves.StartRequireEnemies = 3;
+        waves.RequireIncrementPerWave = 2;
+        waves.AdvancedOptions = new WaveSystem.AdvancedSettings
+        {
+            SpawnEffect = Host.Prefab("SpawnSmoke"),
+            SpawnPoints = new[] { Point("SpawnNorth", new Vector3(-1, 1, 15)), Point("SpawnFarNorth", new Vector3(1, 1, 20)) }
+        };
+        var waveUI = waves.gameObject.AddComponent<WaveSystemUI>();
+        waveUI.TextCountWaves = Label("Wave", canvas);
+        waveUI.TextRegresiveCount = Label("Countdown", canvas);
+        waveUI.RegresivePanel = Make("CountdownPanel", canvas).AddComponent<DynamicPanel>();
+        waveUI.TextEnemiesKill = new[] { Label("Kills", canvas) };
+
+        var gamePlay = Make("GamePlayPanel", canvas);
+        var pausePanel = Make("PausePanel", canvas);
+        var pause = Make("Pause").AddComponent<Pause>();
+        pause.PanelL = LoadPanel(canvas);
+        pause.SceneName = "Cementery";
+        pause.CameraBlur = cam.AddComponent<UnityStandardAssets.ImageEffects.Blur>();
+        pause.GamePlayPanel = gamePlay;
+        pause.PausePanel = pausePanel;
+        pause.PanelOptions = Make("OptionsPanel", pausePanel.transform);
+        pause.PanelGameOver = Make("GameOverPanel", canvas);
+        pause.PanelCenterPause = Make("PauseCenter", pausePanel.transform).AddComponent<RectTransform>();
+        pause.PanelOptionsPause = Make("PauseOptions", pausePanel.transform).AddComponent<RectTransform>();
+        pause.ButtonPause = Button("PauseButton", gamePlay.transform);
+        pause.ButtonResume = new[] { Button("ResumeButton", pausePanel.transform) };
+        pause.ButtonOptions = Button("OptionsButton", pausePanel.transform);
+        pause.ButtonBackOptions = Button("BackOptionsButton", pausePanel.transform);
+        pause.ButtonExit = new[] { Button("ExitButton", pausePanel.transform) };
+        pause.ResetButton = Button("RestartButton", pause.PanelGameOver.transform);
+    }
+
+    // The loading overlay: tips and progress while a map or the menu loads.
+    static LoadPanel LoadPanel(Transform canvas)
+    {
+        var panel = Make("LoadPanel", canvas).AddComponent<LoadPanel>();
+        panel.Renderers = new[] { Make("LoadBackground", panel.transform).AddComponent<Image>().canvasRenderer };
+        panel.TextTip = Label("Tip", panel.transform);
+        panel.ImageTip = Make("TipImage", panel.transform).AddComponent<Image>();
+        panel.TextProgress = Label("LoadProgress", panel.transform);
+        panel.ScrollProgress = Make("LoadBar", panel.transform).AddComponent<Scrollbar>();
+        panel.Tips = panel.Tips1 = panel.Tips2 = new[] { "Keep moving: zombies close in from every side." };
+        panel.SpritesTip0 = panel.SpritesTip1 = panel.SpritesTip2 = new Sprite[1];
+        return panel;
+    }
+
+    static Transform Point(string name, Vector3 at)
+    {
+        var t = Make(name).transform;
+        t.position = at;
+        return t;
     }
 }
