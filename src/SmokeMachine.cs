@@ -82,6 +82,7 @@ public class SmokeMachine : MonoBehaviour
             if (System.Array.IndexOf(TriggerTags, other.tag) != -1)
             {
                 SetParticles(true);
+                PlaySound();
             }
         }
 
