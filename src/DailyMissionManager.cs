@@ -134,13 +134,13 @@ public class DailyMissionManager : MonoBehaviour {
     }
     IEnumerator RestoreMissions()
     {
-        // The saved mission set is erased before the wait and before the day check, so even when
-        // it is not a new day the next launch draws a fresh set.
-        DeletedSaveData();
+        // The saved mission set is erased only on a new day, so the next launch of the same day
+        // keeps the finished set and draws no fresh one.
         yield return new WaitForSeconds(TimeRestoreMissions);
         LoadTime();
         if (DailyRestore.IsNewDay(LastTime, DateTime.Now))
         {
+            DeletedSaveData();
             // Progress counters and completion flags belong to the old set and are cleared
             // together so they don't carry over to the new missions.
             if (SerializationManager.DataExist(DailyMissionsListener.SavePath))
@@ -459,7 +459,7 @@ public class DailyMissionManager : MonoBehaviour {
             
 
             SaveData();
-
+            SerializationManager.SaveData(DateTime.Now, SaveTime);
 
 
 

@@ -90,8 +90,7 @@ public class DailyMissionsListener : MonoBehaviour
 
     }
     /// <summary>
-    /// Only PowerUpType 0 counts toward power-up missions, and this handler never saves, so
-    /// power-up counts stay unsaved until another event saves them.
+    /// Only PowerUpType 0 counts toward power-up missions.
     /// </summary>
     void TakedPowerUp(object sender, PowerUpArg e)
     {
@@ -108,6 +107,7 @@ public class DailyMissionsListener : MonoBehaviour
             MissionInfo.ExplosiveBulletsTaked += 1;
         }
         UpdateListener();
+        SaveData();
     }
 
     /// <summary>

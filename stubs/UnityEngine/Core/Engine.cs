@@ -294,6 +294,9 @@ namespace UnityEngine
                     return list;
             }
             Type type = v.GetType();
+            // Like Unity, a clone's UnityEvent keeps no listener added at run time (AddListener).
+            for (Type b = type; b != null; b = b.BaseType)
+                if (b == typeof(Events.UnityEvent) || b.IsGenericType && b.GetGenericTypeDefinition() == typeof(Events.UnityEvent<>)) return Activator.CreateInstance(type, true);
             if (type.IsPrimitive || type.IsEnum || engineOwned || !type.IsSerializable || typeof(Delegate).IsAssignableFrom(type)) return v;
             object copy = type.IsValueType ? v : Activator.CreateInstance(type, true);
             if (type.IsValueType && type.Assembly == engineAssembly) return v;
