@@ -165,6 +165,7 @@ public class DailyMissionsListener : MonoBehaviour
                         if (!SetCA[WordCreator.IndexWordMission])
                         {
                                 SetCompleteMission(Missions[WordCreator.IndexWordMission]);
+                                DailyMissionManager.CompleteMission(WordCreator.IndexWordMission);
                                 SetCA[WordCreator.IndexWordMission] = true;
                                 // On completion the saved word data is erased and the letter
                                 // counter resets, ready for a new word.

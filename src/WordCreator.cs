@@ -75,7 +75,9 @@ public class WordCreator : MonoBehaviour {
 			Word = ExistMission [RIndex].word;
 			currentWord = ExistMission [RIndex].word;
 			InUseMission = ExistMission [RIndex];
-			IndexWordMission = RIndex;
+			// The listener indexes the whole saved set, so the index is looked up there.
+			bool found = false;
+			IndexWordMission = DailyMissionManager.GetMissionIndex (InUseMission, ref found);
 			MissionIndex = RIndex;
 			this.RIndex = RIndex;
 			WMission.SetWord (Word);

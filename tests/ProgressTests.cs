@@ -15,6 +15,14 @@ public class ProgressTests : World
         SelectMapMenu.CurrentMap = 0;
     }
 
+    // Leaves through a scene load, so OnDestroy takes the handlers off the game's static events.
+    public override void Dispose()
+    {
+        Host.RegisterScene("Quit", () => { });
+        Host.LoadScene("Quit");
+        base.Dispose();
+    }
+
     static Text Txt(string name, Transform parent) { return Make(name, parent).AddComponent<Text>(); }
     static Image Img(string name, Transform parent) { return Make(name, parent).AddComponent<Image>(); }
     static Button Btn(string name, Transform parent)
@@ -170,5 +178,76 @@ public class ProgressTests : World
         Host.RunSeconds(7);
         Assert.Equal(2, Cards().Length);
         Assert.All(Cards(), c => Assert.Equal("0 / 2", c.TextShowProgress.text));
+    }
+
+    // ---------------------------------------------------------------- J14
+    static void WordMatch()
+    {
+        DailyMatch();
+        var gmi = Make("GameManager").AddComponent<GameManagerIsometric>();
+        var player = Make("Player"); player.tag = "Player";
+        player.AddComponent<SphereCollider>(); player.AddComponent<Rigidbody>().useGravity = false;
+
+        var letter = Prefab("Letter");
+        letter.AddComponent<SphereCollider>().isTrigger = true;
+        letter.AddComponent<Rigidbody>().useGravity = false;
+        letter.AddComponent<LetterObject>(); letter.AddComponent<DMissionEvents>().eventType = DMissionEvents.Type.Letter;
+        letter.GetComponent<DestroyEvents>().destroyTime = 0.2f;
+        var lsm = Make("Letters").AddComponent<LettersSpritesManager>();
+        lsm.SpriteOffLetters = Enumerable.Range(0, 16).Select(i => Spr("off" + i)).ToArray();
+        lsm.SpriteOnLetters = Enumerable.Range(0, 16).Select(i => Spr("on" + i)).ToArray();
+        lsm.LetterPrefabs = Enumerable.Repeat(letter.GetComponent<LetterObject>(), 16).ToArray();
+
+        var hud = GameObject.Find("HUD").transform;
+        var wm = Make("WordMission", hud).AddComponent<WordMission>();
+        wm.parent = Make("LetterRow", wm.transform).AddComponent<GridLayoutGroup>();
+        wm.LetterPref = Prefab("LetterImage").AddComponent<Image>();
+        wm.CheckMark = Img("CheckMark", wm.transform); wm.ShowPanel = Panel("WordPanel", hud);
+        var listener = GameObject.Find("DailyListener").GetComponent<DailyMissionsListener>();
+        listener.PanelWordMission = wm;
+        var wc = Make("WordCreator").AddComponent<WordCreator>();
+        Set(wc, "WMission", wm); Set(wc, "DailyListener", listener);
+        wc.InstancePoints = new[] { Make("Spawn").transform };
+        wc.InstancePoints[0].position = new Vector3(5, 0, 5);
+    }
+
+    [Fact]
+    public void J14_word_letters_spawn_one_at_a_time_light_up_and_complete_the_mission_once()
+    {
+        UnityEngine.Random.InitState(5);
+        var word = Mission("Spell BRAIN", 2, 5, 80, 40);
+        word.word = "BRAIN"; word.IsProgressive = false;
+        Host.RegisterScene("Guard", () => DailyMenu(Mission("Kill 3 skulls", 1, 3, 50, 20), word));
+        Host.RegisterScene("Map", WordMatch);
+        Host.LoadScene("Guard");
+        Host.RunFrames(2);
+        var set = SerializationManager.LoadData<DailyMissionManager.DMission[]>("SaveStartGeneration");
+        Assert.Equal("Spell BRAIN", set[1].MissionName);
+        int saves = 0;
+        Host.Logged += (t, m) => { if (m.StartsWith("The mission ")) saves++; };
+
+        Host.LoadScene("Map");
+        Host.RunFrames(2);
+        var images = GameObject.Find("LetterRow").GetComponentsInChildren<Image>();
+        Assert.Equal(new[] { "off7", "off4", "off1", "off11", "off14" }, images.Select(i => i.sprite.name));
+        Transform player = GameObject.Find("Player").transform;
+        string taken = "";
+        for (int n = 0; n < 5; n++)
+        {
+            LetterObject[] letters = UnityEngine.Object.FindObjectsOfType<LetterObject>();
+            Assert.Single(letters);
+            taken += letters[0].letter;
+            player.position = letters[0].transform.position;
+            Host.RunSeconds(0.1f);
+            player.position = Vector3.zero;
+            Assert.Equal(n + 1, images.Count(i => i.sprite.name.StartsWith("on")));
+            Host.RunSeconds(0.4f);
+        }
+        Assert.Equal("ABINR", string.Concat(taken.OrderBy(c => c)));
+        Assert.Empty(UnityEngine.Object.FindObjectsOfType<LetterObject>());
+        Assert.Equal("Spell BRAIN", GameObject.Find("MissionName").GetComponent<Text>().text);
+        Host.RunSeconds(1);
+        Assert.Equal(1, saves);
+        Assert.True(SerializationManager.LoadData<DailyMissionManager.DMission[]>("SaveStartGeneration")[1].Complete);
     }
 }
