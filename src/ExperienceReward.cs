@@ -73,6 +73,12 @@ public class ExperienceReward : MonoBehaviour
         GA.SetDynamicAction(Camera.main.WorldToScreenPoint(Player.position), string.Format("+ {0} Exp", Experience), 1.5F, Color.green, GA.Forces[UnityEngine.Random.Range(0, GA.Forces.Length)]);//Create Actionable
         //-------------------------------------------------
         LevelManager.AddXp(Experience);
+
+        EventHandler<Exp> handler = ExperienceEvent;
+        if (handler != null)
+        {
+            handler(this, new Exp(Experience));
+        }
     }
 }
 

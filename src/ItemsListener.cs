@@ -14,7 +14,7 @@ public class ItemsListener : MonoBehaviour
 
     bool SetUS;
 
-    int[] UnlockedTrophies;
+    int[] UnlockedTrophies = new int[TrophyManager.TrophySize];
 
     void Start()
     {
@@ -23,8 +23,7 @@ public class ItemsListener : MonoBehaviour
         TA = TrophyAction.TAction;
         PowerUpC.CollectEvent += PowerUpCollected;
         BuyEvent.BuyIEvent += RecibeBuy;
-        // With no save file UnlockedTrophies stays null and the index checks below throw once a
-        // threshold is met.
+        // With no save file UnlockedTrophies keeps its empty array of TrophySize slots.
         if (SerializationManager.DataExist(TrophyListener.DataPath))
         {
             UnlockedTrophies = (int[])SerializationManager.LoadData(UnlockedTrophies, TrophyListener.DataPath);

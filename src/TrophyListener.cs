@@ -293,6 +293,28 @@ public class TrophyListener : MonoBehaviour {
 				}
 			}
 		}
+
+		for (int i = 0; i < TrophyLimits.GetExperience.Length; i++)
+		{
+			if (ListenerData.TakenExperience >= TrophyLimits.GetExperience[i])
+			{
+				// Experience slots follow the precision slots.
+				int Index = TrophyLimits.EnemyKillsTrophy.Length + TrophyLimits.BossKillsTrophy.Length + TrophyLimits.PerfectWavesTrophy.Length 
+					+ TrophyLimits.WavesSurviveTrophy.Length + 3 + TrophyLimits.ShootPrecisionTrophy.Length + i;
+
+				if (!Unlocked[Index])
+				{
+					Unlocked[Index] = true;
+					TrophyUnlocked[Index] = 1;
+					TrophyManager.UnlockTrophy(Index);
+
+					SerializationManager.SaveData(TrophyUnlocked, DataPath);
+					SerializationManager.SaveData(Unlocked, DataPath2);
+
+					UnlockEvent(Index);
+				}
+			}
+		}
 	}
 
 	void LoadData()
@@ -427,10 +449,9 @@ public class TrophyListener : MonoBehaviour {
 	/// <param name="indx"></param>
 	public void SetUnlockMap(int indx)
 	{
-		// Unlike the slot layout above, this subtracts one per array and leaves out the boss-kill
-		// and experience lengths. With lengths 3, 2, 2, 2 and indx 0, it gives 2+1+1+3+1 = 8.
-		int Index = TrophyLimits.EnemyKillsTrophy.Length -1 + (TrophyLimits.WavesSurviveTrophy.Length - 1) + (TrophyLimits.PerfectWavesTrophy.Length - 1) + 3 +  (TrophyLimits.ShootPrecisionTrophy.Length - 1) 
-			+ indx;
+		// Map slots follow the experience slots, the last ones of the layout above.
+		int Index = TrophyLimits.EnemyKillsTrophy.Length + TrophyLimits.BossKillsTrophy.Length + TrophyLimits.PerfectWavesTrophy.Length + TrophyLimits.WavesSurviveTrophy.Length + 3 + TrophyLimits.ShootPrecisionTrophy.Length 
+			+ TrophyLimits.GetExperience.Length + indx;
 
 		if (!Unlocked[Index])
 		{

@@ -44,11 +44,13 @@ public class ProgressTests : World
     static DynamicPanel Panel(string name, Transform parent = null) { return Make(name, parent).AddComponent<DynamicPanel>(); }
 
     // The menu's wallet and level, as the "Guard" scene holds them.
-    static void Wallet()
+    static void Wallet(params Item[][] shop)
     {
         var cam = Make("Main Camera"); cam.tag = "MainCamera"; cam.AddComponent<Camera>();
         var im = Make("ItemsManager").AddComponent<ItemsManager>();
-        Set(im, "Data", new ItemsManager.ItemsAndEquiped[0]); Set(im, "EquipLimits", new int[0]);
+        im.Data = shop.Select(items => new ItemsManager.ItemsAndEquiped { Items = items, EquipedI = new EquipItem[0] }).ToArray();
+        im.EquipLimits = shop.Select(items => 1).ToArray();
+        im.SpriteCheck = Spr("check"); im.ClearSprite = Spr("clear"); im.SpritePadlock = Spr("padlock"); im.SpriteX = Spr("x");
         Set(im, "Settings", new ItemsManager.AdvancedSettings()); Set(im, "SetStartValues", true);
         var lm = Make("LevelManager").AddComponent<LevelManager>();
         Set(lm, "CustomLevel", new[] { new LevelManager.Level { TargetXp = 1000 }, new LevelManager.Level { TargetXp = 2000 } });
@@ -249,5 +251,142 @@ public class ProgressTests : World
         Host.RunSeconds(1);
         Assert.Equal(1, saves);
         Assert.True(SerializationManager.LoadData<DailyMissionManager.DMission[]>("SaveStartGeneration")[1].Complete);
+    }
+
+    // ---------------------------------------------------------------- J15
+    // Shop entries as the menu lists them: each with its unlock notice and purchase event.
+    static Item[] Shop(string category, params int[] levels)
+    {
+        var list = Make(category).transform;
+        return levels.Select((level, n) =>
+        {
+            var item = Make(category + n, list).AddComponent<Item>();
+            item.Name = category + " " + n; item.sprite = Spr(category + n); item.LevelRequire = level;
+            item.ButtonItem = Btn("Button", item.transform); item.ImageItemState = Img("State", item.transform);
+            item.gameObject.AddComponent<BuyEvent>();
+            return item;
+        }).ToArray();
+    }
+    static UnlockAction Notices(GameObject badges)
+    {
+        var canvas = Make("NoticeCanvas");
+        var row = Prefab("NoticeRow").AddComponent<UItem>();
+        row.ImageItem = Img("Icon", row.transform); row.TextItem = Txt("Name", row.transform);
+        var ua = Make("UnlockAction", canvas.transform).AddComponent<UnlockAction>();
+        ua.Parent = Make("Notices", canvas.transform).AddComponent<RectTransform>(); ua.UIPrefab = row; ua.MessageObject = badges;
+        return ua;
+    }
+
+    static readonly TrophyListener.UnlockLimits Limits = new TrophyListener.UnlockLimits
+    {
+        EnemyKillsTrophy = new[] { 2, 4, 100 }, BossKillsTrophy = new[] { 1, 50, 100 },
+        PerfectWavesTrophy = new[] { 1, 50, 100, 200 }, WavesSurviveTrophy = new[] { 1, 50, 100, 200 },
+        WeaponBuyTrophy = 100, PowerUpsCTrophy = 100, StuffBuyTrophy = 100,
+        ShootPrecisionTrophy = new[] { 100, 200, 300 }, GetExperience = new[] { 1000, 2000, 3000 }, UnlockedMapsTrophy = new[] { 2, 100, 100 },
+    };
+    // The trophy listener and its popup, in the menu and in each map.
+    static void Trophies()
+    {
+        var tl = Make("TrophyListener").AddComponent<TrophyListener>();
+        tl.TrophyLimits = Limits;
+        tl.gameObject.AddComponent<ExperienceListener>();
+        var popup = Make("TrophyPopup");
+        var ta = popup.AddComponent<TrophyAction>();
+        ta.PanelAction = Panel("Panel", popup.transform); ta.ImageShow = Img("Icon", popup.transform);
+        ta.TextName = Txt("TrophyName", popup.transform); ta.TextInfo = Txt("Info", popup.transform);
+        ta.TextCoins = Txt("Coins", popup.transform); ta.TextXP = Txt("XP", popup.transform);
+    }
+    static void TrophyMenu()
+    {
+        Wallet(Shop("Stuff", Enumerable.Repeat(0, 10).ToArray()));
+        Notices(Make("Badges"));
+        Trophies();
+        Make("ItemsListener").AddComponent<ItemsListener>();
+        var tm = Make("TrophyManager").AddComponent<TrophyManager>();
+        tm.MessageObject = Make("TrophyBadge");
+        tm.TrophyProgress = Bar("Progress", tm.transform); tm.TextTProgress = Txt("Completed", tm.transform);
+        tm.Data = Enumerable.Range(0, 26).Select(i => new TrophyData { name = "Trophy " + i, sprite = Spr("t" + i), CoinReward = 10, ExpReward = 5 }).ToArray();
+        tm.TItems = Enumerable.Range(0, 26).Select(i =>
+        {
+            var ti = Make("TrophyItem" + i, tm.transform).AddComponent<TrophyItem>();
+            ti.ImageTrophy = Img("Icon", ti.transform); ti.TextName = Txt("Name", ti.transform);
+            ti.TextCoinsR = Txt("Coins", ti.transform); ti.TextExpReward = Txt("XP", ti.transform);
+            return ti;
+        }).ToArray();
+    }
+    static void TrophyMatch()
+    {
+        var cam = Make("Main Camera"); cam.tag = "MainCamera"; cam.AddComponent<Camera>();
+        var hud = Make("HUD");
+        var ga = Make("GameAction", hud.transform).AddComponent<GameAction>();
+        ga.SAction = Make("Action", hud.transform).AddComponent<ShowAction>();
+        ga.SAction.TextAction = Txt("ActionText", hud.transform); ga.SAction.Renderers = new[] { ga.SAction.TextAction.canvasRenderer };
+        var aga = Make("AdvancedAction", hud.transform).AddComponent<AdvancedGameAction>();
+        aga.Parent = hud.AddComponent<RectTransform>(); aga.textPrefab = Prefab("Notice").AddComponent<ShowUI>();
+        aga.textPrefab.transform = aga.textPrefab.gameObject.AddComponent<RectTransform>();
+        aga.textPrefab.image = Img("Icon", aga.textPrefab.transform); aga.textPrefab.text = Txt("Text", aga.textPrefab.transform);
+        var dyn = Prefab("FloatingText").AddComponent<DynamicText>();
+        dyn.Text = Txt("Text", dyn.transform); dyn.rigidbody = dyn.gameObject.AddComponent<Rigidbody2D>();
+        ga.DynamicObject = dyn; ga.Parent = hud.transform; ga.Forces = new[] { new Vector2(0, 1) };
+        var player = Make("Player").AddComponent<PlayerIsometric>();
+        player.enabled = false; // the hero stands still: J21 moves it
+        Make("GameManager").AddComponent<GameManagerIsometric>().Player = player;
+        var pause = Make("Pause").AddComponent<Pause>();
+        pause.PanelL = Make("Loader").AddComponent<LoadPanel>(); pause.PanelL.Renderers = new CanvasRenderer[0]; pause.PanelL.Tips = new string[0];
+        pause.enabled = false;
+
+        GameObject Enemy(string name, bool boss)
+        {
+            var e = Prefab(name);
+            e.AddComponent<ObjectID>(); e.AddComponent<WaveEnemy>().IsBoss = boss;
+            var xp = e.AddComponent<ExperienceReward>(); xp.ExperiencePB = 100; xp.Experience = 400;
+            return e;
+        }
+        var ws = Make("WaveSystem").AddComponent<WaveSystem>();
+        ws.EnemiesPrefab = new[] { Enemy("Zombie", false) }; ws.SpecialEnemiesPrefab = Enemy("Boss", true);
+        ws.AdvancedOptions = new WaveSystem.AdvancedSettings { SpawnEffect = Prefab("Smoke"), SpawnPoints = new[] { Make("Spawn").transform } };
+        ws.CurrentWaveCount = 1; ws.StartRequireEnemies = 2; ws.RequireIncrementPerWave = 0; ws.SpecialNumber = 2; ws.TimeBetweenWaves = 1;
+        Trophies();
+        Make("Listeners").AddComponent<KillEnemyListener>().gameObject.AddComponent<WaveListener>();
+    }
+    static ObjectID[] Alive() { return UnityEngine.Object.FindObjectsOfType<ObjectID>().Where(e => e.Health > 0).ToArray(); }
+    static void KillAll() { foreach (var e in Alive()) e.Health = 0; }
+
+    [Fact]
+    public void J15_kills_buys_and_waves_unlock_trophies_that_pay_show_progress_and_are_saved()
+    {
+        Host.RegisterScene("Guard", TrophyMenu);
+        Host.RegisterScene("Map", TrophyMatch);
+        Host.LoadScene("Guard");
+        Host.RunFrames(2);
+        Text completed = GameObject.Find("Completed").GetComponent<Text>(), trophy = GameObject.Find("TrophyName").GetComponent<Text>();
+        Assert.Equal("Completed 0 %", completed.text);
+        int coins = SavedCoins();
+        foreach (Item item in UnityEngine.Object.FindObjectsOfType<Item>()) item.BuyItem();
+        Host.RunFrames(3);
+        Assert.Equal("Trophy 16", trophy.text);
+        Assert.Equal("Completed 3 %", completed.text);
+        Assert.Equal(coins + 10, SavedCoins());
+        Assert.Equal(5, SavedXp());
+
+        Host.LoadScene("Map");
+        Host.RunSeconds(1);
+        KillAll();
+        Host.RunFrames(2);
+        Assert.Equal("Trophy 0", GameObject.Find("TrophyName").GetComponent<Text>().text);
+        Host.RunSeconds(3);
+        Assert.True(Assert.Single(Alive()).GetComponent<WaveEnemy>().IsBoss);
+        KillAll();
+        Host.RunSeconds(3);
+        Assert.Equal(3, WaveSystem.WaveS.CurrentWaveCount);
+        Assert.Equal("Trophy 23", GameObject.Find("TrophyName").GetComponent<Text>().text);
+
+        Host.LoadScene("Guard");
+        Host.RunFrames(2);
+        completed = GameObject.Find("Completed").GetComponent<Text>();
+        Assert.Equal("Completed 26 %", completed.text);
+        int[] saved = SerializationManager.LoadData<int[]>(TrophyListener.DataPath);
+        Assert.Equal(new[] { 0, 3, 6, 10, 16, 20, 23 }, Enumerable.Range(0, saved.Length).Where(i => saved[i] == 1));
+        Assert.Equal(3 * 400 + 7 * 5, SavedXp());
     }
 }
