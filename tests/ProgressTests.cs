@@ -13,6 +13,7 @@ public class ProgressTests : World
         LevelManager.CurrentXp = 0; LevelManager.CurrentLevel = 1;
         MapsData.MapsD = new[] { new MapsInfo(0, 0, 0, 0), new MapsInfo(0, 0, 0, 0), new MapsInfo(0, 0, 0, 0) };
         SelectMapMenu.CurrentMap = 0;
+        SerializationManager.SaveData(true, "TutorialSave"); // the player has done the menu tutorial
     }
 
     // Leaves through a scene load, so OnDestroy takes the handlers off the game's static events.
@@ -50,6 +51,9 @@ public class ProgressTests : World
         var im = Make("ItemsManager").AddComponent<ItemsManager>();
         im.Data = shop.Select(items => new ItemsManager.ItemsAndEquiped { Items = items, EquipedI = new EquipItem[0] }).ToArray();
         im.EquipLimits = shop.Select(items => 1).ToArray();
+        var tutorial = Make("Tutorial").AddComponent<TutorialManager>();
+        var dialog = Make("Dialog"); dialog.SetActive(false);
+        Set(tutorial, "IManager", im); Set(tutorial, "Dialog", dialog.AddComponent<DialogBox>()); Set(tutorial, "TutorialStuffs", new GameObject[0]);
         im.SpriteCheck = Spr("check"); im.ClearSprite = Spr("clear"); im.SpritePadlock = Spr("padlock"); im.SpriteX = Spr("x");
         Set(im, "Settings", new ItemsManager.AdvancedSettings()); Set(im, "SetStartValues", true);
         var lm = Make("LevelManager").AddComponent<LevelManager>();
@@ -388,5 +392,54 @@ public class ProgressTests : World
         int[] saved = SerializationManager.LoadData<int[]>(TrophyListener.DataPath);
         Assert.Equal(new[] { 0, 3, 6, 10, 16, 20, 23 }, Enumerable.Range(0, saved.Length).Where(i => saved[i] == 1));
         Assert.Equal(3 * 400 + 7 * 5, SavedXp());
+    }
+
+    // ---------------------------------------------------------------- J16
+    static void BadgeMenu()
+    {
+        var badges = Make("Badges");
+        var uim = badges.AddComponent<UnlockInfoManager>();
+        Set(uim, "Activities", Enumerable.Range(0, 4).Select(i =>
+        {
+            var a = new UnlockInfoManager.Activity();
+            var panel = Make("Badge" + i, badges.transform);
+            Set(a, "Panel", panel); Set(a, "TextCounter", Txt("Count", panel.transform));
+            return a;
+        }).ToArray());
+        var trigger = badges.AddComponent<WAndCUnlockTrigger>();
+        Set(trigger, "ButtonsWeapons", Btn("WeaponsButton", badges.transform));
+        Set(trigger, "ButtonCharacter", Btn("CharactersButton", badges.transform));
+        Notices(badges);
+        Wallet(Shop("Weapon", 1, 1, 3), Shop("Character", 1));
+    }
+    static string Badge(int i)
+    {
+        var panel = GameObject.Find("Badges").transform.Find("Badge" + i);
+        return panel.gameObject.activeSelf ? panel.Find("Count").GetComponent<Text>().text : "hidden";
+    }
+
+    [Fact]
+    public void J16_unlocked_weapons_and_characters_are_listed_counted_on_badges_cleared_and_kept()
+    {
+        Host.RegisterScene("Guard", BadgeMenu);
+        Host.LoadScene("Guard");
+        Host.RunFrames(2);
+        var rows = GameObject.Find("Notices").GetComponentsInChildren<UItem>().Select(r => r.TextItem.text);
+        Assert.Equal(new[] { "Character 0", "Weapon 0", "Weapon 1" }, rows.OrderBy(r => r));
+        Assert.Equal("2", Badge(2));
+        Assert.Equal("1", Badge(3));
+        Assert.True(Saved("ActivitySave2"));
+
+        Host.LoadScene("Guard");
+        Host.RunFrames(2);
+        Assert.Empty(GameObject.Find("Notices").GetComponentsInChildren<UItem>());
+        Assert.Equal("2", Badge(2));
+        Assert.True(Host.Click("WeaponsButton"));
+        Assert.Equal("hidden", Badge(2));
+
+        Host.LoadScene("Guard");
+        Host.RunFrames(2);
+        Assert.Equal("hidden", Badge(2));
+        Assert.Equal("1", Badge(3));
     }
 }
