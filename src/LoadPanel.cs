@@ -58,7 +58,7 @@ public class LoadPanel : MonoBehaviour
 		if(LockImage){LockImage.enabled = false;}
 	}
 
-	void OnEnabled()
+	void OnEnable()
 	{
 		SceneManager.sceneLoaded += SceneHasLoaded;
 	}

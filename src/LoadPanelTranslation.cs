@@ -67,10 +67,10 @@ public class LoadPanelTranslation : MonoBehaviour
                     mainLoadPanel.Tips = TipsEnglish;
                     break;
                 case 1:
-                    mainLoadPanel.Tips = Tips2English;
+                    mainLoadPanel.Tips1 = Tips2English;
                     break;
                 case 2:
-                    mainLoadPanel.Tips = Tips3English;
+                    mainLoadPanel.Tips2 = Tips3English;
                     break;
             }
 
@@ -84,10 +84,10 @@ public class LoadPanelTranslation : MonoBehaviour
                     mainLoadPanel.Tips = TipsSpanish;
                     break;
                 case 1:
-                    mainLoadPanel.Tips = Tips2Spanish;
+                    mainLoadPanel.Tips1 = Tips2Spanish;
                     break;
                 case 2:
-                    mainLoadPanel.Tips = Tips3Spanish;
+                    mainLoadPanel.Tips2 = Tips3Spanish;
                     break;
             }
 
@@ -101,10 +101,10 @@ public class LoadPanelTranslation : MonoBehaviour
                     mainLoadPanel.Tips = TipsChinese;
                     break;
                 case 1:
-                    mainLoadPanel.Tips = Tips2Chinese;
+                    mainLoadPanel.Tips1 = Tips2Chinese;
                     break;
                 case 2:
-                    mainLoadPanel.Tips = Tips3Chinese;
+                    mainLoadPanel.Tips2 = Tips3Chinese;
                     break;
             }
 

@@ -122,7 +122,7 @@ public class SelectStage : MonoBehaviour
 
     void StartGame()
     {
-
+        UnityEngine.SceneManagement.SceneManager.LoadScene(StageInfo[Index].TargetSceneName);
     }
 
     void SetBack()

@@ -442,4 +442,116 @@ public class ProgressTests : World
         Assert.Equal("hidden", Badge(2));
         Assert.Equal("1", Badge(3));
     }
+
+    // ---------------------------------------------------------------- J17
+    static readonly string[] LabTips = { "Lab tip A", "Lab tip B" };
+    static void MapMenu()
+    {
+        var canvas = Make("Canvas");
+        var fade = Set(Make("Fade", canvas.transform).AddComponent<FadeManager>(), "Renderers", new[] { Img("FadeImage", canvas.transform) });
+        var loader = Make("Loader");
+        var lp = loader.AddComponent<LoadPanel>();
+        lp.Tips = new[] { "Cemetery tip A", "Cemetery tip B" };
+        lp.Tips1 = new[] { "untranslated", "untranslated" }; lp.Tips2 = new[] { "untranslated", "untranslated" };
+        lp.SpritesTip0 = new[] { Spr("tip0"), Spr("tip1") }; lp.SpritesTip1 = lp.SpritesTip0; lp.SpritesTip2 = lp.SpritesTip0;
+        lp.TextTip = Txt("Tip", loader.transform); lp.ImageTip = Img("TipImage", loader.transform);
+        lp.TextProgress = Txt("LoadingText", loader.transform); lp.ScrollProgress = Bar("LoadingBar", loader.transform);
+        lp.Renderers = new[] { lp.TextTip.canvasRenderer, lp.ImageTip.canvasRenderer };
+        var lpt = loader.AddComponent<LoadPanelTranslation>();
+        Set(lpt, "TipsEnglish", lp.Tips); Set(lpt, "Tips2English", LabTips); Set(lpt, "Tips3English", new[] { "House tip A", "House tip B" });
+
+        var menu = Make("MapSelect", canvas.transform);
+        var sm = menu.AddComponent<SelectMapMenu>();
+        sm.SceneNames = new[] { "Cemetery", "Laboratory", "WhiteHouse" };
+        sm.MapDescriptions = new[] { "Graves", "Labs", "Lawns" };
+        sm.MapStarsRequire = new[] { 0, 3, 6 };
+        sm.FManager = fade; sm.ContentTipsPanel = lp;
+        sm.MapsPoints = sm.SceneNames.Select(n => Make(n + "Point").transform).ToArray();
+        sm.UIViewSelectedMap = Make("SelectedView", menu.transform).transform;
+        sm.panelLock = Make("Lock", menu.transform); sm.InfoPanel = Make("Info", menu.transform); sm.RequirePanel = Make("Require", menu.transform);
+        sm.SpritesLock = sm.SceneNames.Select(n => Make(n + "Lock").AddComponent<SpriteRenderer>()).ToArray();
+        sm.SpritesMapsIcons = sm.SceneNames.Select(n => Make(n + "Icon").AddComponent<SpriteRenderer>()).ToArray();
+        sm.ImageMap = Img("MapImage", menu.transform); sm.MapsSprites = sm.SceneNames.Select(Spr).ToArray();
+        sm.TextMap = Txt("MapName", menu.transform); sm.TextMapDescription = Txt("MapDescription", menu.transform);
+        sm.TextBestWave = Txt("BestWave", menu.transform); sm.TextStars = Txt("Stars", menu.transform);
+        sm.TextRequireStars = Txt("RequireStars", menu.transform);
+        foreach (var b in new[] { "ButtonSelectMap", "ButtonBackSelectMap", "ButtonStart", "ButtonRight", "ButtonLeft", "ButtonInfo" })
+            Set(sm, b, Btn(b, menu.transform));
+        sm.MapPanels = new DynamicPanel[0]; sm.PanelInfo = Panel("InfoPanel", menu.transform);
+    }
+    static string Shown(string name) { return GameObject.Find(name).GetComponent<Text>().text; }
+    static bool Locked() { return GameObject.Find("MapSelect").transform.Find("Lock").gameObject.activeSelf; }
+
+    [Fact]
+    public void J17_map_select_shows_stats_locks_by_stars_and_loads_the_map_with_tips()
+    {
+        // Earlier matches on the cemetery left their stats, as the map's WaveSystemUI saves them.
+        MapsData.AddBestWaveCount(0, 7); MapsData.SetStarsCount(0, 2); MapsData.AddDefeatedEnemies(0, 15);
+        MapsData.MapsD[0] = new MapsInfo(0, 0, 0, 0);
+        Host.RegisterScene("Guard", MapMenu);
+        foreach (string map in new[] { "Cemetery", "Laboratory", "WhiteHouse" }) Host.RegisterScene(map, () => Make(map + "Ground"));
+        Host.LoadScene("Guard");
+        Host.RunFrames(3);
+        Assert.Equal(new[] { "Cemetery", "Graves", "7", "2" }, new[] { "MapName", "MapDescription", "BestWave", "Stars" }.Select(Shown));
+        Assert.True(Host.Click("ButtonRight"));
+        Host.RunFrames(3);
+        Assert.Equal("Laboratory", Shown("MapName"));
+        Assert.Equal("Require 3", Shown("RequireStars"));
+        Assert.True(Locked());
+        Assert.False(Host.Click("ButtonStart"));
+
+        Assert.True(Host.Click("ButtonLeft"));
+        Host.RunFrames(2);
+        Assert.True(Host.Click("ButtonStart"));
+        Host.RunSeconds(2.05f);
+        Assert.Contains(Shown("Tip"), new[] { "Cemetery tip A", "Cemetery tip B" });
+        Assert.Equal("Loading...", Shown("LoadingText"));
+        Assert.Equal(1f, GameObject.Find("Tip").GetComponent<Text>().canvasRenderer.GetAlpha());
+        var bar = GameObject.Find("LoadingBar").GetComponent<Scrollbar>();
+        float shown = 0;
+        Assert.True(Host.RunUntil(() => { if (bar) shown = bar.size; return Host.ActiveScene == "Cemetery"; }, 3));
+        Assert.True(shown > 0.5f);
+        Host.RunFrames(1);
+        Assert.Null(GameObject.Find("Loader"));
+
+        // The match ends with 5 kills and a star, as its WaveSystemUI saves them once.
+        MapsData.AddDefeatedEnemies(SelectMapMenu.CurrentMap, 5); MapsData.AddStarsCount(SelectMapMenu.CurrentMap, 1);
+        Host.LoadScene("Guard");
+        Host.RunFrames(3);
+        Assert.Equal(20, MapsData.MapsD[0].DefeatedEnemies);
+        Assert.Equal("3", Shown("Stars"));
+        Host.Click("ButtonRight");
+        Host.RunFrames(3);
+        Assert.False(Locked());
+        Assert.True(Host.Click("ButtonStart"));
+        Host.RunSeconds(2.05f);
+        Assert.Contains(Shown("Tip"), LabTips);
+        Assert.True(Host.RunUntil(() => Host.ActiveScene == "Laboratory", 3));
+    }
+
+    [Fact]
+    public void SelectStage_start_loads_the_shown_stage_scene()
+    {
+        Host.RegisterScene("Stages", () =>
+        {
+            var ss = Make("StageSelect").AddComponent<SelectStage>();
+            ss.StageInfo = new[] { new SelectStage.StageArchive { Name = "Graveyard", TargetSceneName = "Cemetery", BestWave = 4 },
+                new SelectStage.StageArchive { Name = "Lab", TargetSceneName = "Laboratory", BestWave = 2, Star1 = true } };
+            ss.PanelContentImages = Make("Strip", ss.transform).AddComponent<RectTransform>();
+            ss.ImagesShowStage = new[] { Img("Stage0", ss.transform), Img("Stage1", ss.transform) };
+            ss.TextStageName = Txt("StageName", ss.transform); ss.TextWave = Txt("StageWave", ss.transform);
+            ss.ImagesStar = new[] { Img("Star1", ss.transform), Img("Star2", ss.transform), Img("Star3", ss.transform) };
+            ss.SelectRightButton = Btn("Right", ss.transform); ss.SelectLeftButton = Btn("Left", ss.transform);
+            ss.StartGameButton = Btn("Play", ss.transform); ss.BackButton = Btn("Back", ss.transform);
+        });
+        Host.RegisterScene("Laboratory", () => { });
+        Host.LoadScene("Stages");
+        Host.RunFrames(1);
+        Host.Click("Right");
+        Host.RunFrames(1);
+        Assert.Equal("Wave 2", Shown("StageWave"));
+        Host.Click("Play");
+        Host.RunFrames(1);
+        Assert.Equal("Laboratory", Host.ActiveScene);
+    }
 }
