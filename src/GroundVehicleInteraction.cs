@@ -179,7 +179,7 @@ public class GroundVehicleInteraction : MonoBehaviour
         {
             // An exit index is used only when its ray was clear, and the last clear direction
             // wins; indices follow DetectExit: forward, back, right, left.
-            if(ExitPositions.Count >= VectorDetection.Length && VectorDetection[Index] == true)
+            if(ExitPositions.Count >= VectorDetection.Length && Index < VectorDetection.Length && VectorDetection[Index] == true)
             {
                 TargetExitPos = ExitPositions[Index];
             }
