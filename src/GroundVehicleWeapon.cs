@@ -79,6 +79,7 @@ public class GroundVehicleWeapon : MonoBehaviour
                         if (!WeaponRaycast[Index])
                         {
                             BulletInstance.Damage = Damage[Index];
+                            BulletInstance.ApplyDmg = true;
                         }
                         else
                         {

@@ -27,9 +27,8 @@ public class SpacecraftWeapon : MonoBehaviour {
     }
 
 	void Update () {
-        // The upper clamp is Length, so ActiveWeapon can still reach one past the last valid
-        // index.
-        ActiveWeapon = Mathf.Clamp(ActiveWeapon, 0, FireRate.Length);
+        // Keeps the selected weapon inside the FireRate range.
+        ActiveWeapon = Mathf.Clamp(ActiveWeapon, 0, FireRate.Length - 1);
     }
 
 	public void Shoot(int Index){
@@ -52,6 +51,7 @@ public class SpacecraftWeapon : MonoBehaviour {
 							// to the bullet to deal on impact.
 							if (!WeaponRaycast [Index]) {
 								bullet.Damage = Damage [Index];
+								bullet.ApplyDmg = true;
 							} else {
 								hit.collider.SendMessage ("ApplyDamage", Damage [Index], SendMessageOptions.DontRequireReceiver);
 							}
