@@ -345,6 +345,7 @@ namespace UnityEngine
             }
             List<Collider> all = All();
             var now = new Dictionary<(Collider, Collider), bool>();
+            var impact = new Dictionary<(Collider, Collider), Vector3>();
             for (int i = 0; i < all.Count; i++)
                 for (int j = i + 1; j < all.Count; j++)
                 {
@@ -354,6 +355,8 @@ namespace UnityEngine
                     Vector3 normal; float depth;
                     if (!Overlap(x.Shape(), y.Shape(), out normal, out depth)) continue;
                     bool trigger = x.isTrigger || y.isTrigger;
+                    // Like Unity's Collision.relativeVelocity: the velocities at impact, before the push-out.
+                    impact[(x, y)] = (rx != null ? rx.velocity : Vector3.zero) - (ry != null ? ry.velocity : Vector3.zero);
                     if (!trigger)
                     {
                         bool dx = rx != null && !rx.isKinematic, dy = ry != null && !ry.isKinematic;
@@ -363,9 +366,9 @@ namespace UnityEngine
                     now[(x, y)] = trigger;
                 }
             foreach (var pair in now)
-                Raise(pair.Key.Item1, pair.Key.Item2, pair.Value, touching.ContainsKey(pair.Key) ? "Stay" : "Enter");
+                Raise(pair.Key.Item1, pair.Key.Item2, pair.Value, touching.ContainsKey(pair.Key) ? "Stay" : "Enter", impact[pair.Key]);
             foreach (var pair in touching.Where(p => !now.ContainsKey(p.Key)).ToList())
-                if (pair.Key.Item1.Live && pair.Key.Item2.Live) Raise(pair.Key.Item1, pair.Key.Item2, pair.Value, "Exit");
+                if (pair.Key.Item1.Live && pair.Key.Item2.Live) Raise(pair.Key.Item1, pair.Key.Item2, pair.Value, "Exit", null);
             touching.Clear();
             foreach (var pair in now) touching[pair.Key] = pair.Value;
         }
@@ -375,7 +378,7 @@ namespace UnityEngine
             if (x != null) { x.transform.position -= normal * depth * share; float into = Vector3.Dot(x.velocity, normal); if (into > 0) x.velocity -= normal * into; }
             if (y != null) { y.transform.position += normal * depth * share; float into = Vector3.Dot(y.velocity, -normal); if (into > 0) y.velocity += normal * into; }
         }
-        static void Raise(Collider x, Collider y, bool trigger, string phase)
+        static void Raise(Collider x, Collider y, bool trigger, string phase, Vector3? atImpact)
         {
             if (trigger)
             {
@@ -385,7 +388,7 @@ namespace UnityEngine
             }
             Vector3 point = Closest(y.Shape(), x.transform.position);
             Vector3 n = (x.transform.position - point).normalized;
-            Vector3 rel = (x.attachedRigidbody != null ? x.attachedRigidbody.velocity : Vector3.zero) - (y.attachedRigidbody != null ? y.attachedRigidbody.velocity : Vector3.zero);
+            Vector3 rel = atImpact ?? (x.attachedRigidbody != null ? x.attachedRigidbody.velocity : Vector3.zero) - (y.attachedRigidbody != null ? y.attachedRigidbody.velocity : Vector3.zero);
             Deliver(x, "OnCollision" + phase, new Collision { collider = y, relativeVelocity = rel, contacts = new[] { new ContactPoint { point = point, normal = n, thisCollider = x, otherCollider = y } } });
             Deliver(y, "OnCollision" + phase, new Collision { collider = x, relativeVelocity = -rel, contacts = new[] { new ContactPoint { point = point, normal = -n, thisCollider = y, otherCollider = x } } });
         }
