@@ -1,7 +1,10 @@
 // Test helpers: each test starts from a reset stand-in world with its own save folder, and builds
 // its objects as a scene would (fields set before Awake).
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -10,13 +13,19 @@ public abstract class World : IDisposable
 {
     protected readonly string SaveDir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 
+    // The game's static fields as a new process starts with them: each test is a fresh launch.
+    static readonly List<(FieldInfo field, object value)> launchStatics = typeof(GameManagerIsometric).Assembly.GetTypes()
+        .Where(t => !t.ContainsGenericParameters)
+        .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+        .Where(f => !f.IsLiteral && !f.IsInitOnly)
+        .Select(f => (f, Copy(f.GetValue(null)))).ToList();
+    static object Copy(object value) { return value is Array a ? a.Clone() : value; }
+
     protected World()
     {
         Directory.CreateDirectory(SaveDir);
         Host.Reset(SaveDir);
-        GoogleMobileAds.Api.RewardBasedVideoAd.Reset();
-        GoogleMobileAds.Api.InterstitialAd.Reset();
-        GoogleMobileAds.Api.BannerView.Reset();
+        foreach (var (field, value) in launchStatics) field.SetValue(null, Copy(value));
     }
 
     public virtual void Dispose()
