@@ -64,9 +64,9 @@ public class Star : MonoBehaviour {
         WS = WaveSystem.WaveS;
 
         Rigid.useGravity = false;		
-		// A star is collectable only while the wave system's boss index exceeds the star count;
-		// this is read once at start and never re-evaluated.
-		ActiveStar =  WS.bossIndex > StarSystem.starCount;
+		// A star is collectable only while the wave system's boss index exceeds the map's star
+		// count; this is read once at start and never re-evaluated.
+		ActiveStar =  WS.bossIndex > WS.StarCount;
     }
 	
 	void Update ()

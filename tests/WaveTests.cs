@@ -245,6 +245,31 @@ public class WaveTests : World
     }
 
     [Fact]
+    public void A_star_after_a_boss_wave_is_collectable_only_while_the_map_lacks_that_star()
+    {
+        Star Drop(int mapStars)
+        {
+            MapsData.SetStarsCount(0, mapStars);
+            Star star = null;
+            Host.Build(() =>
+            {
+                var waves = Ui<WaveSystem>("WaveSystem");
+                waves.EnemiesPrefab = new[] { Zombie("Zombie", 100) };
+                waves.AdvancedOptions.SpawnPoints = new[] { Point("Spawn", new Vector3(20, 0, 0)) };
+                Set(waves, "BossIndex", 1);   // one boss wave is behind
+                var s = Make("Star");
+                s.AddComponent<SphereCollider>().isTrigger = true;
+                star = Add<Star>(s);
+            });
+            Host.Frame();
+            return star;
+        }
+        Host.Build(BuildMatch);
+        Assert.True(Drop(0).isActiveStar);
+        Assert.False(Drop(1).isActiveStar);
+    }
+
+    [Fact]
     public void AdvanceEnemiesCreator_in_RandomIndex_mode_picks_its_prefab_at_random()
     {
         Host.Build(() =>

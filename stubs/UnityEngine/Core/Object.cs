@@ -115,7 +115,12 @@ namespace UnityEngine
         {
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
                 foreach (Type r in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-                    if (r != null && GetComponent(r) == null) AddComponent(r);
+                    if (r != null && GetComponent(r) == null)
+                    {
+                        // Like Unity, an abstract type (Collider, Behaviour) can't be added for you.
+                        if (r.IsAbstract) Debug.LogError(type.Name + " requires a " + r.Name + ": add a concrete one first.");
+                        else AddComponent(r);
+                    }
             if (type == typeof(RectTransform) || type == typeof(Transform)) return transformRef.ToRect();
             var c = (Component)Activator.CreateInstance(type, true);
             c.gameObjectRef = this;
@@ -220,7 +225,7 @@ namespace UnityEngine
         internal bool awoken, started, enabledCalled;
     }
 
-    public class Behaviour : Component
+    public abstract class Behaviour : Component
     {
         bool enabledValue = true;
         public bool enabled

@@ -11,7 +11,7 @@ namespace UnityEngine
     public enum QueryTriggerInteraction { UseGlobal = 0, Ignore = 1, Collide = 2 }
     [Flags] public enum RigidbodyConstraints { None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126 }
 
-    public class Collider : Component
+    public abstract class Collider : Component
     {
         public bool enabled { get; set; } = true;
         public bool isTrigger { get; set; }
@@ -23,7 +23,7 @@ namespace UnityEngine
             public Vector3 a, b, half; public float radius; public bool box;
             public Vector3 Extents { get { return box ? half : Abs(b - a) / 2 + Vector3.one * radius; } }
         }
-        internal virtual WorldShape Shape() { return new WorldShape { a = transform.position, b = transform.position, radius = 0.5f }; }
+        internal abstract WorldShape Shape();
         internal static Vector3 Abs(Vector3 v) { return new Vector3(Mathf.Abs(v.x), Mathf.Abs(v.y), Mathf.Abs(v.z)); }
         internal static float MaxAbs(Vector3 v) { return Math.Max(Math.Abs(v.x), Math.Max(Math.Abs(v.y), Math.Abs(v.z))); }
         internal bool Live { get { return enabled && !isDestroyed && gameObject.activeInHierarchy; } }
