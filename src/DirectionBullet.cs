@@ -27,7 +27,7 @@ public class DirectionBullet : MonoBehaviour {
         // Turn rate is followPrecision * 75 degrees per second, so the default 4 gives 300°/s.
         // Target must be assigned before the first frame or this throws.
         transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.LookRotation(Target.position - transform.position), followPrecision * Time.deltaTime * 75);
-        rigid.AddRelativeForce(Vector3.forward * followPrecision);
+        rigid.AddRelativeForce(Vector3.forward * ForwardForce);
     }
 
     void OnTriggerEnter(Collider Other) {

@@ -83,4 +83,24 @@ public class EnemyTests : World
         GameObject shot = Host.Objects.Single(o => o.name == "AlienBullet(Clone)" && !o.GetComponent<Collider>().enabled);
         Assert.True(Vector3.Distance(shot.transform.position, hero.transform.position) < 1.5f);
     }
+
+    [Fact]
+    public void A_homing_rocket_is_pushed_by_its_forward_force_and_hurts_its_target()
+    {
+        PlayerIsometric hero = Host.Build(BuildHero);
+        Host.Build(() =>
+        {
+            var r = Make("Rocket");
+            r.transform.position = new Vector3(0, 1, 12);
+            r.transform.rotation = Quaternion.Euler(0, 180, 0);
+            r.AddComponent<SphereCollider>().isTrigger = true;
+            r.AddComponent<Rigidbody>().useGravity = false;
+            var rocket = r.AddComponent<DirectionBullet>();
+            rocket.followPrecision = 1;
+            rocket.ForwardForce = 20;
+            rocket.target = hero.transform;
+        });
+        Assert.True(Host.RunUntil(() => hero.Health < 100, 2.5f));
+        Assert.Equal(80, hero.Health);
+    }
 }
