@@ -20,6 +20,7 @@ static class Scenes
     public static void Register()
     {
         Host.RegisterScene("Preloader", Preloader);
+        Host.RegisterScene("Guard", Guard);
         Host.RegisterScene("Cementery", Cementery);
     }
 
@@ -38,6 +39,109 @@ static class Scenes
         Set(preloader, "LoaderPanel", loader);
         Set(preloader, "ImageLoader", Make("LoaderBar", loader.transform).AddComponent<Image>());
         Set(preloader, "TextLoaderProgress", Make("LoaderPercent", loader.transform).AddComponent<Text>());
+    }
+
+    // The menu: wallet and level, the main menu's panels, the side menu, and the map select whose
+    // Start button loads the map under the loading panel.
+    static void Guard()
+    {
+        var cam = Make("Camera");
+        cam.tag = "MainCamera";
+        cam.AddComponent<Camera>();
+        var canvas = Make("Canvas").transform;
+        canvas.gameObject.AddComponent<Canvas>();
+        var fade = Make("Fade", canvas).AddComponent<Image>();
+        fade.color = new Color(0, 0, 0, 0);
+        Make("FadeM").AddComponent<Fade>().FadePanels = new[] { fade };
+        var fadeManager = Set(Make("FadeManager").AddComponent<FadeManager>(), "Renderers", new[] { fade });
+
+        var items = Make("ItemsManager").AddComponent<ItemsManager>();
+        items.SetStartValues = true;
+        items.Data = new ItemsManager.ItemsAndEquiped[0];
+        var level = Make("LevelManager").AddComponent<LevelManager>();
+        level.CustomLevel = new[] { new LevelManager.Level { TargetXp = 200 }, new LevelManager.Level { TargetXp = 500 }, new LevelManager.Level { TargetXp = 900 } };
+        level.TextShowLevel = Label("Level", canvas);
+        level.TextCurrentXP = Label("Xp", canvas);
+        level.ScrollLevel = Make("XpBar", canvas).AddComponent<Scrollbar>();
+
+        MenuPanel Panel(string name, bool shown)
+        {
+            var panel = Make(name, canvas).AddComponent<MenuPanel>();
+            panel.ContentPanel = new[] { Make(name + "Content", panel.transform) };
+            panel.ContentPanel[0].SetActive(shown);
+            return panel;
+        }
+        var menu = Make("MenuManager").AddComponent<MenuManager>();
+        menu.PrincipalPanel = Panel("MainPanel", true);
+        menu.PlayPanel = Panel("PlayPanel", false);
+        var play = menu.PlayPanel.ContentPanel[0].transform;
+        menu.OptionsPanel = Panel("OptionsPanel", false);
+        menu.CreditsPanel = Panel("CreditsPanel", false);
+        menu.ShopPanel = Panel("ShopPanel", false);
+        menu.TrophyPanel = Panel("TrophyPanel", false);
+        menu.CharacterAndWeaponsPanel = Panel("CharactersPanel", false);
+        menu.StatsPanel = Panel("StatsPanel", false);
+        var main = menu.PrincipalPanel.ContentPanel[0].transform;
+        menu.PlayButton = new[] { Button("Play", main) };
+        menu.PlayBackButton = Button("PlayBack", play);
+        menu.OptionsButton = Button("Options", main);
+        menu.OptionsBackButton = Button("OptionsBack", menu.OptionsPanel.ContentPanel[0].transform);
+        menu.CreditsButton = Button("Credits", main);
+        menu.CreditsBackButton = Button("CreditsBack", menu.CreditsPanel.ContentPanel[0].transform);
+        menu.StatsButton = Button("Stats", main);
+        menu.StatsBackButton = Button("StatsBack", menu.StatsPanel.ContentPanel[0].transform);
+        menu.TrophyButton = Button("Trophies", main);
+        menu.TrophyBackButton = Button("TrophiesBack", menu.TrophyPanel.ContentPanel[0].transform);
+        menu.CWButton = Button("Characters", main);
+        menu.CWBackButton = Button("CharactersBack", menu.CharacterAndWeaponsPanel.ContentPanel[0].transform);
+        menu.ShopButton = Button("Shop", main);
+        menu.ShopBackButton = Button("ShopBack", menu.ShopPanel.ContentPanel[0].transform);
+
+        var side = Make("GeneralMenu").AddComponent<GeneralMenu>();
+        side.CameraBlur = cam.AddComponent<UnityStandardAssets.ImageEffects.Blur>();
+        side.cameraTransform = cam.transform;
+        side.CoinsText = new[] { Label("Coins", canvas) };
+        side.GemsText = new[] { Label("Gems", canvas) };
+        GeneralMenu.PanelButton Side(string name, out DynamicPanel panel)
+        {
+            panel = Make(name + "Panel", canvas).AddComponent<DynamicPanel>();
+            return new GeneralMenu.PanelButton { ActionButton = Button(name, canvas), BackButton = Button(name + "Back", panel.transform) };
+        }
+        side.ManualButton = Side("Manual", out side.ManualPanel);
+        side.SettingsButton = Side("Settings", out side.SettingsPanel);
+        side.ShopButton = Side("SideShop", out side.ShopPanel);
+        side.DailyMissionButton = Side("DailyMissions", out side.DailyMissionPanel);
+        side.SelectMapButton = Side("Maps", out side.CharAndWeaponsPanel);
+
+        var loader = LoadPanel(canvas);
+        var maps = Make("SelectMapMenu", play).AddComponent<SelectMapMenu>();
+        maps.SceneNames = new[] { "Cementery" };
+        maps.MapsNames = new[] { "Cemetery" };
+        maps.MapDescriptions = new[] { "Hold the graveyard against the waves." };
+        maps.MapStarsRequire = new[] { 0 };
+        maps.FManager = fadeManager;
+        maps.ContentTipsPanel = loader;
+        maps.MapsPoints = new[] { Make("CemeteryPoint").transform };
+        maps.UIViewSelectedMap = Make("SelectedMap", play).transform;
+        maps.panelLock = Make("MapLock", play);
+        maps.InfoPanel = Make("MapInfo", play);
+        maps.RequirePanel = Make("MapRequire", play);
+        maps.SpritesLock = new[] { Make("CemeteryLock").AddComponent<SpriteRenderer>() };
+        maps.SpritesMapsIcons = new[] { Make("CemeteryIcon").AddComponent<SpriteRenderer>() };
+        maps.ImageMap = Make("MapImage", play).AddComponent<Image>();
+        maps.MapsSprites = new[] { new Sprite { name = "Cemetery" } };
+        maps.TextMap = Label("MapName", play);
+        maps.TextMapDescription = Label("MapDescription", play);
+        maps.TextBestWave = Label("BestWave", play);
+        maps.TextStars = Label("Stars", play);
+        maps.ButtonSelectMap = Button("SelectMap", play);
+        maps.ButtonBackSelectMap = Button("SelectMapBack", play);
+        maps.ButtonStart = Button("Start", play);
+        maps.ButtonRight = Button("NextMap", play);
+        maps.ButtonLeft = Button("PreviousMap", play);
+        maps.ButtonInfo = Button("MapInfoButton", play);
+        maps.MapPanels = new DynamicPanel[0];
+        maps.PanelInfo = Make("MapInfoPanel", play).AddComponent<DynamicPanel>();
     }
 
     // The first map: the hero with a rifle, the HUD, waves of zombies that drop coins, and pause.
@@ -122,6 +226,7 @@ static class Scenes
         ai.WalkSpeed = 2;
         ai.CanRun = false;
         ai.Damage = 5;
+        ai.Health = 30;
         zombie.AddComponent<ObjectID>().ObjectName = "Zombie";
         var reward = zombie.AddComponent<EnemyReward>();
         reward.RewardProbability = 100;
@@ -137,7 +242,7 @@ static class Scenes
         waves.AdvancedOptions = new WaveSystem.AdvancedSettings
         {
             SpawnEffect = Host.Prefab("SpawnSmoke"),
-            SpawnPoints = new[] { Point("SpawnNorth", new Vector3(-1, 1, 15)), Point("SpawnFarNorth", new Vector3(1, 1, 20)) }
+            SpawnPoints = new[] { Point("SpawnNorth", new Vector3(0, 1, 15)), Point("SpawnFarNorth", new Vector3(0, 1, 22)) }
         };
         var waveUI = waves.gameObject.AddComponent<WaveSystemUI>();
         waveUI.TextCountWaves = Label("Wave", canvas);
@@ -150,6 +255,7 @@ static class Scenes
         var pause = Make("Pause").AddComponent<Pause>();
         pause.PanelL = LoadPanel(canvas);
         pause.SceneName = "Cementery";
+        pause.ManagerScene = "Guard";
         pause.CameraBlur = cam.AddComponent<UnityStandardAssets.ImageEffects.Blur>();
         pause.GamePlayPanel = gamePlay;
         pause.PausePanel = pausePanel;
