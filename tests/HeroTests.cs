@@ -11,16 +11,13 @@ public class HeroTests : World
     GameManagerIsometric gmi;
     PlayerIsometric hero;
 
-    readonly System.Collections.Generic.List<string> errors = new System.Collections.Generic.List<string>();
-    readonly System.Action<LogType, string> logged;
-    public HeroTests() { logged = (type, text) => { if (type != LogType.Log) errors.Add(text); }; Host.Logged += logged; }
+    protected override bool Counts(LogType type) { return type != LogType.Log; }   // warnings too
 
     // The match ends as a scene does, so OnDestroy takes the managers off the static events.
     public override void Dispose()
     {
         Host.RegisterScene("Guard", () => { });
         Host.LoadScene("Guard");
-        Host.Logged -= logged;
         base.Dispose();
     }
 
@@ -187,7 +184,7 @@ public class HeroTests : World
         gem.GetComponent<Rigidbody>().isKinematic = true;
     }
 
-    void NoErrors() { Assert.True(errors.Count == 0, string.Join("\n", errors.Distinct())); }
+    void NoErrors() { Assert.True(Errors.Count == 0, string.Join("\n", Errors.Distinct())); }
 
     static Text[] Floating(string text) { return Object.FindObjectsOfType<Text>().Where(t => t.text == text).ToArray(); }
 

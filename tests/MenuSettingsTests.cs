@@ -11,10 +11,8 @@ using Xunit;
 public class MenuSettingsTests : World
 {
     // Errors the game logs (an exception in an Update, a missing receiver) fail the test.
-    readonly List<string> errors = new List<string>();
-    void Log(LogType type, string message) { if (type == LogType.Exception || type == LogType.Error) errors.Add(message); }
-    public MenuSettingsTests() { NewLaunch(); Host.Logged += Log; }
-    public override void Dispose() { Host.Logged -= Log; base.Dispose(); Assert.Empty(errors); }
+    public MenuSettingsTests() { NewLaunch(); }
+    public override void Dispose() { base.Dispose(); Assert.Empty(Errors); }
 
     // The game's statics outlive scene loads, as in Unity; a new launch of the game starts them over.
     static void NewLaunch()

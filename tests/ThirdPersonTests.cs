@@ -15,10 +15,7 @@ public class ThirdPersonTests : World
     Camera soldierCam;
     GameObject bullet, flash;
 
-    readonly List<string> errors = new List<string>();
-    readonly System.Action<LogType, string> logged;
-    public ThirdPersonTests() { logged = (type, text) => { if (type != LogType.Log) errors.Add(text); }; Host.Logged += logged; }
-    public override void Dispose() { Host.Logged -= logged; base.Dispose(); }
+    protected override bool Counts(LogType type) { return type != LogType.Log; }   // warnings too
 
     static GameObject UI(string name, Transform parent = null) { return Make(name, parent).AddComponent<RectTransform>().gameObject; }
     static Text Label(string name, Transform parent = null) { return UI(name, parent).AddComponent<Text>(); }
@@ -162,7 +159,7 @@ public class ThirdPersonTests : World
         Assert.True(gm.DamageIndicator.enabled && gm.DamageIndicator.color.a > 0.5f);
         Host.RunSeconds(1.5f);
         Assert.False(gm.DamageIndicator.enabled);
-        Assert.Empty(errors);
+        Assert.Empty(Errors);
     }
 
     // A vehicle's camera: tagged MainCamera like the soldier's, off until the vehicle is boarded.
@@ -272,7 +269,7 @@ public class ThirdPersonTests : World
         Assert.True(skin.enabled);
         Assert.Same(soldierCam, Camera.main);
         Assert.Null(GameObject.Find("VehiclePanel"));
-        Assert.Empty(errors);
+        Assert.Empty(Errors);
     }
 
     GroundVehicle BuildHoverTank()
@@ -354,7 +351,7 @@ public class ThirdPersonTests : World
         Host.Frame();
         Assert.False(hands.Interacting);
         Assert.Same(soldierCam, Camera.main);
-        Assert.Empty(errors);
+        Assert.Empty(Errors);
     }
 
     // The spacecraft's weapon index is kept within its weapons: 2 set for the second weapon fires the
@@ -371,7 +368,7 @@ public class ThirdPersonTests : World
         Assert.True(Host.Click("FireButton"));
         Assert.True(Host.RunUntil(() => crate.Health < 100, 2));
         Assert.Equal(0, crate.Health);
-        Assert.Empty(errors);
+        Assert.Empty(Errors);
     }
 
     // Flying into a wall hurts the ship through CollisionDamage: its health bar drops and the damage
@@ -397,6 +394,6 @@ public class ThirdPersonTests : World
         Host.RunFrames(2);
         Assert.True(GameObject.Find("VehicleHealth").GetComponent<Scrollbar>().size < 1);
         Assert.True(gm.DamageIndicator.enabled);
-        Assert.Empty(errors);
+        Assert.Empty(Errors);
     }
 }

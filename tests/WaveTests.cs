@@ -9,23 +9,19 @@ using Xunit;
 // Match scene, the enemies' side: waves (J23), bosses (J25), the president's SWAT (J26).
 public class WaveTests : World
 {
-    readonly List<string> errors = new List<string>();
     Transform assets;   // inactive holder: its children stand for prefab assets
     PlayerIsometric hero;
     GameAction actions;
 
     public WaveTests()
     {
-        Host.Logged += OnLog;
         UnityEngine.Random.InitState(3);
         Pause.sceneIndex = 0;
         SelectMapMenu.CurrentMap = 0;
         MapsData.MapsD = new[] { new MapsInfo(0, 0, 0, 0), new MapsInfo(0, 0, 0, 0), new MapsInfo(0, 0, 0, 0) };
     }
-    void OnLog(LogType type, string text) { if (type == LogType.Exception || type == LogType.Error) errors.Add(text); }
     public override void Dispose()
     {
-        Host.Logged -= OnLog;
         // Ends the scene as a scene change would, so OnDestroy drops the handlers of static events.
         foreach (GameObject go in Host.Objects.Where(g => g.transform.parent == null)) UnityEngine.Object.DestroyImmediate(go);
         base.Dispose();
@@ -192,7 +188,7 @@ public class WaveTests : World
         Assert.Equal(1, waves.TotalBossKill);
         Assert.Same(outgoing, audio.lastPlayed);
         Assert.Equal(3, BestWaveData.GetBestWave(0));
-        Assert.Empty(errors);
+        Assert.Empty(Errors);
     }
 
     [Fact]
@@ -241,7 +237,7 @@ public class WaveTests : World
         Assert.True(hero.Dead);
 
         Assert.Equal(1, MapsData.GetData(DataType.DefeatedBoss, 0));
-        Assert.Empty(errors);
+        Assert.Empty(Errors);
     }
 
     [Fact]
@@ -294,7 +290,7 @@ public class WaveTests : World
         Host.RunSeconds(0.5f);
         Assert.NotEmpty(Alive("Crawler"));
         Assert.NotEmpty(Alive("Runner"));
-        Assert.Empty(errors);
+        Assert.Empty(Errors);
     }
 
     [Fact]
@@ -334,7 +330,7 @@ public class WaveTests : World
             Assert.All(Alive("Minion"), m => Assert.Equal(0, m.GetComponent<Minion>().Health));
         }
         finally { BossID.DieEvent -= onDie; }
-        Assert.Empty(errors);
+        Assert.Empty(Errors);
     }
 
     [Fact]
@@ -353,7 +349,7 @@ public class WaveTests : World
         });
         Host.RunSeconds(1.5f);
         Assert.Equal(100 - 30 / 2, hero.Health);
-        Assert.Empty(errors);
+        Assert.Empty(Errors);
     }
 
     AISwatCar SwatCar()
@@ -417,7 +413,7 @@ public class WaveTests : World
         Assert.Equal(0, hero.Health % 10);   // SBullet damage, 10 a hit
         Host.RunSeconds(3);
         Assert.Equal(2, Alive("SwatCar").Length);
-        Assert.Empty(errors);
+        Assert.Empty(Errors);
     }
 
     [Fact]
@@ -445,7 +441,7 @@ public class WaveTests : World
         Host.RunSeconds(1);
         Assert.Equal(100, shooter.Health);
         Assert.Equal(90, hero.Health);
-        Assert.Empty(errors);
+        Assert.Empty(Errors);
     }
 
     [Fact]
@@ -466,6 +462,6 @@ public class WaveTests : World
         });
         Host.RunSeconds(0.5f);
         Assert.Same(drone.ShootShound, drone.GetComponent<AudioSource>().lastPlayed);
-        Assert.Empty(errors);
+        Assert.Empty(Errors);
     }
 }

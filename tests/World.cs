@@ -13,23 +13,41 @@ public abstract class World : IDisposable
 {
     protected readonly string SaveDir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 
+    static readonly MethodInfo memberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
     // The game's static fields as a new process starts with them: each test is a fresh launch.
     static readonly List<(FieldInfo field, object value)> launchStatics = typeof(GameManagerIsometric).Assembly.GetTypes()
         .Where(t => !t.ContainsGenericParameters)
         .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
         .Where(f => !f.IsLiteral && !f.IsInitOnly)
         .Select(f => (f, Copy(f.GetValue(null)))).ToList();
-    static object Copy(object value) { return value is Array a ? a.Clone() : value; }
+    // An array is copied with the game's plain objects in it (MapsInfo), so what a test writes into them stays in that test.
+    static object Copy(object value)
+    {
+        if (!(value is Array a)) return value;
+        a = (Array)a.Clone();
+        for (int i = 0; i < a.Length; i++)
+            if (a.GetValue(i) is object e && !(e is UnityEngine.Object) && e.GetType().Assembly == typeof(GameManagerIsometric).Assembly) a.SetValue(memberwiseClone.Invoke(e, null), i);
+        return a;
+    }
+    // Sets the game's statics back as a new launch of the game has them.
+    protected static void NewLaunch() { foreach (var (field, value) in launchStatics) field.SetValue(null, Copy(value)); }
+
+    // What the game logs while the test runs that Counts (errors and exceptions unless a class says more).
+    protected readonly List<string> Errors = new List<string>();
+    protected virtual bool Counts(LogType type) { return type == LogType.Error || type == LogType.Exception; }
+    void Log(LogType type, string text) { if (Counts(type)) Errors.Add(text); }
 
     protected World()
     {
         Directory.CreateDirectory(SaveDir);
         Host.Reset(SaveDir);
-        foreach (var (field, value) in launchStatics) field.SetValue(null, Copy(value));
+        NewLaunch();
+        Host.Logged += Log;
     }
 
     public virtual void Dispose()
     {
+        Host.Logged -= Log;
         Host.Reset(null);
         try { Directory.Delete(SaveDir, true); } catch (IOException) { }
     }

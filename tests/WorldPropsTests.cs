@@ -8,10 +8,7 @@ using Xunit;
 // the elevator, ravens, the smoke machine.
 public class WorldPropsTests : Match
 {
-    readonly List<string> errors = new List<string>();
-    readonly System.Action<LogType, string> logged;
-    public WorldPropsTests() { logged = (type, text) => { if (type != LogType.Log) errors.Add(text); }; Host.Logged += logged; }
-    public override void Dispose() { Host.Logged -= logged; base.Dispose(); }
+    protected override bool Counts(LogType type) { return type != LogType.Log; }   // warnings too
 
     static GameObject UI(string name) { return Make(name).AddComponent<RectTransform>().gameObject; }
 
@@ -116,7 +113,7 @@ public class WorldPropsTests : Match
         Assert.Equal("75%", gm.PlayerHealthText.text);
         Host.RunSeconds(2);
         Assert.Equal("80%", gm.PlayerHealthText.text);
-        Assert.Empty(errors);
+        Assert.Empty(Errors);
     }
 
     [Fact]
@@ -235,7 +232,7 @@ public class WorldPropsTests : Match
         enemy.transform.position = new Vector3(-10, 1, 20);
         Host.RunSeconds(0.5f);
         Assert.False(smoke.enableEmission);
-        Assert.Empty(errors);
+        Assert.Empty(Errors);
     }
 
     class ColorNear : IEqualityComparer<Color>
