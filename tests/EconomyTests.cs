@@ -35,8 +35,6 @@ public class EconomyTests : World
     // equip slots, and the loadout kept for the match. Prefabs live under an inactive kept object.
     static void Shop(int coins, int gems)
     {
-        ItemsManager.Coins = ItemsManager.Gems = 0;
-        LevelManager.CurrentLevel = 1;
         var assets = Make("Assets");
         assets.SetActive(false);
         UnityEngine.Object.DontDestroyOnLoad(assets);
@@ -210,7 +208,6 @@ public class EconomyTests : World
     [Fact]
     public void J09_two_gems_become_1040_coins_after_the_confirm_and_none_without_gems()
     {
-        ItemsManager.Coins = ItemsManager.Gems = 0;
         Host.Build(() =>
         {
             var im = Add<ItemsManager>("ItemsManager");
@@ -254,8 +251,6 @@ public class EconomyTests : World
     [Fact]
     public void J11_xp_past_the_target_levels_up_shows_the_popup_saves_and_opens_the_lock()
     {
-        LevelManager.CurrentLevel = 1;
-        LevelManager.CurrentXp = 0;
         LevelLocker locker = null;
         NextLevelUnlocked popup = null;
         Host.Build(() =>

@@ -17,9 +17,6 @@ public class MatchFlowTests : World
 
     public MatchFlowTests()
     {
-        // A fresh process: the game's statics start empty.
-        GameManagerIsometric.Coins = GameManagerIsometric.Gems = 0;
-        SelectMapMenu.CurrentMap = 0;
         Host.RegisterScene("Guard", () =>
         {
             var items = Make("Items").AddComponent<ItemsManager>();

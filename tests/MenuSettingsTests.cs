@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -11,22 +10,7 @@ using Xunit;
 public class MenuSettingsTests : World
 {
     // Errors the game logs (an exception in an Update, a missing receiver) fail the test.
-    public MenuSettingsTests() { NewLaunch(); }
     public override void Dispose() { base.Dispose(); Assert.Empty(Errors); }
-
-    // The game's statics outlive scene loads, as in Unity; a new launch of the game starts them over.
-    static void NewLaunch()
-    {
-        Static(typeof(TranslationManager), "LanguageType", Language.English);
-        Static(typeof(TranslationManager), "OnLanguageUpdate", null);
-        Static(typeof(TranslationManager), "UpdatingLanguage", false);
-        VibrationManager.isVibrationEnabled = false;
-    }
-
-    static void Static(Type type, string field, object value)
-    {
-        type.GetField(field, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).SetValue(null, value);
-    }
 
     static Button Button(string name, Transform parent = null)
     {

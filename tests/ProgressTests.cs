@@ -7,14 +7,7 @@ using Xunit;
 // Issue 13: daily missions, word mission, trophies, unlock badges, map select and loading screen.
 public class ProgressTests : World
 {
-    public ProgressTests()
-    {
-        // A fresh launch: the game's statics start from their declared values.
-        LevelManager.CurrentXp = 0; LevelManager.CurrentLevel = 1;
-        MapsData.MapsD = new[] { new MapsInfo(0, 0, 0, 0), new MapsInfo(0, 0, 0, 0), new MapsInfo(0, 0, 0, 0) };
-        SelectMapMenu.CurrentMap = 0;
-        SerializationManager.SaveData(true, "TutorialSave"); // the player has done the menu tutorial
-    }
+    public ProgressTests() { SerializationManager.SaveData(true, "TutorialSave"); } // the player has done the menu tutorial
 
     // Leaves through a scene load, so OnDestroy takes the handlers off the game's static events.
     public override void Dispose()

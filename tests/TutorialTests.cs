@@ -1,7 +1,5 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -9,23 +7,7 @@ using Xunit;
 public class TutorialTests : World
 {
     // Errors the game logs (an exception in an Update, a missing receiver) fail the test.
-    public TutorialTests() { NewLaunch(); }
     public override void Dispose() { base.Dispose(); Assert.Empty(Errors); }
-
-    // The game's statics outlive scene loads, as in Unity; a new launch of the game starts them over.
-    static void NewLaunch()
-    {
-        foreach (string field in new[] { "CurrentMission", "CurrentTask" }) Static(typeof(TutorialManager), field, 0);
-        foreach (string field in new[] { "OnMissionChanged", "OnMissionAndTaskChange", "OnTutorialEvent" }) Static(typeof(TutorialManager), field, null);
-        Static(typeof(TutorialMission), "OnMissionComplete", null);
-        Static(typeof(TranslationManager), "LanguageType", Language.English);
-        Static(typeof(TranslationManager), "OnLanguageUpdate", null);
-    }
-
-    static void Static(Type type, string field, object value)
-    {
-        type.GetField(field, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).SetValue(null, value);
-    }
 
     static Button Button(string name, Transform parent, int mission, int task)
     {

@@ -45,8 +45,6 @@ public class UpgradeTests : World
         SerializationManager.SaveData(500, ItemsManager.saveDataCoins);
         SerializationManager.SaveData(new ItemSaveData(false, true, false, string.Empty, true), "Item00");
         SerializationManager.SaveData(new ItemSaveData(false, true, false, string.Empty, true), "Item10");
-        UpgradeManager.isUpgradingW = UpgradeManager.isUpgradingC = false;
-        GameTime.currentTime = null;
         Host.Build(() =>
         {
             var clock = Make("GameTime").AddComponent<GameTime>();

@@ -13,13 +13,7 @@ public class WaveTests : World
     PlayerIsometric hero;
     GameAction actions;
 
-    public WaveTests()
-    {
-        UnityEngine.Random.InitState(3);
-        Pause.sceneIndex = 0;
-        SelectMapMenu.CurrentMap = 0;
-        MapsData.MapsD = new[] { new MapsInfo(0, 0, 0, 0), new MapsInfo(0, 0, 0, 0), new MapsInfo(0, 0, 0, 0) };
-    }
+    public WaveTests() { UnityEngine.Random.InitState(3); }
     public override void Dispose()
     {
         // Ends the scene as a scene change would, so OnDestroy drops the handlers of static events.
@@ -194,7 +188,6 @@ public class WaveTests : World
     [Fact]
     public void Map_totals_count_each_kill_once_when_a_star_and_the_death_both_save()
     {
-        StarSystem.StarCounts = new int[3];
         WaveSystem waves = null;
         Host.Build(() =>
         {
