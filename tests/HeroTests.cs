@@ -13,14 +13,6 @@ public class HeroTests : World
 
     protected override bool Counts(LogType type) { return type != LogType.Log; }   // warnings too
 
-    // The match ends as a scene does, so OnDestroy takes the managers off the static events.
-    public override void Dispose()
-    {
-        Host.RegisterScene("Guard", () => { });
-        Host.LoadScene("Guard");
-        base.Dispose();
-    }
-
     // A prefab: a template that never runs itself (it sits under an inactive holder); its clones do.
     GameObject Prefab(string name) { return Make(name, prefabs.transform); }
 

@@ -27,12 +27,6 @@ public class MatchFlowTests : World
         Host.RegisterScene("Map1", BuildMap);
     }
 
-    public override void Dispose()
-    {
-        foreach (GameObject go in Host.Objects.Where(o => o.transform.parent == null)) Object.DestroyImmediate(go);
-        base.Dispose();
-    }
-
     // The menu loads the saved wallet, then the player picks the map.
     void Play(int coins, int gems, Vector3 hero)
     {

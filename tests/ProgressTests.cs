@@ -9,14 +9,6 @@ public class ProgressTests : World
 {
     public ProgressTests() { SerializationManager.SaveData(true, "TutorialSave"); } // the player has done the menu tutorial
 
-    // Leaves through a scene load, so OnDestroy takes the handlers off the game's static events.
-    public override void Dispose()
-    {
-        Host.RegisterScene("Quit", () => { });
-        Host.LoadScene("Quit");
-        base.Dispose();
-    }
-
     static Text Txt(string name, Transform parent) { return Make(name, parent).AddComponent<Text>(); }
     static Image Img(string name, Transform parent) { return Make(name, parent).AddComponent<Image>(); }
     static Button Btn(string name, Transform parent)

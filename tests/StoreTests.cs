@@ -7,12 +7,6 @@ using Xunit;
 // billing store reports the purchase paid.
 public class StoreTests : World
 {
-    public override void Dispose()
-    {
-        Object.DestroyImmediate(GameObject.Find("Canvas"));   // unsubscribes the banner, as on quit
-        base.Dispose();
-    }
-
     [Fact]
     public void J33_paid_purchase_slides_in_the_banner_with_name_and_sprite_unpaid_shows_nothing()
     {

@@ -14,12 +14,6 @@ public class WaveTests : World
     GameAction actions;
 
     public WaveTests() { UnityEngine.Random.InitState(3); }
-    public override void Dispose()
-    {
-        // Ends the scene as a scene change would, so OnDestroy drops the handlers of static events.
-        foreach (GameObject go in Host.Objects.Where(g => g.transform.parent == null)) UnityEngine.Object.DestroyImmediate(go);
-        base.Dispose();
-    }
 
     GameObject Asset(string name)
     {
