@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -20,23 +19,7 @@ public class WaveTests : World
         if (assets == null) { assets = Make("Assets").transform; assets.gameObject.SetActive(false); }
         return Make(name, assets);
     }
-    // Adds a component with what Unity's serializer gives the fields the scene leaves unset:
-    // "" for strings, empty arrays, fresh [Serializable] classes.
-    static T Add<T>(GameObject go) where T : Component { T c = go.AddComponent<T>(); Defaults(c); return c; }
-    static void Defaults(object o)
-    {
-        for (Type t = o.GetType(); t != null && t.Assembly != typeof(GameObject).Assembly; t = t.BaseType)
-            foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-            {
-                if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsNotSerialized || f.GetValue(o) != null) continue;
-                Type ft = f.FieldType;
-                if (ft == typeof(string)) f.SetValue(o, "");
-                else if (ft.IsArray) f.SetValue(o, Array.CreateInstance(ft.GetElementType(), 0));
-                else if (ft.IsClass && ft.IsSerializable && !typeof(UnityEngine.Object).IsAssignableFrom(ft) && !typeof(Delegate).IsAssignableFrom(ft))
-                { object v = Activator.CreateInstance(ft, true); Defaults(v); f.SetValue(o, v); }
-            }
-    }
-    static T Ui<T>(string name, Transform parent = null) where T : Component { return Add<T>(Make(name, parent)); }
+    static T Ui<T>(string name, Transform parent = null) where T : Component { return Make(name, parent).AddComponent<T>(); }
     static Transform Point(string name, Vector3 at, Transform parent = null) { var t = Make(name, parent).transform; t.position = at; return t; }
 
     // The hero on the ground, the game manager with its HUD, and the action notices.
@@ -47,24 +30,24 @@ public class WaveTests : World
         ground.transform.position = new Vector3(0, -0.5f, 0);
         var h = Make("Hero"); h.tag = "Player"; h.transform.position = new Vector3(0, 1, 0);
         h.AddComponent<CapsuleCollider>();
-        hero = Add<PlayerIsometric>(h);
+        hero = h.AddComponent<PlayerIsometric>();
 
         var gmi = Ui<GameManagerIsometric>("GameManager");
         gmi.Player = hero;
         gmi.ScrollHealth = Ui<Scrollbar>("HealthBar");
         gmi.TextHealth = Ui<Text>("HealthText");
         var action = Ui<Text>("ActionText");
-        var show = Add<ShowAction>(action.gameObject);
+        var show = action.gameObject.AddComponent<ShowAction>();
         show.TextAction = action;
         show.Renderers = new[] { action.canvasRenderer };
-        actions = Add<GameAction>(gmi.gameObject);
+        actions = gmi.gameObject.AddComponent<GameAction>();
         actions.SAction = show;
 
-        var notice = Add<ShowUI>(Asset("Notice"));
+        var notice = Asset("Notice").AddComponent<ShowUI>();
         notice.transform = notice.gameObject.AddComponent<RectTransform>();
         notice.image = Ui<Image>("Icon", notice.gameObject.transform);
         notice.text = Ui<Text>("Message", notice.gameObject.transform);
-        var aga = Add<AdvancedGameAction>(gmi.gameObject);
+        var aga = gmi.gameObject.AddComponent<AdvancedGameAction>();
         aga.Parent = Ui<RectTransform>("Notices");
         aga.textPrefab = notice;
     }
@@ -73,7 +56,7 @@ public class WaveTests : World
     {
         var z = Asset(name);
         z.AddComponent<CapsuleCollider>();
-        var ai = Add<AIZombie>(z);
+        var ai = z.AddComponent<AIZombie>();
         ai.Anim = z.AddComponent<Animator>();
         ai.Health = health;
         return z;
@@ -83,13 +66,13 @@ public class WaveTests : World
     {
         var b = Asset("ZombieBoss");
         b.AddComponent<CapsuleCollider>();
-        var boss = Add<AIZombieBoss>(b);
+        var boss = b.AddComponent<AIZombieBoss>();
         boss.Anim = b.AddComponent<Animator>();
         var m = Asset("Minion");
         m.AddComponent<CapsuleCollider>();
-        var minion = Add<Minion>(m);
+        var minion = m.AddComponent<Minion>();
         minion.Anim = m.AddComponent<Animator>();
-        var attack = boss.AttackSettings;
+        var attack = boss.AttackSettings = new AIZombieBoss.AttackData();
         attack.EarthPrefab = Asset("EarthCrack");
         attack.EPrefabPoint = attack.ShoutPoint = b.transform;
         attack.EarthDamage = 15;
@@ -114,11 +97,11 @@ public class WaveTests : World
         {
             BuildMatch();
             var zombie = Zombie("Zombie", 100);
-            Add<WaveEnemy>(zombie);
-            Add<ImproveZombiePerWave>(zombie);
-            Add<AIZombieLimitations>(zombie);
+            zombie.AddComponent<WaveEnemy>();
+            zombie.AddComponent<ImproveZombiePerWave>();
+            zombie.AddComponent<AIZombieLimitations>();
             var boss = ZombieBoss(3).gameObject;
-            Add<WaveEnemy>(boss).IsBoss = true;
+            boss.AddComponent<WaveEnemy>().IsBoss = true;
 
             waves = Ui<WaveSystem>("WaveSystem");
             waves.CurrentWaveCount = 1;
@@ -128,14 +111,13 @@ public class WaveTests : World
             waves.RequireIncrementPerWave = 2;
             waves.SpecialNumber = 3;
             waves.TimeBetweenWaves = 3;
-            waves.AdvancedOptions.SpawnEffect = Asset("SpawnSmoke");
-            waves.AdvancedOptions.SpawnPoints = new[] { Point("SpawnA", new Vector3(20, 0, 0)), Point("SpawnB", new Vector3(-20, 0, 0)) };
-            var ui = Add<WaveSystemUI>(waves.gameObject);
+            waves.AdvancedOptions = new WaveSystem.AdvancedSettings { SpawnEffect = Asset("SpawnSmoke"), SpawnPoints = new[] { Point("SpawnA", new Vector3(20, 0, 0)), Point("SpawnB", new Vector3(-20, 0, 0)) } };
+            var ui = waves.gameObject.AddComponent<WaveSystemUI>();
             ui.TextCountWaves = waveLabel = Ui<Text>("WaveLabel");
             ui.TextRegresiveCount = countdown = Ui<Text>("Countdown");
             ui.RegresivePanel = Ui<DynamicPanel>("CountdownPanel");
             ui.TextEnemiesKill = new[] { kills = Ui<Text>("Kills") };
-            var sounds = Add<BossSoundManager>(waves.gameObject);
+            var sounds = waves.gameObject.AddComponent<BossSoundManager>();
             sounds.IncomingSounds = new[] { incoming };
             sounds.OutcomingSounds = new[] { outgoing };
         });
@@ -188,7 +170,7 @@ public class WaveTests : World
             BuildMatch();
             Make("Camera").AddComponent<Camera>().tag = "MainCamera";
             var popup = Ui<DynamicText>("Popup", Asset("Popups").transform);
-            popup.Text = Add<Text>(popup.gameObject);
+            popup.Text = popup.gameObject.AddComponent<Text>();
             popup.rigidbody = popup.gameObject.AddComponent<Rigidbody2D>();
             actions.DynamicObject = popup;
             actions.Forces = new[] { new Vector2(0, 50) };
@@ -196,10 +178,9 @@ public class WaveTests : World
             waves.CurrentWaveCount = 1;
             waves.SpecialNumber = 1;
             waves.SpecialEnemiesPrefab = ZombieBoss(0).gameObject;
-            Add<WaveEnemy>(waves.SpecialEnemiesPrefab).IsBoss = true;
-            waves.AdvancedOptions.SpawnEffect = Asset("SpawnSmoke");
-            waves.AdvancedOptions.SpawnPoints = new[] { Point("Spawn", new Vector3(30, 0, 0)) };
-            var ui = Add<WaveSystemUI>(waves.gameObject);
+            waves.SpecialEnemiesPrefab.AddComponent<WaveEnemy>().IsBoss = true;
+            waves.AdvancedOptions = new WaveSystem.AdvancedSettings { SpawnEffect = Asset("SpawnSmoke"), SpawnPoints = new[] { Point("Spawn", new Vector3(30, 0, 0)) } };
+            var ui = waves.gameObject.AddComponent<WaveSystemUI>();
             ui.TextCountWaves = Ui<Text>("WaveLabel");
             ui.TextRegresiveCount = Ui<Text>("Countdown");
             ui.RegresivePanel = Ui<DynamicPanel>("CountdownPanel");
@@ -214,8 +195,8 @@ public class WaveTests : World
             var star = Make("Star");
             star.transform.position = hero.transform.position;
             star.AddComponent<SphereCollider>().isTrigger = true;
-            Add<Star>(star).DestructionEffect = Asset("Sparkle");
-            Add<AddStar>(star);
+            star.AddComponent<Star>().DestructionEffect = Asset("Sparkle");
+            star.AddComponent<AddStar>();
         });
         Host.RunSeconds(0.5f);
         Assert.Equal(1, MapsData.GetData(DataType.StarsCount, 0));
@@ -238,11 +219,11 @@ public class WaveTests : World
             {
                 var waves = Ui<WaveSystem>("WaveSystem");
                 waves.EnemiesPrefab = new[] { Zombie("Zombie", 100) };
-                waves.AdvancedOptions.SpawnPoints = new[] { Point("Spawn", new Vector3(20, 0, 0)) };
+                waves.AdvancedOptions = new WaveSystem.AdvancedSettings { SpawnPoints = new[] { Point("Spawn", new Vector3(20, 0, 0)) } };
                 Set(waves, "BossIndex", 1);   // one boss wave is behind
                 var s = Make("Star");
                 s.AddComponent<SphereCollider>().isTrigger = true;
-                star = Add<Star>(s);
+                star = s.AddComponent<Star>();
             });
             Host.Frame();
             return star;
@@ -261,12 +242,11 @@ public class WaveTests : World
             var waves = Ui<WaveSystem>("WaveSystem");
             waves.CurrentWaveCount = 1;
             waves.EnemiesPrefab = new[] { Zombie("Zombie", 100) };
-            waves.AdvancedOptions.SpawnEffect = Asset("SpawnSmoke");
-            waves.AdvancedOptions.SpawnPoints = new[] { Point("Spawn", new Vector3(30, 0, 0)) };
+            waves.AdvancedOptions = new WaveSystem.AdvancedSettings { SpawnEffect = Asset("SpawnSmoke"), SpawnPoints = new[] { Point("Spawn", new Vector3(30, 0, 0)) } };
             GameObject[] kinds = { Asset("Crawler"), Asset("Runner") };
             for (int i = 0; i < 10; i++)
             {
-                var creator = Add<AdvanceEnemiesCreator>(waves.gameObject);
+                var creator = waves.gameObject.AddComponent<AdvanceEnemiesCreator>();
                 creator.MinWave = 1;
                 creator.StartQuantity = 1;
                 creator.Mode = AdvanceEnemiesCreator.IndexMode.RandomIndex;
@@ -329,7 +309,7 @@ public class WaveTests : World
             var b = Make("ZombieBoss2");
             b.transform.position = new Vector3(2, 1, 0);
             b.AddComponent<CapsuleCollider>();
-            var boss = Add<AIZombieBoss2_0>(b);
+            var boss = b.AddComponent<AIZombieBoss2_0>();
             Set(boss, "Anim", b.AddComponent<Animator>());
             Set(boss, "ShoutPB", 1);
             Set(boss, "GroundAttackPB", 100);
@@ -345,15 +325,15 @@ public class WaveTests : World
         bullet.AddComponent<SphereCollider>().radius = 0.2f;
         bullet.GetComponent<SphereCollider>().isTrigger = true;
         bullet.AddComponent<Rigidbody>().isKinematic = true;
-        Add<SBullet>(bullet);
+        bullet.AddComponent<SBullet>();
         bullet.GetComponent<DestroyEvents>().destroyTime = 0;
         var car = Asset("SwatCar");
         car.AddComponent<Rigidbody>().isKinematic = true;
-        var ai = Add<AISwatCar>(car);
+        var ai = car.AddComponent<AISwatCar>();
         ai.Swats = new AISwat[2];
         for (int i = 0; i < 2; i++)
         {
-            var swat = Add<AISwat>(Make("Swat", car.transform));
+            var swat = Make("Swat", car.transform).AddComponent<AISwat>();
             swat.transform.localPosition = new Vector3(i * 2 - 1, 0, 0);
             swat.Anim = swat.gameObject.AddComponent<Animator>();
             swat.AttackDistance = 0.5f;
@@ -377,7 +357,7 @@ public class WaveTests : World
         Host.Build(() =>
         {
             BuildMatch();
-            var president = Add<AIPresident>(Make("President"));
+            var president = Make("President").AddComponent<AIPresident>();
             president.transform.position = new Vector3(20, 0, 0);
             president.Anim = president.gameObject.AddComponent<Animator>();
             president.SpeakerPB = 100;
@@ -415,11 +395,11 @@ public class WaveTests : World
             robot.layer = 9;
             robot.transform.position = new Vector3(6, 1, 0);
             robot.AddComponent<CapsuleCollider>();
-            shooter = Add<ObjectDestructiveProperty>(robot);
+            shooter = robot.AddComponent<ObjectDestructiveProperty>();
             var bullet = Asset("Bullet");
             bullet.AddComponent<SphereCollider>().isTrigger = true;
             bullet.AddComponent<Rigidbody>().isKinematic = true;
-            shot = Add<AIBullet>(bullet);
+            shot = bullet.AddComponent<AIBullet>();
             Set(shot, "Speed", 0.5f);
             Set(shot, "IgnoreLayer", (LayerMask)(1 << 9));
         });
@@ -438,12 +418,12 @@ public class WaveTests : World
         Host.Build(() =>
         {
             BuildMatch();
-            drone = Add<AIDrone>(Make("Drone"));
+            drone = Make("Drone").AddComponent<AIDrone>();
             drone.transform.position = new Vector3(3, 1, 0);
             drone.FtEffect = Make("Rotor", drone.transform).transform;
             drone.ShootPoint = new[] { drone.FtEffect };
             drone.Flash = Asset("Flash");
-            drone.bullet = Add<DroneBullet>(Asset("DroneBullet"));
+            drone.bullet = Asset("DroneBullet").AddComponent<DroneBullet>();
             drone.FlightSound = new AudioClip();
             drone.ShootShound = new AudioClip();
         });
