@@ -8,8 +8,7 @@ using Xunit;
 public class EconomyTests : World
 {
     // Adds a component as a scene holds it, with the references an inspector shows wired: each empty
-    // UI field gets a child object named "<object>.<field>"; empty arrays, strings and serializable
-    // classes are made as Unity's serializer makes them.
+    // UI field gets a child object named "<object>.<field>".
     static T Add<T>(string name, Transform parent = null) where T : Component { return Wire(Make(name, parent).AddComponent<T>()); }
     static T Wire<T>(T c) where T : Component
     {
@@ -17,13 +16,10 @@ public class EconomyTests : World
             foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
             {
                 Type ft = f.FieldType;
-                if (f.GetValue(c) != null || f.IsNotSerialized || !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
-                if (ft.IsArray) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
-                else if (ft == typeof(GameObject)) f.SetValue(c, Make(c.name + "." + f.Name, c.transform));
+                if (ft.IsArray || f.GetValue(c) != null || f.IsNotSerialized || !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
+                if (ft == typeof(GameObject)) f.SetValue(c, Make(c.name + "." + f.Name, c.transform));
                 else if (ft.Namespace == "UnityEngine.UI" || ft == typeof(RectTransform) || ft == typeof(DynamicPanel))
                     f.SetValue(c, Make(c.name + "." + f.Name, c.transform).AddComponent(ft));
-                else if (ft == typeof(string)) f.SetValue(c, "");
-                else if (ft.IsSerializable && ft.IsClass && !typeof(UnityEngine.Object).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null) f.SetValue(c, Activator.CreateInstance(ft));
             }
         return c;
     }
@@ -218,7 +214,8 @@ public class EconomyTests : World
             var confirm = Add<GenericProcessor>("Confirm");
             Set(exchange, "GProcessor", confirm);
             Set(exchange, "OpenButtons", new[] { Make("OpenExchange").AddComponent<Button>() });
-            object message = Get(confirm, "DataMessage");
+            var message = new Message();
+            Set(confirm, "DataMessage", message);
             Set(message, "ObjectM", exchange.gameObject);
             Set(message, "ActiveMessage", "Accept");
             Set(message, "UnactiveMessage", "Cancel");
