@@ -91,7 +91,6 @@ public class EconomyTests : World
         var player = go.AddComponent<PlayerIsometric>();
         var anims = go.AddComponent<PlayerIAnimations>();
         anims.Anim = go.AddComponent<Animator>();
-        anims.DieSettings = new PlayerIAnimations.Settings { LayerWeigths = new PlayerIAnimations.Settings.AnimLayer(), ReviveWeights = new PlayerIAnimations.Settings.ReviveLayer() };
         go.AddComponent<ChangeOfWeapons>().Weapons = new[] { Make("Gun0", go.transform).AddComponent<Weapon>(), Make("Gun1", go.transform).AddComponent<Weapon>(), Make("Gun2", go.transform).AddComponent<Weapon>() };
         return player;
     }

@@ -38,7 +38,6 @@ public class EnemyTests : World
             var ai = z.AddComponent<AIZombie>();
             ai.Anim = Make("ZombieModel", z.transform).AddComponent<Animator>();
             ai.AttackSounds = new[] { new AudioClip() };
-            ai.DeadSounds = new AudioClip[0];
             return ai;
         });
 

@@ -47,8 +47,7 @@ public class HeroTests : World
         hero = heroGo.AddComponent<PlayerIsometric>();
         heroGo.GetComponent<Rigidbody>().freezeRotation = true;
         var anim = heroGo.AddComponent<Animator>();
-        Set(heroGo.AddComponent<PlayerIAnimations>(), "Anim", anim).DieSettings = new PlayerIAnimations.Settings
-        { LayerWeigths = new PlayerIAnimations.Settings.AnimLayer(), ReviveWeights = new PlayerIAnimations.Settings.ReviveLayer() };
+        Set(heroGo.AddComponent<PlayerIAnimations>(), "Anim", anim);
         var bullet = Prefab("Bullet").AddComponent<Bullet>();
         var rifle = Make("Rifle", heroGo.transform).AddComponent<Weapon>();
         rifle.CloneBullet = bullet;
@@ -61,7 +60,6 @@ public class HeroTests : World
         shoot.FireKey = KeyCode.Space;
         var powerUps = heroGo.AddComponent<PlayerPowerUps>();
         powerUps.HealthLoop = Make("HealthLoop", heroGo.transform);
-        powerUps.Materials = new PlayerPowerUps.MaterialReference[0];
         powerUps.PlayerAnim = anim;
         heroGo.AddComponent<PlayerInfected>().PlayerAnimator = anim;
 
@@ -111,7 +109,6 @@ public class HeroTests : World
         var combo = UI("Combo", canvas.transform).AddComponent<ComboUI>();
         combo.TextInfo = Label("ComboText", combo.transform);
         combo.Renderers = new[] { combo.TextInfo.canvasRenderer };
-        combo.scaleRange = new ComboUI.ScaleRange();
         Make("ComboManager").AddComponent<ComboManager>().combo = combo;
         var pum = Make("PowerUpsManager").AddComponent<PowerUpsManager>();
         pum.ScrollPowerUpsState = UI("PowerUpBar", canvas.transform).AddComponent<Scrollbar>();
@@ -131,17 +128,11 @@ public class HeroTests : World
         odp.TargetObject = go;
         odp.Health = health;
         odp.animator = go.AddComponent<Animator>();
-        odp.DestructionRenderers = new Renderer[0];
         odp.Colliders = new Collider[] { go.GetComponent<Collider>() };
-        odp.DestructionBehaviours = new Behaviour[0];
         go.AddComponent<DetectDamage>();
         var body = go.AddComponent<MeshRenderer>();
         var dead = go.AddComponent<DeadEvents>();
         dead.Renderers = new[] { new DeadEvents.RendererEvents { renderer = body, EnabledState = false, ActionTime = 1 } };
-        dead.Colliders = new DeadEvents.ColliderEvents[0];
-        dead.Behaviours = new DeadEvents.BehaviourEvents[0];
-        dead.Effects = new DeadEvents.MaterialEvents[0];
-        dead.Instances = new DeadEvents.InstanceEvents[0];
         dead.destroy = true;
         go.AddComponent<ObjectReward>().Rewards = new[] { loot };
         return go;
@@ -155,8 +146,6 @@ public class HeroTests : World
         go.GetComponent<Rigidbody>().isKinematic = true;
         coin.DestructionEffect = Prefab("CoinEffect");
         coin.DestroyPoint = go.transform;
-        coin.Behaviours = new Behaviour[0];
-        coin.Renderers = new Renderer[0];
         coin.Colliders = new Collider[] { go.GetComponent<Collider>() };
         return go;
     }
@@ -167,11 +156,6 @@ public class HeroTests : World
         gem.transform.position = at;
         gem.AddComponent<SphereCollider>().isTrigger = true;
         var events = gem.AddComponent<ComponentEvent>();
-        Set(events, "InstanceEffect", new ComponentEvent.InstanceObjects[0]);
-        Set(events, "Renderers", new ComponentEvent.RendererComponents[0]);
-        Set(events, "Colliders", new ComponentEvent.ColliderComponents[0]);
-        Set(events, "Behaviours", new ComponentEvent.BehaviourComponents[0]);
-        Set(events, "EventSound", new ComponentEvent.SoundEvent());
         Set(gem.AddComponent<Gem>(), "CEvents", events);
         gem.GetComponent<Rigidbody>().isKinematic = true;
     }
@@ -248,8 +232,6 @@ public class HeroTests : World
             Set(x2.AddComponent<PowerUpC>(), "Type", 2);
             var power = x2.AddComponent<X2Velocity>();
             power.DestructionEffect = Prefab("PowerEffect");
-            power.Behaviours = new Behaviour[0];
-            power.Renderers = new Renderer[0];
             power.Colliders = new[] { x2.GetComponent<Collider>() };
         });
         Host.RunSeconds(0.5f);
@@ -293,7 +275,6 @@ public class HeroTests : World
             go.AddComponent<CapsuleCollider>();
             zombie = go.AddComponent<AIZombie>();
             zombie.Anim = go.AddComponent<Animator>();
-            zombie.AttackSounds = zombie.DeadSounds = new AudioClip[0];
             zombie.Health = 10;
             go.AddComponent<ZombieInfect>().InfectionProbability = 100;
         });

@@ -46,7 +46,6 @@ public abstract class Match : World
             hero.GetComponent<Rigidbody>().freezeRotation = true;
             var anim = hero.AddComponent<PlayerIAnimations>();
             anim.Anim = hero.AddComponent<Animator>();
-            anim.DieSettings = new PlayerIAnimations.Settings { LayerWeigths = new PlayerIAnimations.Settings.AnimLayer(), ReviveWeights = new PlayerIAnimations.Settings.ReviveLayer() };
             Weapon Gun(string name)
             {
                 var gun = Make(name, hero.transform).AddComponent<Weapon>();

@@ -17,13 +17,7 @@ public class MatchFlowTests : World
 
     public MatchFlowTests()
     {
-        Host.RegisterScene("Guard", () =>
-        {
-            var items = Make("Items").AddComponent<ItemsManager>();
-            items.Settings = new ItemsManager.AdvancedSettings();
-            items.Data = new ItemsManager.ItemsAndEquiped[0];
-            items.EquipLimits = new int[0];
-        });
+        Host.RegisterScene("Guard", () => Make("Items").AddComponent<ItemsManager>());
         Host.RegisterScene("Map1", BuildMap);
     }
 
@@ -93,7 +87,6 @@ public class MatchFlowTests : World
         ads.AddComponent<TestAds>();
 
         var waves = Make("Waves").AddComponent<WaveSystem>();
-        waves.AdvancedOptions = new WaveSystem.AdvancedSettings();
         waves.enabled = false;
         var arena = Make("Arena");
         var center = Make("Center");

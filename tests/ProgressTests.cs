@@ -34,13 +34,13 @@ public class ProgressTests : World
     {
         var cam = Make("Main Camera"); cam.tag = "MainCamera"; cam.AddComponent<Camera>();
         var im = Make("ItemsManager").AddComponent<ItemsManager>();
-        im.Data = shop.Select(items => new ItemsManager.ItemsAndEquiped { Items = items, EquipedI = new EquipItem[0] }).ToArray();
+        im.Data = shop.Select(items => new ItemsManager.ItemsAndEquiped { Items = items }).ToArray();
         im.EquipLimits = shop.Select(items => 1).ToArray();
         var tutorial = Make("Tutorial").AddComponent<TutorialManager>();
         var dialog = Make("Dialog"); dialog.SetActive(false);
-        Set(tutorial, "IManager", im); Set(tutorial, "Dialog", dialog.AddComponent<DialogBox>()); Set(tutorial, "TutorialStuffs", new GameObject[0]);
+        Set(tutorial, "IManager", im); Set(tutorial, "Dialog", dialog.AddComponent<DialogBox>());
         im.SpriteCheck = Spr("check"); im.ClearSprite = Spr("clear"); im.SpritePadlock = Spr("padlock"); im.SpriteX = Spr("x");
-        Set(im, "Settings", new ItemsManager.AdvancedSettings()); Set(im, "SetStartValues", true);
+        Set(im, "SetStartValues", true);
         var lm = Make("LevelManager").AddComponent<LevelManager>();
         Set(lm, "CustomLevel", new[] { new LevelManager.Level { TargetXp = 1000 }, new LevelManager.Level { TargetXp = 2000 } });
         Set(lm, "TextShowLevel", Txt("Level", lm.transform)); Set(lm, "TextCurrentXP", Txt("Xp", lm.transform));
@@ -321,7 +321,7 @@ public class ProgressTests : World
         player.enabled = false; // the hero stands still: J21 moves it
         Make("GameManager").AddComponent<GameManagerIsometric>().Player = player;
         var pause = Make("Pause").AddComponent<Pause>();
-        pause.PanelL = Make("Loader").AddComponent<LoadPanel>(); pause.PanelL.Renderers = new CanvasRenderer[0]; pause.PanelL.Tips = new string[0];
+        pause.PanelL = Make("Loader").AddComponent<LoadPanel>();
         pause.enabled = false;
 
         GameObject Enemy(string name, bool boss)
@@ -462,7 +462,7 @@ public class ProgressTests : World
         sm.TextRequireStars = Txt("RequireStars", menu.transform);
         foreach (var b in new[] { "ButtonSelectMap", "ButtonBackSelectMap", "ButtonStart", "ButtonRight", "ButtonLeft", "ButtonInfo" })
             Set(sm, b, Btn(b, menu.transform));
-        sm.MapPanels = new DynamicPanel[0]; sm.PanelInfo = Panel("InfoPanel", menu.transform);
+        sm.PanelInfo = Panel("InfoPanel", menu.transform);
     }
     static string Shown(string name) { return GameObject.Find(name).GetComponent<Text>().text; }
     static bool Locked() { return GameObject.Find("MapSelect").transform.Find("Lock").gameObject.activeSelf; }

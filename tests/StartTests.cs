@@ -47,13 +47,12 @@ public class StartTests : World
         MenuPanel P(string name)
         {
             var p = Make(name, canvas.transform).AddComponent<MenuPanel>();
-            p.Containers = new DynamicPanel[0];
             p.ContentPanel = new[] { content[name] = Make(name + "Content", p.transform) };
             p.ContentPanel[0].SetActive(name == "Principal");
             return p;
         }
         DynamicPanel D(string name) => Make(name, canvas.transform).AddComponent<DynamicPanel>();
-        GeneralMenu.PanelButton PB(string name) => new GeneralMenu.PanelButton { ActionButton = B(name), BackButton = B(name + "Back"), IndexButton = new int[0] };
+        GeneralMenu.PanelButton PB(string name) => new GeneralMenu.PanelButton { ActionButton = B(name), BackButton = B(name + "Back") };
         Image fade = null;
         Host.Build(() =>
         {
@@ -76,14 +75,11 @@ public class StartTests : World
             var general = Make("GeneralMenu").AddComponent<GeneralMenu>();
             general.CameraBlur = camera.AddComponent<UnityStandardAssets.ImageEffects.Blur>();
             general.cameraTransform = camera.transform;
-            general.CoinsText = new Text[0]; general.GemsText = new Text[0];
             general.ManualButton = PB("Manual"); general.SettingsButton = PB("Settings"); general.ShopButton = PB("GShop");
             general.SelectMapButton = PB("Map"); general.DailyMissionButton = PB("Daily");
             general.ManualPanel = D("ManualPanel"); general.SettingsPanel = D("SettingsPanel"); general.CharAndWeaponsPanel = D("CWPanel");
             general.ShopPanel = D("ShopPanel"); general.DailyMissionPanel = D("DailyPanel");
             general.ManualPanel.OpenRect = new Rect(0, 0, 300, 200);
-            general.PanelsButton = new DynamicPanel[0];
-            general.StartTransform = new GeneralMenu.TransformInfo();
             general.EventsTransform = new[] { new GeneralMenu.TransformInfo() };
         });
         Host.Frame();

@@ -39,8 +39,6 @@ public class ThirdPersonTests : World
             gm.PlayerHealthText = Label("HealthText");
             var im = manager.AddComponent<InteractionManager>();
             im.InteractionButton = UI("InteractionButton").AddComponent<Button>();
-            im.OtherButtons = new Button[0];
-            im.ButtonMessages = new string[0];
             var shooterUI = manager.AddComponent<ShooterGUIManager>();
             shooterUI.WeaponPanel = new WeaponUITarget(Picture("WeaponImage"), Label("WeaponName"), Label("WeaponBullets"));
             shooterUI.WeaponUIContent = new[] { new WeaponUIData(null, "Rifle", "") };
@@ -73,8 +71,6 @@ public class ThirdPersonTests : World
             var body = go.AddComponent<CapsuleCollider>();
             soldier = go.AddComponent<PlayerControl>();
             soldier.Anim = go.AddComponent<Animator>();
-            soldier.StepsSound = new AudioClip[0];
-            soldier.TargetMessage = new GameObject[0];
             go.GetComponent<Rigidbody>().freezeRotation = true;
             var anims = go.AddComponent<PlayerControlAnimations>();
             go.AddComponent<ObjectID>().ObjectName = "Sergeant";
@@ -180,9 +176,6 @@ public class ThirdPersonTests : World
         box.size = new Vector3(2, 2, 2);
         box.transform.position = at;
         var crate = box.gameObject.AddComponent<ObjectDestructiveProperty>();
-        crate.DestructionRenderers = new Renderer[0];
-        crate.Colliders = new Collider[0];
-        crate.DestructionBehaviours = new Behaviour[0];
         crate.DestructionPrefab = flash;
         crate.DestructionPoint = box.transform;
         return crate;

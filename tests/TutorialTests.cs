@@ -36,11 +36,7 @@ public class TutorialTests : World
     static DialogBox TutorialScene(params TutorialMission[] missions)
     {
         var manager = Make("TutorialManager").AddComponent<TutorialManager>();
-        var items = Make("ItemsManager").AddComponent<ItemsManager>();
-        items.Data = new ItemsManager.ItemsAndEquiped[0];
-        items.Settings = new ItemsManager.AdvancedSettings();
-        Set(manager, "IManager", items);
-        Set(manager, "TutorialStuffs", new GameObject[0]);
+        Set(manager, "IManager", Make("ItemsManager").AddComponent<ItemsManager>());
         Set(manager, "Missions", missions);
         var box = Make("DialogBox");
         var ui = box.AddComponent<DynamicUI>();
@@ -140,7 +136,7 @@ public class TutorialTests : World
             Set(translation, "EnglishSentences", new[] { "Welcome!" });
             Set(translation, "SpanishSentences", new[] { "¡Bienvenido!" });
             Set(translation, "ChineseSentences", new[] { "欢迎!" });
-            Set(Make("TranslationManager").AddComponent<TranslationManager>(), "sceneTexts", new Text[0]);
+            Make("TranslationManager").AddComponent<TranslationManager>();
         });
         Host.RunSeconds(0.5f);
         Assert.Equal("¡Bienvenido!", dialog.text.text);
@@ -220,7 +216,6 @@ public class TutorialTests : World
             player = body.AddComponent<PlayerIntro>();
             player.GetComponent<Rigidbody>().useGravity = false;
             player.Anim = player.gameObject.AddComponent<Animator>();
-            player.StepsSound = new AudioClip[0];
             player.PlayerCamera = camera.transform;
             player.CameraPos = new Vector3(0, 2, -6);
             capsules = new[] { -3f, 0f, 3f }.Select((x, i) =>
@@ -246,7 +241,6 @@ public class TutorialTests : World
             penguin.GetComponent<Rigidbody>().useGravity = false;
             penguin.WalkSpeed = 20;
             penguin.Anim = penguin.gameObject.AddComponent<Animator>();
-            penguin.StepsSound = new AudioClip[0];
             penguin.SoulHandler = Make("SoulHandler", penguin.transform);
             var box = Make("SoulBox").AddComponent<SoulBox>();
             box.SoulContainer = Make("Container", box.transform).transform;

@@ -65,12 +65,11 @@ public class UpgradeTests : World
             Set(soldierUpgrade, "Duration", 600);
 
             var items = Make("ItemsManager").AddComponent<ItemsManager>();
-            items.Settings = new ItemsManager.AdvancedSettings();
             items.EquipLimits = new[] { 2, 1 };
             items.Data = new[]
             {
-                new ItemsManager.ItemsAndEquiped { Items = new[] { rifleItem }, EquipedI = new EquipItem[0] },
-                new ItemsManager.ItemsAndEquiped { Items = new[] { soldierItem }, EquipedI = new EquipItem[0] },
+                new ItemsManager.ItemsAndEquiped { Items = new[] { rifleItem } },
+                new ItemsManager.ItemsAndEquiped { Items = new[] { soldierItem } },
             };
             var weapons = Wire(Make("WeaponsMenu").AddComponent<WeaponsMenu>());
             weapons.gameObject.AddComponent<ItemsEvent>();

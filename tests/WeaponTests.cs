@@ -18,7 +18,6 @@ public class WeaponTests : Match
             zombie = z.AddComponent<AIZombie>();
             zombie.Anim = z.AddComponent<Animator>();
             zombie.Health = 1000;
-            zombie.AttackSounds = zombie.DeadSounds = new AudioClip[0];
             z.AddComponent<RecibeImpact>().ImpactEffect = Host.Prefab("Blood");
 
             var rifle = Guns.Weapons[0];

@@ -56,8 +56,6 @@ public class WorldPropsTests : Match
             hero = go.AddComponent<PlayerControl>();
             go.GetComponent<Rigidbody>().freezeRotation = true;
             hero.Anim = go.AddComponent<Animator>();
-            hero.StepsSound = new AudioClip[0];
-            hero.TargetMessage = new GameObject[0];
             gm.Player = hero;
 
             enemy = Make("Enemy");
@@ -134,7 +132,6 @@ public class WorldPropsTests : Match
             var slide = new LegacyDoor.DTranslation();
             Set(slide, "Pivot", panel); Set(slide, "OpenPos", new Vector3(0, 3, 0)); Set(slide, "MoveSpeed", 0.1f);
             Set(door.AddComponent<LegacyDoor>(), "Translation", new[] { slide });
-            Set(door.GetComponent<LegacyDoor>(), "Rotation", new LegacyDoor.DRotation[0]);
 
             // An elevator platform up at y 5: its cabin trigger closes the gate, opens the gate below and goes down.
             platform = Make("Platform").transform;
