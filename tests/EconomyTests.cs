@@ -24,7 +24,6 @@ public class EconomyTests : World
         return c;
     }
 
-    static string Text(string name) { return GameObject.Find(name).GetComponent<Text>().text; }
     static T Load<T>(string pathID) { return SerializationManager.LoadData<T>(pathID); }
 
     // The shop of the "Guard" menu: wallet, buy panel, weapon and character menus, their items and

@@ -16,10 +16,6 @@ public class HeroTests : World
     // A prefab: a template that never runs itself (it sits under an inactive holder); its clones do.
     GameObject Prefab(string name) { return Make(name, prefabs.transform); }
 
-    // A UI object, made as the editor makes it under a canvas: with a RectTransform.
-    static GameObject UI(string name, Transform parent) { return Make(name, parent).AddComponent<RectTransform>().gameObject; }
-    static Text Label(string name, Transform parent) { return UI(name, parent).AddComponent<Text>(); }
-
     void BuildMatch()
     {
         prefabs = Make("Prefabs");

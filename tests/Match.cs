@@ -12,8 +12,6 @@ public abstract class Match : World
     protected PlayerIsometric Hero;
     protected ChangeOfWeapons Guns;
 
-    protected static Text Label(string name, Transform parent = null) { return Make(name, parent).AddComponent<Text>(); }
-
     // extra runs inside the build, so what it makes wakes with the scene.
     protected void BuildMatch(bool mobileInput, Action extra = null)
     {

@@ -38,8 +38,6 @@ public class MatchFlowTests : World
         return Set(Set(new Message(), "ObjectM", target), "ActiveMessage", message);
     }
 
-    static Button Button(string name, Transform parent) { return Make(name, parent).AddComponent<Button>(); }
-
     void BuildMap()
     {
         mapBuilds++;

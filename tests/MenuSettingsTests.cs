@@ -12,13 +12,6 @@ public class MenuSettingsTests : World
     // Errors the game logs (an exception in an Update, a missing receiver) fail the test.
     public override void Dispose() { base.Dispose(); Assert.Empty(Errors); }
 
-    static Button Button(string name, Transform parent = null)
-    {
-        var button = Make(name, parent).AddComponent<Button>();
-        button.targetGraphic = button.gameObject.AddComponent<Image>();
-        return button;
-    }
-
     // A CustomDropDown as the prefab has it: a drop button, a label and one button per item, whose
     // On Click () entry in the inspector calls SelectItem with the item's index.
     static CustomDropDown DropDown(string name, Transform parent, params string[] messages)

@@ -9,15 +9,6 @@ public class ProgressTests : World
 {
     public ProgressTests() { SerializationManager.SaveData(true, "TutorialSave"); } // the player has done the menu tutorial
 
-    static Text Txt(string name, Transform parent) { return Make(name, parent).AddComponent<Text>(); }
-    static Image Img(string name, Transform parent) { return Make(name, parent).AddComponent<Image>(); }
-    static Button Btn(string name, Transform parent)
-    {
-        var go = Make(name, parent);
-        var b = go.AddComponent<Button>();
-        b.image = go.AddComponent<Image>();
-        return b;
-    }
     static Sprite Spr(string name) { return new Sprite { name = name }; }
     static Scrollbar Bar(string name, Transform parent) { return Make(name, parent).AddComponent<Scrollbar>(); }
     // A prefab asset: active itself, kept under an inactive holder so it never wakes.
@@ -43,7 +34,7 @@ public class ProgressTests : World
         Set(im, "SetStartValues", true);
         var lm = Make("LevelManager").AddComponent<LevelManager>();
         Set(lm, "CustomLevel", new[] { new LevelManager.Level { TargetXp = 1000 }, new LevelManager.Level { TargetXp = 2000 } });
-        Set(lm, "TextShowLevel", Txt("Level", lm.transform)); Set(lm, "TextCurrentXP", Txt("Xp", lm.transform));
+        Set(lm, "TextShowLevel", Label("Level", lm.transform)); Set(lm, "TextCurrentXP", Label("Xp", lm.transform));
         Set(lm, "ScrollLevel", Bar("XpBar", lm.transform));
     }
     static int SavedCoins() { return SerializationManager.LoadData<int>("coinsPath"); }
@@ -61,7 +52,7 @@ public class ProgressTests : World
         Wallet();
         var canvas = Make("Canvas");
         var effectPrefab = Prefab("RewardText").AddComponent<TextEffect>();
-        effectPrefab.TextShow = Txt("Text", effectPrefab.transform);
+        effectPrefab.TextShow = Label("Text", effectPrefab.transform);
         var rae = Make("RewardEffect", canvas.transform).AddComponent<RewardActionEffect>();
         Set(rae, "EffectPrefab", effectPrefab); Set(rae, "Parent", canvas.AddComponent<RectTransform>());
 
@@ -72,19 +63,19 @@ public class ProgressTests : World
         for (int i = 0; i < 2; i++)
         {
             var popup = Make("RewardPopup" + i, canvas.transform);
-            var take = Btn("Take" + i, popup.transform);
+            var take = Button("Take" + i, popup.transform);
             var anim = popup.AddComponent<AnimationPanel>();
-            anim.Anim = popup.AddComponent<Animator>(); anim.BoolParameterName = new[] { "Open", "Close" }; anim.ActionButton = Btn("Close" + i, popup.transform);
+            anim.Anim = popup.AddComponent<Animator>(); anim.BoolParameterName = new[] { "Open", "Close" }; anim.ActionButton = Button("Close" + i, popup.transform);
             var rp = popup.AddComponent<RewardPanels>(); rp.RewardButton = take;
-            ra.PanelRewards[i] = new RewardAction.ActionPanels { AnimPanel = anim, ImageReward = Img("Icon", popup.transform), TextReward = Txt("Value", popup.transform), RewardPanel = rp };
+            ra.PanelRewards[i] = new RewardAction.ActionPanels { AnimPanel = anim, ImageReward = Picture("Icon", popup.transform), TextReward = Label("Value", popup.transform), RewardPanel = rp };
         }
 
         var card = Prefab("Card").AddComponent<MissionPanel>();
-        card.ImageMission = Img("Icon", card.transform); card.ImageCheck = Img("Check", card.transform);
-        card.TextMissionInfo = Txt("Info", card.transform); card.ScrollProgress = Bar("Progress", card.transform);
-        card.TextShowProgress = Txt("ProgressText", card.transform);
-        card.TextCoinReward = Txt("Coins", card.transform); card.TextXPReward = Txt("XP", card.transform);
-        card.RewardButton = Btn("Claim", card.transform); card.ImagesButton = new[] { card.RewardButton.image };
+        card.ImageMission = Picture("Icon", card.transform); card.ImageCheck = Picture("Check", card.transform);
+        card.TextMissionInfo = Label("Info", card.transform); card.ScrollProgress = Bar("Progress", card.transform);
+        card.TextShowProgress = Label("ProgressText", card.transform);
+        card.TextCoinReward = Label("Coins", card.transform); card.TextXPReward = Label("XP", card.transform);
+        card.RewardButton = Button("Claim", card.transform); card.ImagesButton = new[] { card.RewardButton.image };
 
         var dm = Make("DailyMissions", canvas.transform).AddComponent<DailyMissionManager>();
         dm.MissionRange = new Vector2(pool.Length, pool.Length);
@@ -100,9 +91,9 @@ public class ProgressTests : World
     {
         var canvas = Make("HUD");
         var cma = Make("MissionComplete", canvas.transform).AddComponent<CompleteMAction>();
-        cma.Panel = Panel("Popup", canvas.transform); cma.ImageMission = Img("Icon", canvas.transform);
-        cma.TextMissionName = Txt("MissionName", canvas.transform);
-        cma.TextCoinReward = Txt("Coins", canvas.transform); cma.TextXpReward = Txt("XP", canvas.transform);
+        cma.Panel = Panel("Popup", canvas.transform); cma.ImageMission = Picture("Icon", canvas.transform);
+        cma.TextMissionName = Label("MissionName", canvas.transform);
+        cma.TextCoinReward = Label("Coins", canvas.transform); cma.TextXpReward = Label("XP", canvas.transform);
         var listener = Make("DailyListener").AddComponent<DailyMissionsListener>();
         listener.MissionSprites = Icons();
         Make("Minion").AddComponent<DMissionEvents>().eventType = DMissionEvents.Type.Skull;
@@ -193,7 +184,7 @@ public class ProgressTests : World
         var wm = Make("WordMission", hud).AddComponent<WordMission>();
         wm.parent = Make("LetterRow", wm.transform).AddComponent<GridLayoutGroup>();
         wm.LetterPref = Prefab("LetterImage").AddComponent<Image>();
-        wm.CheckMark = Img("CheckMark", wm.transform); wm.ShowPanel = Panel("WordPanel", hud);
+        wm.CheckMark = Picture("CheckMark", wm.transform); wm.ShowPanel = Panel("WordPanel", hud);
         var listener = GameObject.Find("DailyListener").GetComponent<DailyMissionsListener>();
         listener.PanelWordMission = wm;
         var wc = Make("WordCreator").AddComponent<WordCreator>();
@@ -251,7 +242,7 @@ public class ProgressTests : World
         {
             var item = Make(category + n, list).AddComponent<Item>();
             item.Name = category + " " + n; item.sprite = Spr(category + n); item.LevelRequire = level;
-            item.ButtonItem = Btn("Button", item.transform); item.ImageItemState = Img("State", item.transform);
+            item.ButtonItem = Button("Button", item.transform); item.ImageItemState = Picture("State", item.transform);
             item.gameObject.AddComponent<BuyEvent>();
             return item;
         }).ToArray();
@@ -260,7 +251,7 @@ public class ProgressTests : World
     {
         var canvas = Make("NoticeCanvas");
         var row = Prefab("NoticeRow").AddComponent<UItem>();
-        row.ImageItem = Img("Icon", row.transform); row.TextItem = Txt("Name", row.transform);
+        row.ImageItem = Picture("Icon", row.transform); row.TextItem = Label("Name", row.transform);
         var ua = Make("UnlockAction", canvas.transform).AddComponent<UnlockAction>();
         ua.Parent = Make("Notices", canvas.transform).AddComponent<RectTransform>(); ua.UIPrefab = row; ua.MessageObject = badges;
         return ua;
@@ -281,9 +272,9 @@ public class ProgressTests : World
         tl.gameObject.AddComponent<ExperienceListener>();
         var popup = Make("TrophyPopup");
         var ta = popup.AddComponent<TrophyAction>();
-        ta.PanelAction = Panel("Panel", popup.transform); ta.ImageShow = Img("Icon", popup.transform);
-        ta.TextName = Txt("TrophyName", popup.transform); ta.TextInfo = Txt("Info", popup.transform);
-        ta.TextCoins = Txt("Coins", popup.transform); ta.TextXP = Txt("XP", popup.transform);
+        ta.PanelAction = Panel("Panel", popup.transform); ta.ImageShow = Picture("Icon", popup.transform);
+        ta.TextName = Label("TrophyName", popup.transform); ta.TextInfo = Label("Info", popup.transform);
+        ta.TextCoins = Label("Coins", popup.transform); ta.TextXP = Label("XP", popup.transform);
     }
     static void TrophyMenu()
     {
@@ -293,13 +284,13 @@ public class ProgressTests : World
         Make("ItemsListener").AddComponent<ItemsListener>();
         var tm = Make("TrophyManager").AddComponent<TrophyManager>();
         tm.MessageObject = Make("TrophyBadge");
-        tm.TrophyProgress = Bar("Progress", tm.transform); tm.TextTProgress = Txt("Completed", tm.transform);
+        tm.TrophyProgress = Bar("Progress", tm.transform); tm.TextTProgress = Label("Completed", tm.transform);
         tm.Data = Enumerable.Range(0, 26).Select(i => new TrophyData { name = "Trophy " + i, sprite = Spr("t" + i), CoinReward = 10, ExpReward = 5 }).ToArray();
         tm.TItems = Enumerable.Range(0, 26).Select(i =>
         {
             var ti = Make("TrophyItem" + i, tm.transform).AddComponent<TrophyItem>();
-            ti.ImageTrophy = Img("Icon", ti.transform); ti.TextName = Txt("Name", ti.transform);
-            ti.TextCoinsR = Txt("Coins", ti.transform); ti.TextExpReward = Txt("XP", ti.transform);
+            ti.ImageTrophy = Picture("Icon", ti.transform); ti.TextName = Label("Name", ti.transform);
+            ti.TextCoinsR = Label("Coins", ti.transform); ti.TextExpReward = Label("XP", ti.transform);
             return ti;
         }).ToArray();
     }
@@ -309,13 +300,13 @@ public class ProgressTests : World
         var hud = Make("HUD");
         var ga = Make("GameAction", hud.transform).AddComponent<GameAction>();
         ga.SAction = Make("Action", hud.transform).AddComponent<ShowAction>();
-        ga.SAction.TextAction = Txt("ActionText", hud.transform); ga.SAction.Renderers = new[] { ga.SAction.TextAction.canvasRenderer };
+        ga.SAction.TextAction = Label("ActionText", hud.transform); ga.SAction.Renderers = new[] { ga.SAction.TextAction.canvasRenderer };
         var aga = Make("AdvancedAction", hud.transform).AddComponent<AdvancedGameAction>();
         aga.Parent = hud.AddComponent<RectTransform>(); aga.textPrefab = Prefab("Notice").AddComponent<ShowUI>();
         aga.textPrefab.transform = aga.textPrefab.gameObject.AddComponent<RectTransform>();
-        aga.textPrefab.image = Img("Icon", aga.textPrefab.transform); aga.textPrefab.text = Txt("Text", aga.textPrefab.transform);
+        aga.textPrefab.image = Picture("Icon", aga.textPrefab.transform); aga.textPrefab.text = Label("Text", aga.textPrefab.transform);
         var dyn = Prefab("FloatingText").AddComponent<DynamicText>();
-        dyn.Text = Txt("Text", dyn.transform); dyn.rigidbody = dyn.gameObject.AddComponent<Rigidbody2D>();
+        dyn.Text = Label("Text", dyn.transform); dyn.rigidbody = dyn.gameObject.AddComponent<Rigidbody2D>();
         ga.DynamicObject = dyn; ga.Parent = hud.transform; ga.Forces = new[] { new Vector2(0, 1) };
         var player = Make("Player").AddComponent<PlayerIsometric>();
         player.enabled = false; // the hero stands still: J21 moves it
@@ -388,12 +379,12 @@ public class ProgressTests : World
         {
             var a = new UnlockInfoManager.Activity();
             var panel = Make("Badge" + i, badges.transform);
-            Set(a, "Panel", panel); Set(a, "TextCounter", Txt("Count", panel.transform));
+            Set(a, "Panel", panel); Set(a, "TextCounter", Label("Count", panel.transform));
             return a;
         }).ToArray());
         var trigger = badges.AddComponent<WAndCUnlockTrigger>();
-        Set(trigger, "ButtonsWeapons", Btn("WeaponsButton", badges.transform));
-        Set(trigger, "ButtonCharacter", Btn("CharactersButton", badges.transform));
+        Set(trigger, "ButtonsWeapons", Button("WeaponsButton", badges.transform));
+        Set(trigger, "ButtonCharacter", Button("CharactersButton", badges.transform));
         Notices(badges);
         Wallet(Shop("Weapon", 1, 1, 3), Shop("Character", 1));
     }
@@ -433,14 +424,14 @@ public class ProgressTests : World
     static void MapMenu()
     {
         var canvas = Make("Canvas");
-        var fade = Set(Make("Fade", canvas.transform).AddComponent<FadeManager>(), "Renderers", new[] { Img("FadeImage", canvas.transform) });
+        var fade = Set(Make("Fade", canvas.transform).AddComponent<FadeManager>(), "Renderers", new[] { Picture("FadeImage", canvas.transform) });
         var loader = Make("Loader");
         var lp = loader.AddComponent<LoadPanel>();
         lp.Tips = new[] { "Cemetery tip A", "Cemetery tip B" };
         lp.Tips1 = new[] { "untranslated", "untranslated" }; lp.Tips2 = new[] { "untranslated", "untranslated" };
         lp.SpritesTip0 = new[] { Spr("tip0"), Spr("tip1") }; lp.SpritesTip1 = lp.SpritesTip0; lp.SpritesTip2 = lp.SpritesTip0;
-        lp.TextTip = Txt("Tip", loader.transform); lp.ImageTip = Img("TipImage", loader.transform);
-        lp.TextProgress = Txt("LoadingText", loader.transform); lp.ScrollProgress = Bar("LoadingBar", loader.transform);
+        lp.TextTip = Label("Tip", loader.transform); lp.ImageTip = Picture("TipImage", loader.transform);
+        lp.TextProgress = Label("LoadingText", loader.transform); lp.ScrollProgress = Bar("LoadingBar", loader.transform);
         lp.Renderers = new[] { lp.TextTip.canvasRenderer, lp.ImageTip.canvasRenderer };
         var lpt = loader.AddComponent<LoadPanelTranslation>();
         Set(lpt, "TipsEnglish", lp.Tips); Set(lpt, "Tips2English", LabTips); Set(lpt, "Tips3English", new[] { "House tip A", "House tip B" });
@@ -456,15 +447,14 @@ public class ProgressTests : World
         sm.panelLock = Make("Lock", menu.transform); sm.InfoPanel = Make("Info", menu.transform); sm.RequirePanel = Make("Require", menu.transform);
         sm.SpritesLock = sm.SceneNames.Select(n => Make(n + "Lock").AddComponent<SpriteRenderer>()).ToArray();
         sm.SpritesMapsIcons = sm.SceneNames.Select(n => Make(n + "Icon").AddComponent<SpriteRenderer>()).ToArray();
-        sm.ImageMap = Img("MapImage", menu.transform); sm.MapsSprites = sm.SceneNames.Select(Spr).ToArray();
-        sm.TextMap = Txt("MapName", menu.transform); sm.TextMapDescription = Txt("MapDescription", menu.transform);
-        sm.TextBestWave = Txt("BestWave", menu.transform); sm.TextStars = Txt("Stars", menu.transform);
-        sm.TextRequireStars = Txt("RequireStars", menu.transform);
+        sm.ImageMap = Picture("MapImage", menu.transform); sm.MapsSprites = sm.SceneNames.Select(Spr).ToArray();
+        sm.TextMap = Label("MapName", menu.transform); sm.TextMapDescription = Label("MapDescription", menu.transform);
+        sm.TextBestWave = Label("BestWave", menu.transform); sm.TextStars = Label("Stars", menu.transform);
+        sm.TextRequireStars = Label("RequireStars", menu.transform);
         foreach (var b in new[] { "ButtonSelectMap", "ButtonBackSelectMap", "ButtonStart", "ButtonRight", "ButtonLeft", "ButtonInfo" })
-            Set(sm, b, Btn(b, menu.transform));
+            Set(sm, b, Button(b, menu.transform));
         sm.PanelInfo = Panel("InfoPanel", menu.transform);
     }
-    static string Shown(string name) { return GameObject.Find(name).GetComponent<Text>().text; }
     static bool Locked() { return GameObject.Find("MapSelect").transform.Find("Lock").gameObject.activeSelf; }
 
     [Fact]
@@ -477,11 +467,11 @@ public class ProgressTests : World
         foreach (string map in new[] { "Cemetery", "Laboratory", "WhiteHouse" }) Host.RegisterScene(map, () => Make(map + "Ground"));
         Host.LoadScene("Guard");
         Host.RunFrames(3);
-        Assert.Equal(new[] { "Cemetery", "Graves", "7", "2" }, new[] { "MapName", "MapDescription", "BestWave", "Stars" }.Select(Shown));
+        Assert.Equal(new[] { "Cemetery", "Graves", "7", "2" }, new[] { "MapName", "MapDescription", "BestWave", "Stars" }.Select(Text));
         Assert.True(Host.Click("ButtonRight"));
         Host.RunFrames(3);
-        Assert.Equal("Laboratory", Shown("MapName"));
-        Assert.Equal("Require 3", Shown("RequireStars"));
+        Assert.Equal("Laboratory", Text("MapName"));
+        Assert.Equal("Require 3", Text("RequireStars"));
         Assert.True(Locked());
         Assert.False(Host.Click("ButtonStart"));
 
@@ -489,8 +479,8 @@ public class ProgressTests : World
         Host.RunFrames(2);
         Assert.True(Host.Click("ButtonStart"));
         Host.RunSeconds(2.05f);
-        Assert.Contains(Shown("Tip"), new[] { "Cemetery tip A", "Cemetery tip B" });
-        Assert.Equal("Loading...", Shown("LoadingText"));
+        Assert.Contains(Text("Tip"), new[] { "Cemetery tip A", "Cemetery tip B" });
+        Assert.Equal("Loading...", Text("LoadingText"));
         Assert.Equal(1f, GameObject.Find("Tip").GetComponent<Text>().canvasRenderer.GetAlpha());
         var bar = GameObject.Find("LoadingBar").GetComponent<Scrollbar>();
         float shown = 0;
@@ -504,13 +494,13 @@ public class ProgressTests : World
         Host.LoadScene("Guard");
         Host.RunFrames(3);
         Assert.Equal(20, MapsData.MapsD[0].DefeatedEnemies);
-        Assert.Equal("3", Shown("Stars"));
+        Assert.Equal("3", Text("Stars"));
         Host.Click("ButtonRight");
         Host.RunFrames(3);
         Assert.False(Locked());
         Assert.True(Host.Click("ButtonStart"));
         Host.RunSeconds(2.05f);
-        Assert.Contains(Shown("Tip"), LabTips);
+        Assert.Contains(Text("Tip"), LabTips);
         Assert.True(Host.RunUntil(() => Host.ActiveScene == "Laboratory", 3));
     }
 
@@ -523,18 +513,18 @@ public class ProgressTests : World
             ss.StageInfo = new[] { new SelectStage.StageArchive { Name = "Graveyard", TargetSceneName = "Cemetery", BestWave = 4 },
                 new SelectStage.StageArchive { Name = "Lab", TargetSceneName = "Laboratory", BestWave = 2, Star1 = true } };
             ss.PanelContentImages = Make("Strip", ss.transform).AddComponent<RectTransform>();
-            ss.ImagesShowStage = new[] { Img("Stage0", ss.transform), Img("Stage1", ss.transform) };
-            ss.TextStageName = Txt("StageName", ss.transform); ss.TextWave = Txt("StageWave", ss.transform);
-            ss.ImagesStar = new[] { Img("Star1", ss.transform), Img("Star2", ss.transform), Img("Star3", ss.transform) };
-            ss.SelectRightButton = Btn("Right", ss.transform); ss.SelectLeftButton = Btn("Left", ss.transform);
-            ss.StartGameButton = Btn("Play", ss.transform); ss.BackButton = Btn("Back", ss.transform);
+            ss.ImagesShowStage = new[] { Picture("Stage0", ss.transform), Picture("Stage1", ss.transform) };
+            ss.TextStageName = Label("StageName", ss.transform); ss.TextWave = Label("StageWave", ss.transform);
+            ss.ImagesStar = new[] { Picture("Star1", ss.transform), Picture("Star2", ss.transform), Picture("Star3", ss.transform) };
+            ss.SelectRightButton = Button("Right", ss.transform); ss.SelectLeftButton = Button("Left", ss.transform);
+            ss.StartGameButton = Button("Play", ss.transform); ss.BackButton = Button("Back", ss.transform);
         });
         Host.RegisterScene("Laboratory", () => { });
         Host.LoadScene("Stages");
         Host.RunFrames(1);
         Host.Click("Right");
         Host.RunFrames(1);
-        Assert.Equal("Wave 2", Shown("StageWave"));
+        Assert.Equal("Wave 2", Text("StageWave"));
         Host.Click("Play");
         Host.RunFrames(1);
         Assert.Equal("Laboratory", Host.ActiveScene);

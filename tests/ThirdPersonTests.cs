@@ -17,10 +17,6 @@ public class ThirdPersonTests : World
 
     protected override bool Counts(LogType type) { return type != LogType.Log; }   // warnings too
 
-    static GameObject UI(string name, Transform parent = null) { return Make(name, parent).AddComponent<RectTransform>().gameObject; }
-    static Text Label(string name, Transform parent = null) { return UI(name, parent).AddComponent<Text>(); }
-    static Image Picture(string name, Transform parent = null) { return UI(name, parent).AddComponent<Image>(); }
-    static string Text(string name) { return GameObject.Find(name).GetComponent<Text>().text; }
     static Transform Point(string name, Transform parent, Vector3 local) { var t = Make(name, parent).transform; t.localPosition = local; return t; }
 
     void BuildScene(System.Action extra = null)

@@ -10,8 +10,7 @@ public class TutorialTests : World
 
     static Button Button(string name, Transform parent, int mission, int task)
     {
-        var button = Make(name, parent).AddComponent<Button>();
-        button.targetGraphic = button.gameObject.AddComponent<Image>();
+        var button = Button(name, parent);
         Set(Set(button.gameObject.AddComponent<ButtonTutorial>(), "Index", mission), "TaskIndex", task);
         return button;
     }

@@ -82,7 +82,6 @@ public class UpgradeTests : World
         });
     }
 
-    static string Label(string name) { return GameObject.Find(name).GetComponent<Text>().text; }
     GameObject UpgradeButton(string field) { return ((Component)Get(upgrades, field)).gameObject; }
 
     void AcceptUpgrade(string upgradeButton)
@@ -106,15 +105,15 @@ public class UpgradeTests : World
         AcceptUpgrade("UpgradeWeaponButton");
         float started = Time.time;
         Assert.Equal(450, SerializationManager.LoadData<int>(ItemsManager.saveDataCoins));
-        Assert.Matches("^0 : (29|30) left$", Label("UpgradeManager.TextWLeftTime"));
+        Assert.Matches("^0 : (29|30) left$", Text("UpgradeManager.TextWLeftTime"));
         Assert.Equal(0.2f, GameObject.Find("UpgradeManager.ScrollWTargetDamage").GetComponent<Scrollbar>().size, 3);
         Assert.False(UpgradeButton("UpgradeWeaponButton").activeSelf);
 
         Assert.True(Host.RunUntil(() => rifle.Level == 2, 40f));
         Assert.InRange(Time.time - started, 29f, 31f);
         Host.Frame();
-        Assert.Equal("Level 2", Label("WeaponsMenu.WeaponLevel"));
-        Assert.Equal("40", Label("WeaponsMenu.TextDamageValue"));
+        Assert.Equal("Level 2", Text("WeaponsMenu.WeaponLevel"));
+        Assert.Equal("40", Text("WeaponsMenu.TextDamageValue"));
         var saved = (WeaponValues)SerializationManager.LoadData(new WeaponValues(), "weaponPrefix0");
         Assert.Equal((40, 2.9f, 145), (saved.damage, saved.fireSpeed, saved.ammo));
         Assert.Equal(1, ((WeaponUpgradeData)SerializationManager.LoadData(new WeaponUpgradeData(), "RifleUpgradeData")).upgradeCount);

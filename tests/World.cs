@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
@@ -62,6 +63,19 @@ public abstract class World : IDisposable
     // Sets a field as the inspector would, public or [SerializeField] private, on the type or a base.
     protected static T Set<T>(T target, string field, object value) { return Host.SetField(target, field, value); }
     protected static object Get(object target, string field) { return Host.GetField(target, field); }
+
+    // UI objects, made as the editor makes them under a canvas: with a RectTransform.
+    protected static GameObject UI(string name, Transform parent = null) { return Make(name, parent).AddComponent<RectTransform>().gameObject; }
+    protected static Text Label(string name, Transform parent = null) { return UI(name, parent).AddComponent<Text>(); }
+    protected static Image Picture(string name, Transform parent = null) { return UI(name, parent).AddComponent<Image>(); }
+    protected static Button Button(string name, Transform parent = null)
+    {
+        var button = Make(name, parent).AddComponent<Button>();
+        button.targetGraphic = button.gameObject.AddComponent<Image>();
+        return button;
+    }
+    // The text of the label on the object of that name.
+    protected static string Text(string name) { return GameObject.Find(name).GetComponent<Text>().text; }
 
     protected bool Saved(string pathID) { return File.Exists(Path.Combine(SaveDir, pathID + ".dat")); }
 }

@@ -10,8 +10,6 @@ public class WorldPropsTests : Match
 {
     protected override bool Counts(LogType type) { return type != LogType.Log; }   // warnings too
 
-    static GameObject UI(string name) { return Make(name).AddComponent<RectTransform>().gameObject; }
-
     static T Sphere<T>(string name, Vector3 at, float radius) where T : Component
     {
         var go = Make(name);
