@@ -1,4 +1,3 @@
-using System.Linq;
 using GoogleMobileAds.Api;
 using UnityEngine;
 using UnityEngine.Advertisements;
