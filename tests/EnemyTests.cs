@@ -23,7 +23,7 @@ public class EnemyTests : World
         var gm = Make("GameManager").AddComponent<GameManagerIsometric>();
         gm.Player = player;
         gm.ScrollHealth = Make("HealthBar").AddComponent<Scrollbar>();
-        gm.TextHealth = Make("HealthText").AddComponent<Text>();
+        gm.TextHealth = Label("HealthText");
         return player;
     }
 

@@ -24,7 +24,7 @@ public abstract class Match : World
             GM = Make("GameManager").AddComponent<GameManagerIsometric>();
             GM.MobileInput = mobileInput;
             GM.TextBullets = Label("Bullets"); GM.TextCartridge = Label("Cartridge");
-            GM.ImageOverheat = Make("OverheatBar").AddComponent<Image>();
+            GM.ImageOverheat = Picture("OverheatBar");
             GM.ScrollHealth = Make("Health").AddComponent<Scrollbar>(); GM.TextHealth = Label("HealthText");
             GM.MobileReloadButton = Make("ReloadButton").AddComponent<AxisTouchButton>();
             GM.MobileReloadButton.axisName = "Reload";

@@ -62,14 +62,14 @@ public class MatchFlowTests : World
         var gmi = manager.AddComponent<GameManagerIsometric>();
         gmi.Player = player;
         gmi.ScrollHealth = Make("HealthBar", gamePlay.transform).AddComponent<Scrollbar>();
-        gmi.TextHealth = Make("HealthText", gamePlay.transform).AddComponent<Text>();
-        gmi.TextCoins = Make("CoinsText", gamePlay.transform).AddComponent<Text>();
-        gmi.TextGems = Make("GemsText", gamePlay.transform).AddComponent<Text>();
+        gmi.TextHealth = Label("HealthText", gamePlay.transform);
+        gmi.TextCoins = Label("CoinsText", gamePlay.transform);
+        gmi.TextGems = Label("GemsText", gamePlay.transform);
 
         var videoPanel = Make("RewardVideoPanel", hud.transform);
         var rewardVideo = manager.AddComponent<RewardVideo>();
         Set(rewardVideo, "PanelRewardVideo", videoPanel);
-        Set(rewardVideo, "FillImage", Make("VideoFill", videoPanel.transform).AddComponent<Image>());
+        Set(rewardVideo, "FillImage", Picture("VideoFill", videoPanel.transform));
         Set(rewardVideo, "ButtonPlayVideoReward", Button("PlayVideoButton", videoPanel.transform));
         Set(rewardVideo, "ButtonSkip", Button("SkipVideoButton", videoPanel.transform));
         Set(rewardVideo, "ObjectReciveRevive", new[] { Receiver(manager, "Revive") });
@@ -103,10 +103,10 @@ public class MatchFlowTests : World
 
         var loader = Make("Loader");
         var panelL = loader.AddComponent<LoadPanel>();
-        panelL.Renderers = new[] { Make("LoaderBackground", loader.transform).AddComponent<Image>().canvasRenderer };
-        panelL.TextTip = Make("Tip", loader.transform).AddComponent<Text>();
-        panelL.ImageTip = Make("TipImage", loader.transform).AddComponent<Image>();
-        panelL.TextProgress = Make("Progress", loader.transform).AddComponent<Text>();
+        panelL.Renderers = new[] { Picture("LoaderBackground", loader.transform).canvasRenderer };
+        panelL.TextTip = Label("Tip", loader.transform);
+        panelL.ImageTip = Picture("TipImage", loader.transform);
+        panelL.TextProgress = Label("Progress", loader.transform);
         panelL.ScrollProgress = Make("ProgressBar", loader.transform).AddComponent<Scrollbar>();
         panelL.Tips = new[] { "Stay inside the zone" };
         panelL.SpritesTip0 = new Sprite[1];
@@ -135,8 +135,8 @@ public class MatchFlowTests : World
             var revivePanel = Make("GemRevivePanel", hud.transform);
             var revive = manager.AddComponent<ReviveSystem>();
             Set(revive, "PanelRevive", revivePanel);
-            Set(revive, "ImageFill", Make("GemFill", revivePanel.transform).AddComponent<Image>());
-            Set(revive, "TextPrice", Make("Price", revivePanel.transform).AddComponent<Text>());
+            Set(revive, "ImageFill", Picture("GemFill", revivePanel.transform));
+            Set(revive, "TextPrice", Label("Price", revivePanel.transform));
             Set(revive, "ButtonBuyRevive", Button("BuyReviveButton", revivePanel.transform));
             Set(revive, "ButtonSkip", Button("SkipReviveButton", revivePanel.transform));
             Set(revive, "ObjectReciveRevive", new[] { Receiver(manager, "Revive") });

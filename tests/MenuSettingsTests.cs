@@ -18,8 +18,8 @@ public class MenuSettingsTests : World
     {
         var drop = Make(name, parent).AddComponent<CustomDropDown>();
         drop.DropButton = Button(name + "Button", drop.transform);
-        drop.PrincipalText = Make(name + "Label", drop.transform).AddComponent<Text>();
-        drop.imageItem = Make(name + "Image", drop.transform).AddComponent<Image>();
+        drop.PrincipalText = Label(name + "Label", drop.transform);
+        drop.imageItem = Picture(name + "Image", drop.transform);
         drop.Items = messages.Select((message, i) =>
         {
             Button select = Button(name + "Item" + i, drop.transform);
@@ -27,8 +27,8 @@ public class MenuSettingsTests : World
             return new CustomDropDown.Item
             {
                 t = (RectTransform)select.transform, SelectButton = select, message = message,
-                Check = Make("Check", select.transform).AddComponent<Image>(),
-                TextMessage = Make("Text", select.transform).AddComponent<Text>(),
+                Check = Picture("Check", select.transform),
+                TextMessage = Label("Text", select.transform),
             };
         }).ToArray();
         return drop;
@@ -48,12 +48,12 @@ public class MenuSettingsTests : World
             Set(ask, "Panels", new[] { prompt });
             Set(Make("SelectLanguage").AddComponent<SelectLanguage>(), "DropDown", languages = DropDown("Languages", prompt.transform, "English", "Español", "中文"));
             var manager = Make("TranslationManager").AddComponent<TranslationManager>();
-            Set(manager, "sceneTexts", new[] { title = Make("Title").AddComponent<Text>() });
+            Set(manager, "sceneTexts", new[] { title = Label("Title") });
             Set(manager, "Sentences", new[] { "Play" });
             Set(manager, "SpanishSentences", new[] { "Jugar" });
             Set(manager, "ChineseSentences", new[] { "开始" });
             var module = Make("SettingsTranslation").AddComponent<TranslationModule>();
-            Set(module, "TranslationTexts", new[] { label = Make("SettingsLabel").AddComponent<Text>() });
+            Set(module, "TranslationTexts", new[] { label = Label("SettingsLabel") });
             Set(module, "EnglishSentences", new[] { "Settings" });
             Set(module, "SpanishSentences", new[] { "Ajustes" });
             Set(module, "ChineseSentences", new[] { "设置" });
@@ -286,7 +286,7 @@ public class MenuSettingsTests : World
         Host.Build(() =>
         {
             panel = Make("SettingsPanel").AddComponent<DynamicPanel>();
-            shade = Make("Shade", panel.transform).AddComponent<Image>().canvasRenderer;
+            shade = Picture("Shade", panel.transform).canvasRenderer;
             content = Make("Content", panel.transform);
             panel.OpenRect = new Rect(0, 0, 400, 300);
             Set(panel, "ShowGraphicOpen", true);

@@ -12,15 +12,15 @@ public class StartTests : World
         Host.RegisterScene("Preloader", () =>
         {
             var canvas = Make("Canvas");
-            var fadeImage = Make("Fade", canvas.transform).AddComponent<Image>();
+            var fadeImage = Picture("Fade", canvas.transform);
             Set(Make("FadeManager").AddComponent<FadeManager>(), "Renderers", new[] { fadeImage });
             var present = Make("PresentPanel", canvas.transform);
             var loader = Make("LoaderPanel", canvas.transform);
             var preloader = Make("Preloader").AddComponent<Preloader>();
             Set(preloader, "PresentPanel", present);
             Set(preloader, "LoaderPanel", loader);
-            Set(preloader, "ImageLoader", Make("Bar", loader.transform).AddComponent<Image>());
-            Set(preloader, "TextLoaderProgress", Make("Percent", loader.transform).AddComponent<Text>());
+            Set(preloader, "ImageLoader", Picture("Bar", loader.transform));
+            Set(preloader, "TextLoaderProgress", Label("Percent", loader.transform));
         });
         Host.RegisterScene("Guard", () => guardBuilt = true);
         Host.LoadScene("Preloader");
@@ -56,7 +56,7 @@ public class StartTests : World
         Image fade = null;
         Host.Build(() =>
         {
-            fade = Make("FadeImage", canvas.transform).AddComponent<Image>();
+            fade = Picture("FadeImage", canvas.transform);
             fade.color = new Color(1, 1, 1, 0);
             Make("FadeM").AddComponent<Fade>().FadePanels = new[] { fade };
             var menu = Make("MenuManager").AddComponent<MenuManager>();

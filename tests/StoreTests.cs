@@ -21,8 +21,8 @@ public class StoreTests : World
             Make("BuyGems", canvas.transform).AddComponent<Button>().onClick.AddListener(() => shop.BuyProduct(0));
 
             var notice = Make("PurchaseNotice", canvas.transform).AddComponent<StoreNotifications>();
-            Set(notice, "ProductName", Make("Name", notice.transform).AddComponent<Text>());
-            Set(notice, "ProductImage", Make("Icon", notice.transform).AddComponent<Image>());
+            Set(notice, "ProductName", Label("Name", notice.transform));
+            Set(notice, "ProductImage", Picture("Icon", notice.transform));
             Set(notice, "OpenPos", new Vector2(0, -60));
             Set(notice, "ClosePos", new Vector2(0, 120));
             banner = notice.GetComponent<RectTransform>();

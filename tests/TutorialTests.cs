@@ -42,7 +42,7 @@ public class TutorialTests : World
         Set(ui, "EndRect", new Rect(0, -150, 500, 100));
         var dialog = box.AddComponent<DialogBox>();
         var image = box.AddComponent<Image>();
-        Set(dialog, "TextDialog", Make("Line", box.transform).AddComponent<Text>());
+        Set(dialog, "TextDialog", Label("Line", box.transform));
         Set(dialog, "UI", ui);
         Set(dialog, "DialogImage", image);
         Set(dialog, "Renderers", new[] { image.canvasRenderer });
@@ -68,7 +68,7 @@ public class TutorialTests : World
             Set(side, "DBox", dialog);
             Set(side, "DialogUI", dialog.ui);
             Set(side, "ImageDialogBox", dialog.dialogImage);
-            Set(side, "ImageTalker", talker = Make("Talker", canvas).AddComponent<Image>());
+            Set(side, "ImageTalker", talker = Picture("Talker", canvas));
             Set(side, "DialogSides", new[] { Side(DialogOrientation.Left, 0), Side(DialogOrientation.Right, 1) });
             Set(side, "LeftRect", new Rect(-300, -150, 500, 100));
             Set(side, "RightRect", new Rect(300, -150, 500, 100));
@@ -152,10 +152,10 @@ public class TutorialTests : World
             game = Make("GameManager").AddComponent<GameManagerIsometric>();
             game.enabled = false; // only its pause flag is used here
             var intro = Make("Intro").AddComponent<SmoothIntroGame>();
-            intro.FadeImage = Make("Fade").AddComponent<Image>();
-            intro.TextIntro = Make("IntroText").AddComponent<Text>();
+            intro.FadeImage = Picture("Fade");
+            intro.TextIntro = Label("IntroText");
             var hints = Make("GameplayTutorial").AddComponent<GameplayTutorialManager>();
-            hint = Make("MoveHint").AddComponent<Image>().canvasRenderer;
+            hint = Picture("MoveHint").canvasRenderer;
             var panel = Set(Set(new GameplayTutorialManager.TutorialPanel(), "PanelRenderers", new[] { hint }), "Duration", 3f);
             Set(hints, "TutorialPanels", new[] { panel });
             Set(hints, "LockedButtons", new[] { pause = Make("PauseButton").AddComponent<Button>() });

@@ -35,8 +35,8 @@ public class WaveTests : World
         var gmi = Ui<GameManagerIsometric>("GameManager");
         gmi.Player = hero;
         gmi.ScrollHealth = Ui<Scrollbar>("HealthBar");
-        gmi.TextHealth = Ui<Text>("HealthText");
-        var action = Ui<Text>("ActionText");
+        gmi.TextHealth = Label("HealthText");
+        var action = Label("ActionText");
         var show = action.gameObject.AddComponent<ShowAction>();
         show.TextAction = action;
         show.Renderers = new[] { action.canvasRenderer };
@@ -45,8 +45,8 @@ public class WaveTests : World
 
         var notice = Asset("Notice").AddComponent<ShowUI>();
         notice.transform = notice.gameObject.AddComponent<RectTransform>();
-        notice.image = Ui<Image>("Icon", notice.gameObject.transform);
-        notice.text = Ui<Text>("Message", notice.gameObject.transform);
+        notice.image = Picture("Icon", notice.gameObject.transform);
+        notice.text = Label("Message", notice.gameObject.transform);
         var aga = gmi.gameObject.AddComponent<AdvancedGameAction>();
         aga.Parent = Ui<RectTransform>("Notices");
         aga.textPrefab = notice;
@@ -113,10 +113,10 @@ public class WaveTests : World
             waves.TimeBetweenWaves = 3;
             waves.AdvancedOptions = new WaveSystem.AdvancedSettings { SpawnEffect = Asset("SpawnSmoke"), SpawnPoints = new[] { Point("SpawnA", new Vector3(20, 0, 0)), Point("SpawnB", new Vector3(-20, 0, 0)) } };
             var ui = waves.gameObject.AddComponent<WaveSystemUI>();
-            ui.TextCountWaves = waveLabel = Ui<Text>("WaveLabel");
-            ui.TextRegresiveCount = countdown = Ui<Text>("Countdown");
+            ui.TextCountWaves = waveLabel = Label("WaveLabel");
+            ui.TextRegresiveCount = countdown = Label("Countdown");
             ui.RegresivePanel = Ui<DynamicPanel>("CountdownPanel");
-            ui.TextEnemiesKill = new[] { kills = Ui<Text>("Kills") };
+            ui.TextEnemiesKill = new[] { kills = Label("Kills") };
             var sounds = waves.gameObject.AddComponent<BossSoundManager>();
             sounds.IncomingSounds = new[] { incoming };
             sounds.OutcomingSounds = new[] { outgoing };
@@ -181,8 +181,8 @@ public class WaveTests : World
             waves.SpecialEnemiesPrefab.AddComponent<WaveEnemy>().IsBoss = true;
             waves.AdvancedOptions = new WaveSystem.AdvancedSettings { SpawnEffect = Asset("SpawnSmoke"), SpawnPoints = new[] { Point("Spawn", new Vector3(30, 0, 0)) } };
             var ui = waves.gameObject.AddComponent<WaveSystemUI>();
-            ui.TextCountWaves = Ui<Text>("WaveLabel");
-            ui.TextRegresiveCount = Ui<Text>("Countdown");
+            ui.TextCountWaves = Label("WaveLabel");
+            ui.TextRegresiveCount = Label("Countdown");
             ui.RegresivePanel = Ui<DynamicPanel>("CountdownPanel");
         });
         Host.RunSeconds(0.5f);

@@ -31,7 +31,7 @@ public class WeaponTests : Match
             var notice = Host.Prefab("Notice");
             var ui = notice.AddComponent<ShowUI>();
             ui.transform = notice.AddComponent<RectTransform>();
-            ui.image = Make("Icon", notice.transform).AddComponent<Image>();
+            ui.image = Picture("Icon", notice.transform);
             ui.text = Label("Message", notice.transform);
             var action = Make("GameAction").AddComponent<AdvancedGameAction>();
             action.Parent = Make("Canvas").AddComponent<RectTransform>();
