@@ -21,9 +21,11 @@ public abstract class World : IDisposable
         .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
         .Where(f => !f.IsLiteral && !f.IsInitOnly)
         .Select(f => (f, Copy(f.GetValue(null)))).ToList();
-    // An array is copied with the game's plain objects in it (MapsInfo), so what a test writes into them stays in that test.
+    // Lists and arrays are copied, arrays with the game's plain objects in them (MapsInfo), so what a
+    // test writes into them stays in that test.
     static object Copy(object value)
     {
+        if (value != null && value.GetType().IsGenericType && value.GetType().GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(value.GetType(), value);
         if (!(value is Array a)) return value;
         a = (Array)a.Clone();
         for (int i = 0; i < a.Length; i++)
