@@ -50,12 +50,17 @@ public class ShowHideButton : MonoBehaviour
 
 	#region Start
 
-	private void Start()
+	// Awake, as TArrow does, so the first event, fired from TutorialManager.Start, is not missed.
+	private void Awake()
 	{
-		TManager = TutorialManager.tManager;
 		// Hidden until a listed step begins.
 		ButtonShowHide.gameObject.SetActive( false );
 		TutorialManager.OnMissionAndTaskChange += MissionAndTaskChange;
+	}
+
+	private void Start()
+	{
+		TManager = TutorialManager.tManager;
 
 		ButtonShowHide.onClick.AddListener( ShowHideDialog );
 	}

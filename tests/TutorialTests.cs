@@ -142,6 +142,22 @@ public class TutorialTests : World
     }
 
     [Fact]
+    public void J18_show_hide_button_appears_at_its_place_for_the_first_task()
+    {
+        Button toggle = null;
+        Host.Build(() =>
+        {
+            TutorialScene(Mission("Welcome!", Button("ShopButton", null, 0, 0)));
+            var showHide = Make("ShowHideButton").AddComponent<ShowHideButton>();
+            Set(showHide, "ButtonShowHide", toggle = Button("DialogToggle", Make("Canvas").AddComponent<RectTransform>()));
+            Set(showHide, "ShPanels", new[] { Set(Set(new SHPanel(), "TaskIndex", 0), "Position", new Vector2(150, -50)) });
+        });
+        Host.Frame();
+        Assert.True(toggle.gameObject.activeSelf);
+        Assert.Equal(new Vector2(150, -50), toggle.image.rectTransform.anchoredPosition);
+    }
+
+    [Fact]
     public void J18_in_match_hint_pauses_the_game_once_then_unlocks_the_buttons()
     {
         GameManagerIsometric game = null;
