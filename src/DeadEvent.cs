@@ -8,7 +8,7 @@ using UnityEngine;
 public class DeadEvent : MonoBehaviour
 {
     #region Properties
-    public int Health { get; set; }
+    public int Health { get; set; } = 100;
     public int TotalHealth { get; set; }
     public int Index { get; set; }
     #endregion
@@ -30,7 +30,7 @@ public class DeadEvent : MonoBehaviour
 
     private void Update()
     {
-        // Health defaults to 0, so the event fires on the first frame unless SendInfo runs first.
+        // Health starts above zero, so nothing fires before a SendInfo message arrives.
         if(Health <= 0 && !SetDeadE)
         {
             CallEvent();

@@ -261,6 +261,28 @@ public class WaveTests : World
     }
 
     [Fact]
+    public void AdvanceEnemiesCreator_counts_a_rising_zombie_with_DeadEvent_as_alive()
+    {
+        Host.Build(() =>
+        {
+            BuildMatch();
+            var waves = Ui<WaveSystem>("WaveSystem");
+            waves.CurrentWaveCount = 1;
+            waves.EnemiesPrefab = new[] { Zombie("Zombie", 100) };
+            waves.AdvancedOptions = new WaveSystem.AdvancedSettings { SpawnEffect = Asset("SpawnSmoke"), SpawnPoints = new[] { Point("Spawn", new Vector3(30, 0, 0)) } };
+            var creator = waves.gameObject.AddComponent<AdvanceEnemiesCreator>();
+            creator.MinWave = 1;
+            creator.StartQuantity = 2;
+            creator.IncrementQuantity = false;
+            creator.Prefabs = new[] { Zombie("Runner", 100) };
+            creator.Prefabs[0].AddComponent<DeadEvent>();
+            creator.InstancePoints = waves.AdvancedOptions.SpawnPoints;
+        });
+        Host.RunSeconds(1);
+        Assert.Equal(2, Alive("Runner").Length);
+    }
+
+    [Fact]
     public void J25_zombie_boss_attacks_by_health_band_sends_minions_at_the_hero_and_raises_DieEvent()
     {
         AIZombieBoss boss = null;
