@@ -29,7 +29,7 @@ public class PlayerShootHelp : MonoBehaviour
     }
     // When the aim is within MinDifferenceToHelp degrees of the nearest enemy, the target yaw
     // snaps to that enemy and the player's own aim update is suspended.
-    if(Difference <= MinDifferenceToHelp)
+    if(NearestObject && Difference <= MinDifferenceToHelp)
     {
         mainPlayer.SetEditing(true);
        if(NearestObject)

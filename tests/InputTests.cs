@@ -56,6 +56,15 @@ public class InputTests : Match
         Assert.True(moved.z > 1f && Mathf.Abs(moved.x) < 0.1f, moved.ToString());
     }
     [Fact]
+    public void Aim_stick_turns_a_hero_with_shoot_help_when_no_enemy_is_near()
+    {
+        BuildMatch(true, () => Hero.gameObject.AddComponent<PlayerShootHelp>());
+        Host.Frame();
+        Host.SetAxis("Mouse X", 1f);
+        Host.RunSeconds(1f);
+        Assert.True(Hero.transform.forward.x > 0.9f, Hero.transform.forward.ToString());
+    }
+    [Fact]
     public void Move_stick_takes_a_new_touch_after_a_drag_made_beside_the_aim_stick()
     {
         BuildMatch(true, () =>

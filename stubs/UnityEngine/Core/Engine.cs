@@ -24,6 +24,17 @@ namespace UnityEngine
         internal static event Action<Phase> PhaseHooks;
 
         internal static void Register(GameObject go) { objects.Add(go); }
+        // A new script component. Like Unity, one with no parameterless constructor is made
+        // without running a constructor of its own, so its field initializers don't run.
+        internal static Component New(Type type)
+        {
+            if (type.GetConstructor(AllFields, null, Type.EmptyTypes, null) != null) return (Component)Activator.CreateInstance(type, true);
+            var c = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
+            Type b = type.BaseType;
+            while (b.GetConstructor(AllFields, null, Type.EmptyTypes, null) == null) b = b.BaseType;
+            b.GetConstructor(AllFields, null, Type.EmptyTypes, null).Invoke(c, null);
+            return (Component)c;
+        }
         internal static IEnumerable<GameObject> Live() { return objects.Where(o => !o.isDestroyed).ToArray(); }
 
         internal static void Reset()
@@ -271,7 +282,7 @@ namespace UnityEngine
             foreach (Component c in source.components)
             {
                 if (c is Transform || c.isDestroyed) continue;
-                var copy = (Component)Activator.CreateInstance(c.GetType(), true);
+                var copy = New(c.GetType());
                 copy.gameObjectRef = go;
                 go.components.Add(copy);
                 map[c] = copy;

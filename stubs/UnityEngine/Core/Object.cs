@@ -122,7 +122,7 @@ namespace UnityEngine
                         else AddComponent(r);
                     }
             if (type == typeof(RectTransform) || type == typeof(Transform)) return transformRef.ToRect();
-            var c = (Component)Activator.CreateInstance(type, true);
+            var c = Engine.New(type);
             c.gameObjectRef = this;
             components.Add(c);
             Engine.Created(c);
