@@ -50,6 +50,8 @@ public class AIRobotWeapon : MonoBehaviour {
 		Bullet CurrentBullet  =  (Bullet)Instantiate(Bullet, ShootPoint.position, ShootPoint.rotation);
 		// Position is copied now, so the bullet aims where the target stood when fired.
 		CurrentBullet.TargetPos = target.position;
+		CurrentBullet.Damage = Damage;
+		CurrentBullet.ApplyDmg = true;
 		Instantiate(ShootEffect, transform.position, transform.rotation);
 		if(ShootSound)
 			Audio.PlayOneShot(ShootSound);

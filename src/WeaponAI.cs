@@ -137,6 +137,7 @@ public class WeaponAI : MonoBehaviour
       {
         NextFire = Time.time + FireRate;
         Bullet Bul = Instantiate<Bullet>(BulletPref, ShootPoint.position, Quaternion.identity);//Spawn bullet
+        Bul.ApplyDmg = true;
         GameObject FlashGm = Instantiate(FlashPref, ShootPoint.position, Quaternion.identity);//Spawn flash
         FlashGm.transform.parent = ShootPoint;//Set flash as child for weapon
 

@@ -92,6 +92,7 @@ public class WeaponAIRS : MonoBehaviour
 			if (BulletCount > 0)
 			{
 				NextFire = Time.time + FireRate;
+				BulletCount--;
 
 				if (ShootSound)
 				{

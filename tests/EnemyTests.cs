@@ -83,6 +83,97 @@ public class EnemyTests : World
         Assert.True(Vector3.Distance(shot.transform.position, hero.transform.position) < 1.5f);
     }
 
+    // An enemy's rifle bullet as its prefab is set: a small trigger that does not skip the Player tag.
+    static Bullet EnemyBullet(Transform prefabs, int damage = 0)
+    {
+        var b = Make("EnemyBullet", prefabs);
+        b.AddComponent<SphereCollider>().radius = 0.1f;
+        b.GetComponent<SphereCollider>().isTrigger = true;
+        b.AddComponent<Rigidbody>().isKinematic = true;
+        var bullet = b.AddComponent<Bullet>();
+        bullet.IgnorePlayerTag = false;
+        bullet.Damage = damage;
+        return bullet;
+    }
+
+    [Fact]
+    public void A_shooter_robot_wakes_closes_in_and_its_bullets_hurt_the_hero()
+    {
+        PlayerIsometric hero = Host.Build(BuildHero);
+        Host.Build(() =>
+        {
+            var prefabs = Make("Prefabs");
+            prefabs.SetActive(false);
+            var robot = Make("Robot");
+            robot.transform.position = new Vector3(0, 0, 12);
+            var weapon = robot.AddComponent<AIRobotWeapon>();
+            weapon.ShootPoint = Make("Muzzle", robot.transform).transform;
+            weapon.ShootPoint.localPosition = new Vector3(0, 1, 1);
+            weapon.Bullet = EnemyBullet(prefabs.transform);
+            weapon.ShootEffect = Make("Flash", prefabs.transform);
+            var ai = robot.AddComponent<AIRobot>();
+            ai.Type = AIRobot.Types.Shooter;
+            ai.Anim = robot.AddComponent<Animator>();
+        });
+        Assert.True(Host.RunUntil(() => hero.Health < 100, 10f));
+        Assert.Equal(90, hero.Health);   // AIRobotWeapon.Damage
+        Assert.Empty(Errors);
+    }
+
+    [Fact]
+    public void A_soldier_spots_the_hero_turns_to_him_and_its_rifle_bullets_hurt_him()
+    {
+        PlayerIsometric hero = Host.Build(BuildHero);
+        Host.Build(() =>
+        {
+            var prefabs = Make("Prefabs");
+            prefabs.SetActive(false);
+            var soldier = Make("Soldier");
+            soldier.transform.position = new Vector3(4, 0, 8);
+            var rifle = Make("Rifle", soldier.transform).AddComponent<WeaponAI>();
+            rifle.ShootPoint = Make("Muzzle", rifle.transform).transform;
+            rifle.ShootPoint.localPosition = new Vector3(0, 1, 1);
+            rifle.BulletPref = EnemyBullet(prefabs.transform, 15);
+            rifle.FlashPref = Make("Flash", prefabs.transform);
+            soldier.AddComponent<AISoldierAnimations>().Animator = soldier.AddComponent<Animator>();
+            soldier.AddComponent<AISoldierWeapons>().Weapons = new[] { rifle };
+            soldier.AddComponent<AISoldier>().MoveToOtherDirectionsPB = 1;
+        });
+        Assert.True(Host.RunUntil(() => hero.Health < 100, 10f));
+        Assert.Equal(85, hero.Health);
+        Assert.Empty(Errors);
+    }
+
+    [Fact]
+    public void A_robot_soldier_reloads_when_its_magazine_runs_dry()
+    {
+        UnityEngine.Random.InitState(3);
+        Host.Build(BuildHero);
+        var reload = new AudioClip();
+        WeaponAIRS rifle = Host.Build(() =>
+        {
+            var prefabs = Make("Prefabs");
+            prefabs.SetActive(false);
+            var robot = Make("RobotSoldier");
+            robot.transform.position = new Vector3(0, 0, 9);
+            var gun = Make("Rifle", robot.transform).AddComponent<WeaponAIRS>();
+            gun.ShootPoint = Make("Muzzle", gun.transform).transform;
+            gun.ShootPoint.localPosition = new Vector3(0, 1, 1);
+            gun.Flash = Make("Flash", prefabs.transform);
+            gun.Bullet = Make("DroneBullet", prefabs.transform).AddComponent<DroneBullet>();
+            gun.BulletCount = 2;
+            gun.ReloadSound = reload;
+            var ai = robot.AddComponent<AIRobotSoldier>();
+            ai.AIWeapon = gun;
+            ai.Anim = robot.AddComponent<Animator>();
+            return gun;
+        });
+        Assert.True(Host.RunUntil(() => rifle.GetComponent<AudioSource>().lastPlayed == reload, 20f));
+        Host.RunSeconds(rifle.ReloadTime + 0.1f);
+        Assert.Equal(98, rifle.Cartridge);   // the two spent rounds refilled from the reserve
+        Assert.Empty(Errors);
+    }
+
     [Fact]
     public void A_homing_rocket_is_pushed_by_its_forward_force_and_hurts_its_target()
     {
