@@ -39,7 +39,6 @@ namespace UnityEngine
         public void SetColor(string property, Color value) { values[property] = value; }
         public float GetFloat(string property) { object v; return values.TryGetValue(property, out v) ? (float)v : 0f; }
         public void SetFloat(string property, float value) { values[property] = value; }
-        public bool HasProperty(string property) { return true; }
         protected internal override Object CloneRaw() { return new Material(this); }
     }
 
@@ -48,9 +47,7 @@ namespace UnityEngine
         Material shared;
         bool ownCopy;
         public bool enabled { get; set; } = true;
-        public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
         public Rendering.ShadowCastingMode shadowCastingMode { get; set; } = Rendering.ShadowCastingMode.On;
-        public bool receiveShadows { get; set; } = true;
         public Material sharedMaterial { get { return shared; } set { shared = value; ownCopy = false; } }
         // Like Unity, reading material gives this renderer its own copy of the shared one.
         public Material material
@@ -59,7 +56,6 @@ namespace UnityEngine
             set { shared = value; ownCopy = true; }
         }
         public Material[] materials { get { return new[] { material }; } set { if (value.Length > 0) material = value[0]; } }
-        public Material[] sharedMaterials { get { return new[] { shared }; } set { if (value.Length > 0) sharedMaterial = value[0]; } }
     }
     public class MeshRenderer : Renderer { }
     public class SkinnedMeshRenderer : Renderer { }
@@ -67,34 +63,24 @@ namespace UnityEngine
     {
         public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
-        public bool flipX { get; set; }
     }
     public class LineRenderer : Renderer
     {
         Vector3[] points = new Vector3[2];
-        public int positionCount { get { return points.Length; } set { Array.Resize(ref points, value); } }
         public void SetPosition(int index, Vector3 position) { points[index] = position; }
-        public Vector3 GetPosition(int index) { return points[index]; }
-        public void SetPositions(Vector3[] positions) { points = (Vector3[])positions.Clone(); }
-        public float startWidth { get; set; } = 1f;
-        public float endWidth { get; set; } = 1f;
         public Color startColor { get; set; } = Color.white;
-        public Color endColor { get; set; } = Color.white;
-        public bool useWorldSpace { get; set; } = true;
     }
-    public class MeshFilter : Component { public Mesh mesh { get; set; } public Mesh sharedMesh { get; set; } }
+    public class MeshFilter : Component { public Mesh mesh { get; set; } }
 
     public class TextMesh : Component
     {
         public string text { get; set; } = "";
         public Color color { get; set; } = Color.white;
         public int fontSize { get; set; }
-        public float characterSize { get; set; } = 1f;
     }
 
     public enum LightShadows { None = 0, Hard = 1, Soft = 2 }
     public enum LightShadowResolution { FromQualitySettings = -1, Low = 0, Medium = 1, High = 2, VeryHigh = 3 }
-    public enum LightType { Spot = 0, Directional = 1, Point = 2 }
     public class Light : Behaviour
     {
         public float intensity { get; set; } = 1f;
@@ -102,7 +88,6 @@ namespace UnityEngine
         public Color color { get; set; } = Color.white;
         public LightShadows shadows { get; set; }
         public LightShadowResolution shadowResolution { get; set; } = LightShadowResolution.FromQualitySettings;
-        public LightType type { get; set; } = LightType.Point;
     }
 
     public class ParticleSystem : Component
@@ -110,14 +95,12 @@ namespace UnityEngine
         bool playing;
         public bool isPlaying { get { return playing; } }
         public bool isStopped { get { return !playing; } }
-        public int emitted { get; private set; }
         public void Play() { playing = true; }
         public void Play(bool withChildren) { Play(); }
         public void Stop() { playing = false; }
         public void Stop(bool withChildren) { Stop(); }
         public void Pause() { playing = false; }
         public void Clear() { }
-        public void Emit(int count) { emitted += count; }
         public struct EmissionModule { internal ParticleSystem system; public bool enabled { get { return system.emissionOn; } set { system.emissionOn = value; } } }
         internal bool emissionOn = true;
         public EmissionModule emission { get { return new EmissionModule { system = this }; } }
@@ -136,21 +119,17 @@ namespace UnityEngine
         public float volume { get; set; } = 1f;
         public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool mute { get; set; }
         public bool playOnAwake { get; set; } = true;
-        public float spatialBlend { get; set; }
         public float time { get; set; }
         public bool isPlaying { get; private set; }
         // The last clip played, one-shot or not: what a player would hear last.
         public AudioClip lastPlayed { get; private set; }
         public int playCount { get; private set; }
         public void Play() { if (clip == null) return; isPlaying = true; lastPlayed = clip; playCount++; time = 0; }
-        public void PlayDelayed(float delay) { Play(); }
         public void PlayOneShot(AudioClip c) { if (c == null) return; lastPlayed = c; playCount++; }
         public void PlayOneShot(AudioClip c, float volumeScale) { PlayOneShot(c); }
         public void Stop() { isPlaying = false; }
         public void Pause() { isPlaying = false; }
-        public void UnPause() { if (clip != null) isPlaying = true; }
         void IEngineCallbacks.EngineMessage(string message)
         {
             if (message == "OnEnable" && playOnAwake && clip != null) Play();
@@ -166,8 +145,6 @@ namespace UnityEngine
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
         readonly Dictionary<int, float> weights = new Dictionary<int, float>();
         public float speed { get; set; } = 1f;
-        public bool applyRootMotion { get; set; }
-        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
         public string lastPlayed { get; private set; }
         public void SetBool(string name, bool value) { parameters[name] = value; }
         public bool GetBool(string name) { object v; return parameters.TryGetValue(name, out v) && v is bool b && b; }
@@ -184,26 +161,17 @@ namespace UnityEngine
         public void Play(string stateName, int layer) { lastPlayed = stateName; }
         public void CrossFade(string stateName, float transitionDuration) { lastPlayed = stateName; }
     }
-    public class RuntimeAnimatorController : Object { }
 
-    public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
 
     // Projects between world and screen with its transform, field of view and the screen size.
     public class Camera : Behaviour
     {
         public float fieldOfView { get; set; } = 60f;
-        public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000f;
         public bool orthographic { get; set; }
         public float orthographicSize { get; set; } = 5f;
         public float depth { get; set; }
-        public Color backgroundColor { get; set; }
-        public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
-        public int cullingMask { get; set; } = -1;
         public RenderTexture targetTexture { get; set; }
         public float aspect { get { return (float)Screen.width / Screen.height; } }
-        public int pixelWidth { get { return Screen.width; } }
-        public int pixelHeight { get { return Screen.height; } }
         public void Render() { }
 
         public static Camera main
@@ -227,11 +195,6 @@ namespace UnityEngine
             float f = h / 2 / (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2);
             float z = Mathf.Abs(local.z) < 1e-6f ? 1e-6f : local.z;
             return new Vector3(w / 2 + local.x * f / z, h / 2 + local.y * f / z, local.z);
-        }
-        public Vector3 WorldToViewportPoint(Vector3 position)
-        {
-            Vector3 s = WorldToScreenPoint(position);
-            return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z);
         }
         public Vector3 ScreenToWorldPoint(Vector3 position)
         {

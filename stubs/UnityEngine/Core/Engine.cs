@@ -21,7 +21,6 @@ namespace UnityEngine
         static readonly List<(Object obj, float at)> destroyQueue = new List<(Object, float)>();
         internal static int building, fixedSteps;
         static float fixedAccumulator;
-        internal static event Action<Phase> PhaseHooks;
 
         internal static void Register(GameObject go) { objects.Add(go); }
         // A new script component. Like Unity, one with no parameterless constructor is made
@@ -40,7 +39,7 @@ namespace UnityEngine
         internal static void Reset()
         {
             // Like quitting the player: OnDisable and OnDestroy run, so statics let go of the objects.
-            foreach (GameObject go in objects.Where(o => o.transform.parent == null).ToArray()) Drop(go, true);
+            DropScene(true);
             objects.Clear(); deferred.Clear(); destroyQueue.Clear();
             building = 0; fixedSteps = 0; fixedAccumulator = 0;
             Physics.Reset();
@@ -202,7 +201,6 @@ namespace UnityEngine
             foreach (MonoBehaviour mb in objects.ToArray().Where(g => !g.isDestroyed).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList())
                 foreach (Coroutine c in mb.coroutines.ToList())
                     if (!c.done && c.Ready(phase)) c.Step();
-            PhaseHooks?.Invoke(phase);
         }
         static void RunInvokes()
         {

@@ -29,11 +29,9 @@ namespace UnityEngine
             if (persistentDataPath != null) Application.persistentPath = persistentDataPath;
         }
 
-        public static string PersistentDataPath { get { return Application.persistentPath; } set { Application.persistentPath = value; } }
         public static int Vibrations { get { return Handheld.vibrations; } }
         public static bool QuitRequested { get { return Application.quitRequested; } }
         public static event Action<LogType, string> Logged { add { Debug.Logged += value; } remove { Debug.Logged -= value; } }
-        public static void SetScreen(int width, int height) { Screen.w = width; Screen.h = height; }
 
         public static void RegisterScene(string name, Action build) { SceneManager.Register(name, build); }
         public static void LoadScene(string name) { SceneManager.Load(name, LoadSceneMode.Single); }
@@ -82,14 +80,15 @@ namespace UnityEngine
         public static void SetTouches(params Touch[] touches) { Input.touchList.Clear(); Input.touchList.AddRange(touches); }
 
         // ---- pointer events on UI objects, as Unity's EventSystem raises them
-        public static void PointerDown(GameObject target, Vector2 position) { Raise<IPointerDownHandler>(target, position, (h, e) => h.OnPointerDown(e)); }
+        public static void PointerDown(GameObject target, Vector2 position) { pressed = position; Raise<IPointerDownHandler>(target, position, (h, e) => h.OnPointerDown(e)); }
         public static void PointerUp(GameObject target, Vector2 position) { Raise<IPointerUpHandler>(target, position, (h, e) => h.OnPointerUp(e)); }
         public static void Drag(GameObject target, Vector2 position) { Raise<IDragHandler>(target, position, (h, e) => h.OnDrag(e)); }
         public static void PointerClick(GameObject target) { Raise<IPointerClickHandler>(target, Vector2.zero, (h, e) => h.OnPointerClick(e)); }
+        static Vector2 pressed;   // where the last press began, as Unity keeps it for the drag and the release
         static void Raise<T>(GameObject target, Vector2 position, Action<T, PointerEventData> call)
         {
             if (target == null || !target.activeInHierarchy) return;
-            var data = new PointerEventData(EventSystem.current) { position = position, pointerPress = target };
+            var data = new PointerEventData(EventSystem.current) { position = position, pressPosition = pressed };
             foreach (T handler in target.GetComponents<T>().ToList())
                 if (!(handler is Behaviour b) || b.isActiveAndEnabled) call(handler, data);
         }

@@ -102,7 +102,6 @@ namespace UnityEngine
         internal readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal readonly List<Engine.Invocation> invocations = new List<Engine.Invocation>();
 
-        public bool useGUILayout { get; set; }
         public static void print(object message) { Debug.Log(message); }
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Begin(routine, null); }
@@ -154,7 +153,6 @@ namespace UnityEngine
         public static float time { get { return inFixed ? fixedTimeValue : scaledTime; } }
         public static float deltaTime { get { return inFixed ? fixedDelta : delta; } }
         public static float fixedDeltaTime { get { return fixedDelta; } set { fixedDelta = value; } }
-        public static float fixedTime { get { return fixedTimeValue; } }
         public static float unscaledTime { get { return unscaled; } }
         public static float unscaledDeltaTime { get { return delta; } }
         public static float realtimeSinceStartup { get { return realtime; } }

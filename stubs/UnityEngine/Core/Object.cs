@@ -6,7 +6,6 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum HideFlags { None = 0, HideInHierarchy = 1, DontSave = 52 }
     public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
 
     public class Object
@@ -17,8 +16,6 @@ namespace UnityEngine
         internal bool isDestroyed, destroyQueued;
 
         public virtual string name { get { return objectName; } set { objectName = value; } }
-        public HideFlags hideFlags { get; set; }
-        public int GetInstanceID() { return instanceId; }
 
         static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.isDestroyed; }
         public static bool operator ==(Object a, Object b)
@@ -95,7 +92,6 @@ namespace UnityEngine
         public GameObject gameObject { get { return this; } }
         public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
-        public bool isStatic { get; set; }
         public bool activeSelf { get { return active; } }
         public bool activeInHierarchy { get { return active && !isDestroyed && !asset && (transformRef.parent == null || transformRef.parent.gameObject.activeInHierarchy); } }
         public SceneManagement.Scene scene { get { return SceneManagement.SceneManager.GetSceneByName(sceneName); } }

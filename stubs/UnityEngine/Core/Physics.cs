@@ -7,9 +7,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
     public enum QueryTriggerInteraction { UseGlobal = 0, Ignore = 1, Collide = 2 }
-    [Flags] public enum RigidbodyConstraints { None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126 }
 
     public abstract class Collider : Component
     {
@@ -21,13 +19,11 @@ namespace UnityEngine
         internal struct WorldShape
         {
             public Vector3 a, b, half; public float radius; public bool box;
-            public Vector3 Extents { get { return box ? half : Abs(b - a) / 2 + Vector3.one * radius; } }
         }
         internal abstract WorldShape Shape();
         internal static Vector3 Abs(Vector3 v) { return new Vector3(Mathf.Abs(v.x), Mathf.Abs(v.y), Mathf.Abs(v.z)); }
         internal static float MaxAbs(Vector3 v) { return Math.Max(Math.Abs(v.x), Math.Max(Math.Abs(v.y), Math.Abs(v.z))); }
         internal bool Live { get { return enabled && !isDestroyed && gameObject.activeInHierarchy; } }
-        public Vector3 ClosestPoint(Vector3 position) { return Physics.Closest(Shape(), position); }
     }
     public class SphereCollider : Collider
     {
@@ -68,7 +64,6 @@ namespace UnityEngine
             return new WorldShape { a = c, b = c, half = half, box = true };
         }
     }
-    public class MeshCollider : BoxCollider { public bool convex { get; set; } }
 
     public struct ContactPoint
     {
@@ -100,51 +95,28 @@ namespace UnityEngine
 
     public class Rigidbody : Component
     {
-        internal Vector3 pendingForce, pendingVelocity;
+        internal Vector3 pendingForce;
         internal Vector3? moveTo;
         public Vector3 velocity { get; set; }
         public Vector3 angularVelocity { get; set; }
-        public float mass { get; set; } = 1f;
         public float drag { get; set; }
-        public float angularDrag { get; set; } = 0.05f;
         public bool useGravity { get; set; } = true;
         public bool isKinematic { get; set; }
         public bool freezeRotation { get; set; }
-        public RigidbodyConstraints constraints { get; set; }
         public Vector3 position { get { return transform.position; } set { transform.position = value; } }
         public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
-        public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
-        public void AddForce(Vector3 force, ForceMode mode)
-        {
-            switch (mode)
-            {
-                case ForceMode.Force: pendingForce += force / mass; break;
-                case ForceMode.Acceleration: pendingForce += force; break;
-                case ForceMode.Impulse: pendingVelocity += force / mass; break;
-                default: pendingVelocity += force; break;
-            }
-        }
-        public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z)); }
-        public void AddRelativeForce(Vector3 force) { AddForce(transform.TransformDirection(force), ForceMode.Force); }
-        public void AddRelativeForce(Vector3 force, ForceMode mode) { AddForce(transform.TransformDirection(force), mode); }
-        public void AddExplosionForce(float force, Vector3 position, float radius)
-        {
-            Vector3 d = transform.position - position;
-            if (d.magnitude <= radius) AddForce(d.normalized * force * (1 - d.magnitude / radius), ForceMode.Impulse);
-        }
-        public void AddTorque(Vector3 torque) { angularVelocity += torque / mass * Time.fixedDeltaTime; }
+        // A force over the next fixed step, on a body of mass 1.
+        public void AddForce(Vector3 force) { pendingForce += force; }
+        public void AddRelativeForce(Vector3 force) { AddForce(transform.TransformDirection(force)); }
+        public void AddTorque(Vector3 torque) { angularVelocity += torque * Time.fixedDeltaTime; }
         public void AddRelativeTorque(Vector3 torque) { AddTorque(transform.TransformDirection(torque)); }
         public void MovePosition(Vector3 position) { moveTo = position; }
-        public void MoveRotation(Quaternion rot) { transform.rotation = rot; }
-        public void Sleep() { velocity = Vector3.zero; }
-        public void WakeUp() { }
     }
 
     public class Rigidbody2D : Component
     {
         public Vector2 velocity { get; set; }
-        public float mass { get; set; } = 1f;
-        public void AddForce(Vector2 force) { velocity += force / mass * Time.fixedDeltaTime; }
+        public void AddForce(Vector2 force) { velocity += force * Time.fixedDeltaTime; }
     }
 
     public static class Physics
@@ -259,18 +231,6 @@ namespace UnityEngine
             }
             return found;
         }
-        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance)
-        {
-            Vector3 dir = direction.normalized;
-            var hits = new List<RaycastHit>();
-            foreach (Collider c in All())
-            {
-                float t; Vector3 n;
-                if (Hits(c, DefaultRaycastLayers, QueryTriggerInteraction.UseGlobal) && Cast(c.Shape(), origin, dir, out t, out n) && t <= maxDistance)
-                    hits.Add(new RaycastHit { point = origin + dir * t, normal = n, distance = t, collider = c });
-            }
-            return hits.ToArray();
-        }
         // Distance along the ray to the shape; like Unity, a ray that starts inside a collider misses it.
         static bool Cast(Collider.WorldShape s, Vector3 o, Vector3 d, out float t, out Vector3 n)
         {
@@ -329,13 +289,10 @@ namespace UnityEngine
                 foreach (Rigidbody rb in go.GetComponents<Rigidbody>())
                 {
                     if (rb.moveTo.HasValue) { rb.transform.position = rb.moveTo.Value; rb.moveTo = null; }
-                    if (rb.isKinematic) { rb.pendingForce = rb.pendingVelocity = Vector3.zero; continue; }
-                    Vector3 v = rb.velocity + rb.pendingVelocity + rb.pendingForce * dt + (rb.useGravity ? gravity * dt : Vector3.zero);
-                    rb.pendingForce = rb.pendingVelocity = Vector3.zero;
+                    if (rb.isKinematic) { rb.pendingForce = Vector3.zero; continue; }
+                    Vector3 v = rb.velocity + rb.pendingForce * dt + (rb.useGravity ? gravity * dt : Vector3.zero);
+                    rb.pendingForce = Vector3.zero;
                     v *= Mathf.Clamp01(1 - rb.drag * dt);
-                    if ((rb.constraints & RigidbodyConstraints.FreezePositionX) != 0) v.x = 0;
-                    if ((rb.constraints & RigidbodyConstraints.FreezePositionY) != 0) v.y = 0;
-                    if ((rb.constraints & RigidbodyConstraints.FreezePositionZ) != 0) v.z = 0;
                     rb.velocity = v;
                     rb.transform.position += v * dt;
                     Vector3 w = rb.angularVelocity;
@@ -412,15 +369,10 @@ namespace UnityEngine.AI
         bool hasTarget;
         public float speed { get; set; } = 3.5f;
         public float angularSpeed { get; set; } = 120f;
-        public float acceleration { get; set; } = 8f;
         public float stoppingDistance { get; set; }
-        public bool autoBraking { get; set; } = true;
         public bool updateRotation { get; set; } = true;
         public bool updatePosition { get; set; } = true;
         public bool isStopped { get; set; }
-        public bool isOnNavMesh { get { return true; } }
-        public bool pathPending { get { return false; } }
-        public bool hasPath { get { return hasTarget; } }
         public Vector3 velocity { get; set; }
         public float radius { get; set; } = 0.5f;
         public Vector3 destination { get { return hasTarget ? target : transform.position; } set { SetDestination(value); } }
@@ -428,7 +380,6 @@ namespace UnityEngine.AI
         static Vector3 Flat(Vector3 v) { return new Vector3(v.x, 0, v.z); }
 
         public bool SetDestination(Vector3 target) { this.target = target; hasTarget = true; return true; }
-        public void ResetPath() { hasTarget = false; velocity = Vector3.zero; }
         public void Stop() { isStopped = true; velocity = Vector3.zero; }
         public void Resume() { isStopped = false; }
         public void Move(Vector3 offset) { transform.position += offset; }

@@ -15,7 +15,6 @@ namespace UnityEngine
         public Vector2 position { get; set; }
         public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
-        public int tapCount { get; set; }
     }
 
     public static class Input
@@ -55,8 +54,6 @@ namespace UnityEngine
         public static string persistentDataPath { get { Directory.CreateDirectory(persistentPath); return persistentPath; } }
         public static string dataPath { get { return AppContext.BaseDirectory.TrimEnd('/', '\\'); } }
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-        public static bool isMobilePlatform { get { return false; } }
-        public static int targetFrameRate { get; set; } = -1;
         public static void Quit() { quitRequested = true; Debug.Log("Application.Quit"); }
         public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
     }
@@ -114,7 +111,6 @@ namespace UnityEngine
         public static void LogWarning(object message, Object context) { LogWarning(message); }
         public static void LogError(object message) { Write(LogType.Error, message?.ToString()); }
         public static void LogError(object message, Object context) { LogError(message); }
-        public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
         public static void LogException(Exception exception) { Write(LogType.Exception, exception.ToString()); }
         public static void DrawLine(Vector3 start, Vector3 end) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
@@ -131,8 +127,6 @@ namespace UnityEngine
         public static void DrawRay(Ray r) { }
         public static void DrawSphere(Vector3 center, float radius) { }
         public static void DrawWireSphere(Vector3 center, float radius) { }
-        public static void DrawCube(Vector3 center, Vector3 size) { }
-        public static void DrawWireCube(Vector3 center, Vector3 size) { }
     }
 
     public sealed class SerializeField : Attribute { }

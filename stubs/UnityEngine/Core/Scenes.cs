@@ -27,7 +27,6 @@ namespace UnityEngine.SceneManagement
         internal int index;
         public string name { get { return sceneName; } }
         public int buildIndex { get { return index; } }
-        public bool IsValid() { return sceneName != null; }
         public bool isLoaded { get { return sceneName != null; } }
     }
 
@@ -39,7 +38,6 @@ namespace UnityEngine.SceneManagement
         static (string name, LoadSceneMode mode)? pending;
 
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
-        public static int sceneCountInBuildSettings { get { return builders.Count; } }
 
         internal static void Register(string name, Action build)
         {

@@ -23,7 +23,6 @@ namespace UnityStandardAssets.CrossPlatformInput
         }
 
         public static void UnRegisterVirtualAxis(string name) { if (name != null) axes.Remove(name); }
-        public static bool AxisExists(string name) { return name != null && axes.ContainsKey(name); }
         public static VirtualAxis VirtualAxisReference(string name)
         {
             VirtualAxis axis;

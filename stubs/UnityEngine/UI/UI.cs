@@ -40,10 +40,7 @@ namespace UnityEngine.EventSystems
     {
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
         public Vector2 position { get; set; }
-        public Vector2 delta { get; set; }
         public Vector2 pressPosition { get; set; }
-        public int pointerId { get; set; }
-        public GameObject pointerPress { get; set; }
     }
     public interface IEventSystemHandler { }
     public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
@@ -65,7 +62,6 @@ namespace UnityEngine
         public Color GetColor() { return color; }
     }
     public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-    public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
     [Serializable]
     public class RectOffset
     {
@@ -76,11 +72,7 @@ namespace UnityEngine
     public class Font : Object { public Font() { } public Font(string name) { this.name = name; } }
 
     [RequireComponent(typeof(RectTransform))]
-    public class Canvas : Behaviour
-    {
-        public int sortingOrder { get; set; }
-        public float scaleFactor { get; set; } = 1f;
-    }
+    public class Canvas : Behaviour { }
 }
 
 namespace UnityEngine.UI
@@ -93,33 +85,13 @@ namespace UnityEngine.UI
     {
         [SerializeField] Color m_Color = Color.white;
         [SerializeField] Material m_Material;
-        float fadeTarget = -1, fadeFrom, fadeTime, fadeLength;
-        bool fadeIgnoresScale;
         public virtual Color color { get { return m_Color; } set { m_Color = value; } }
         public bool raycastTarget { get; set; } = true;
         public virtual Material material { get { return m_Material; } set { m_Material = value; } }
         public RectTransform rectTransform { get { return (RectTransform)transform; } }
         public CanvasRenderer canvasRenderer { get { return GetComponent<CanvasRenderer>() ?? gameObject.AddComponent<CanvasRenderer>(); } }
-        public Canvas canvas { get { return GetComponentInParent<Canvas>(); } }
-        public void SetAllDirty() { }
-
-        // Fades the CanvasRenderer's alpha over the duration, as Unity's tween does, frame by frame.
-        public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale)
-        {
-            if (duration <= 0) { canvasRenderer.SetAlpha(alpha); fadeTarget = -1; return; }
-            fadeFrom = canvasRenderer.GetAlpha(); fadeTarget = alpha; fadeTime = 0; fadeLength = duration; fadeIgnoresScale = ignoreTimeScale;
-        }
-        public void CrossFadeColor(Color targetColor, float duration, bool ignoreTimeScale, bool useAlpha) { canvasRenderer.SetColor(targetColor); if (useAlpha) canvasRenderer.SetAlpha(targetColor.a); }
-        void LateUpdate()
-        {
-            if (fadeTarget < 0) return;
-            fadeTime += fadeIgnoresScale ? Time.unscaledDeltaTime : Time.deltaTime;
-            float t = Mathf.Clamp01(fadeTime / fadeLength);
-            canvasRenderer.SetAlpha(Mathf.Lerp(fadeFrom, fadeTarget, t));
-            if (t >= 1) fadeTarget = -1;
-        }
     }
-    public abstract class MaskableGraphic : Graphic { public bool maskable { get; set; } = true; }
+    public abstract class MaskableGraphic : Graphic { }
 
     public class Text : MaskableGraphic
     {
@@ -127,28 +99,18 @@ namespace UnityEngine.UI
         public virtual string text { get { return m_Text; } set { m_Text = value ?? ""; } }
         public Font font { get; set; }
         public int fontSize { get; set; } = 14;
-        public FontStyle fontStyle { get; set; }
         public TextAnchor alignment { get; set; }
-        public bool supportRichText { get; set; } = true;
-        public float lineSpacing { get; set; } = 1f;
     }
 
     public class Image : MaskableGraphic
     {
         public enum Type { Simple, Sliced, Tiled, Filled }
-        public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
         [SerializeField] Sprite m_Sprite;
         [SerializeField] float m_FillAmount = 1f;
         public Sprite sprite { get { return m_Sprite; } set { m_Sprite = value; } }
-        public Sprite overrideSprite { get { return m_Sprite; } set { m_Sprite = value; } }
         public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); } }
         public Type type { get; set; }
-        public FillMethod fillMethod { get; set; }
-        public bool preserveAspect { get; set; }
-        public void SetNativeSize() { if (m_Sprite != null) rectTransform.sizeDelta = m_Sprite.rect.size; }
     }
-
-    public class RawImage : MaskableGraphic { public Texture texture { get; set; } }
 
     public class Selectable : UIBehaviour
     {
@@ -188,21 +150,16 @@ namespace UnityEngine.UI
         [SerializeField] float m_Value, m_MinValue, m_MaxValue = 1;
         [SerializeField] SliderEvent m_OnValueChanged = new SliderEvent();
         public SliderEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
-        public float minValue { get { return m_MinValue; } set { m_MinValue = value; } }
-        public float maxValue { get { return m_MaxValue; } set { m_MaxValue = value; } }
-        public bool wholeNumbers { get; set; }
         public float value
         {
             get { return m_Value; }
             set
             {
                 float v = Mathf.Clamp(value, m_MinValue, m_MaxValue);
-                if (wholeNumbers) v = (float)Math.Round(v);
                 if (v == m_Value) return;
                 m_Value = v; m_OnValueChanged.Invoke(v);
             }
         }
-        public float normalizedValue { get { return m_MaxValue == m_MinValue ? 0 : Mathf.Clamp01((m_Value - m_MinValue) / (m_MaxValue - m_MinValue)); } set { this.value = Mathf.Lerp(m_MinValue, m_MaxValue, value); } }
     }
 
     [RequireComponent(typeof(RectTransform))]
@@ -214,7 +171,6 @@ namespace UnityEngine.UI
         public ScrollEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
         public float size { get { return m_Size; } set { m_Size = Mathf.Clamp01(value); } }
         public float value { get { return m_Value; } set { float v = Mathf.Clamp01(value); if (v == m_Value) return; m_Value = v; m_OnValueChanged.Invoke(v); } }
-        public int numberOfSteps { get; set; }
     }
 
     public class ScrollRect : UIBehaviour
@@ -224,19 +180,15 @@ namespace UnityEngine.UI
         public RectTransform content;
         public ScrollRectEvent onValueChanged = new ScrollRectEvent();
         public Vector2 normalizedPosition { get { return m_Position; } set { m_Position = value; onValueChanged.Invoke(value); } }
-        public float horizontalNormalizedPosition { get { return m_Position.x; } set { normalizedPosition = new Vector2(value, m_Position.y); } }
         public float verticalNormalizedPosition { get { return m_Position.y; } set { normalizedPosition = new Vector2(m_Position.x, value); } }
     }
 
     public class InputField : Selectable
     {
-        public class SubmitEvent : UnityEvent<string> { }
         [SerializeField] string m_Text = "";
-        bool focused;
-        public bool isFocused { get { return focused; } }
-        public void ActivateInputField() { focused = true; }
-        public void DeactivateInputField() { focused = false; }
-        public SubmitEvent onEndEdit = new SubmitEvent();
+        // Focus only matters to the on-screen keyboard, which is not here.
+        public void ActivateInputField() { }
+        public void DeactivateInputField() { }
         public string text { get { return m_Text; } set { m_Text = value ?? ""; } }
     }
 
@@ -247,21 +199,14 @@ namespace UnityEngine.UI
     }
     public class GridLayoutGroup : LayoutGroup
     {
-        public enum Constraint { Flexible, FixedColumnCount, FixedRowCount }
         public enum Axis { Horizontal = 0, Vertical = 1 }
         public Axis startAxis { get; set; }
         public Vector2 cellSize { get; set; } = new Vector2(100, 100);
         public Vector2 spacing { get; set; }
-        public Constraint constraint { get; set; }
-        public int constraintCount { get; set; } = 2;
     }
 
     public class CanvasScaler : UIBehaviour
     {
-        public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize, ConstantPhysicalSize }
-        public ScaleMode uiScaleMode { get; set; }
         public Vector2 referenceResolution { get; set; } = new Vector2(800, 600);
-        public float matchWidthOrHeight { get; set; }
-        public float scaleFactor { get; set; } = 1f;
     }
 }
