@@ -100,6 +100,10 @@ static class Scenes
         var side = Make("GeneralMenu").AddComponent<GeneralMenu>();
         side.CameraBlur = cam.AddComponent<UnityStandardAssets.ImageEffects.Blur>();
         side.cameraTransform = cam.transform;
+        side.StartTransform = new GeneralMenu.TransformInfo { pos = new Vector3(0, 2, -8), rot = new Vector3(10, 0, 0), PosName = "Lobby" };
+        side.EventsTransform = new[] { new GeneralMenu.TransformInfo { pos = new Vector3(0, 30, 0), rot = new Vector3(90, 0, 0), PosName = "Maps" } };
+        cam.transform.position = side.StartTransform.pos;
+        cam.transform.eulerAngles = side.StartTransform.rot;
         side.CoinsText = new[] { Label("Coins", canvas) };
         side.GemsText = new[] { Label("Gems", canvas) };
         GeneralMenu.PanelButton Side(string name, out DynamicPanel panel)
@@ -112,6 +116,21 @@ static class Scenes
         side.ShopButton = Side("SideShop", out side.ShopPanel);
         side.DailyMissionButton = Side("DailyMissions", out side.DailyMissionPanel);
         side.SelectMapButton = Side("Maps", out side.CharAndWeaponsPanel);
+
+        // The first-run tutorial: one mission whose task is the Play button.
+        var tutorial = Make("TutorialManager").AddComponent<TutorialManager>();
+        Set(tutorial, "IManager", items);
+        var playTask = Set(new Task(), "Button", menu.PlayButton[0]);
+        menu.PlayButton[0].gameObject.AddComponent<ButtonTutorial>();
+        Set(tutorial, "Missions", new[] { Set(new TutorialMission { speech = "Welcome, soldier! Press Play to fight." }, "List", Set(new CheckList(), "Tasks", new[] { playTask })) });
+        var box = Make("DialogBox", canvas);
+        var dialogImage = box.AddComponent<Image>();
+        var dialog = box.AddComponent<DialogBox>();
+        Set(dialog, "TextDialog", Label("DialogText", box.transform));
+        Set(dialog, "UI", Set(box.AddComponent<DynamicUI>(), "EndRect", new Rect(0, -150, 500, 100)));
+        Set(dialog, "DialogImage", dialogImage);
+        Set(dialog, "Renderers", new[] { dialogImage.canvasRenderer });
+        Set(tutorial, "Dialog", dialog);
 
         var loader = LoadPanel(canvas);
         var maps = Make("SelectMapMenu", play).AddComponent<SelectMapMenu>();

@@ -11,8 +11,9 @@ public class PlayTests : World
     {
         UnityEngine.Random.InitState(1);
         var main = Assembly.Load("Play").GetType("Program").GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic);
-        var typed = new StringReader(string.Join("\n", "wait 8", "scene", "click Play", "wait 1", "click Start", "wait 4", "scene",
-            "key Space down", "wait 5", "key Space up", "texts", "click PauseButton", "click ExitButton", "wait 3", "scene", "quit"));
+        var typed = new StringReader(string.Join("\n", "wait 8", "scene", "click Maps", "wait 2", "click Maps", "wait 2", "click MapsBack",
+            "click Play", "wait 1", "click Start", "wait 4", "scene", "key Space down", "wait 5", "key Space up", "axis Vertical 1", "wait 4",
+            "axis Vertical 0", "texts", "click PauseButton", "click ExitButton", "wait 3", "scene", "texts", "quit"));
         var printed = new StringWriter();
         TextReader stdin = Console.In; TextWriter stdout = Console.Out;
         Console.SetIn(typed); Console.SetOut(printed);
@@ -26,5 +27,8 @@ public class PlayTests : World
         Assert.DoesNotContain("  Kills: 0", output);
         Assert.True(output.LastIndexOf("[scene] Guard loaded") > map, output);
         Assert.DoesNotContain("Exception", output);
+        int coins = int.Parse(output.Substring(output.IndexOf("  Coins: ", map) + 9).Split('\n')[0]);
+        Assert.True(coins > 0, output);
+        Assert.Contains("  Coins: " + (100 + coins) + Environment.NewLine, output.Substring(output.LastIndexOf("[scene] Guard loaded")));
     }
 }
