@@ -148,7 +148,7 @@ public class GeneralMenu : MonoBehaviour
                 CurrentState = !CurrentState;
 
                 if (SelectMapButton.ModifyButtons)
-                    SetArrayButtons(SelectMapButton, false);
+                    SetArrayButtons(SelectMapButton, !CurrentState);
 
                 PanelState = false;
             }

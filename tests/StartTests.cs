@@ -115,4 +115,36 @@ public class StartTests : World
         Assert.False(manual.IsOpen);
         Assert.False(blur.enabled);
     }
+
+    [Fact]
+    public void J02_the_maps_button_hides_the_left_buttons_in_the_map_view_and_shows_them_again_back_in_the_lobby()
+    {
+        DynamicPanel left = null;
+        Host.Build(() =>
+        {
+            DynamicPanel D(string name) => Make(name).AddComponent<DynamicPanel>();
+            GeneralMenu.PanelButton PB(string name) => new GeneralMenu.PanelButton { ActionButton = Button(name), BackButton = Button(name + "Back") };
+            var camera = Make("Camera");
+            var general = Make("GeneralMenu").AddComponent<GeneralMenu>();
+            general.CameraBlur = camera.AddComponent<UnityStandardAssets.ImageEffects.Blur>();
+            general.cameraTransform = camera.transform;
+            general.ManualButton = PB("Manual"); general.SettingsButton = PB("Settings"); general.ShopButton = PB("GShop"); general.DailyMissionButton = PB("Daily");
+            general.SelectMapButton = PB("Maps");
+            general.SelectMapButton.ModifyButtons = true;
+            general.SelectMapButton.IndexButton = new[] { 0 };
+            general.ManualPanel = D("ManualPanel"); general.SettingsPanel = D("SettingsPanel"); general.CharAndWeaponsPanel = D("CWPanel");
+            general.ShopPanel = D("ShopPanel"); general.DailyMissionPanel = D("DailyPanel");
+            general.PanelsButton = new[] { left = D("LeftButtons") };
+            general.EventsTransform = new[] { new GeneralMenu.TransformInfo { pos = new Vector3(0, 10, 0) } };
+        });
+        Host.Frame();
+        Assert.True(Host.Click("Maps"));
+        Host.RunSeconds(2f);
+        Assert.Equal(new Vector3(0, 10, 0), GameObject.Find("Camera").transform.position);
+        Assert.False(left.IsOpen);
+        Assert.True(Host.Click("Maps"));
+        Host.RunSeconds(2f);
+        Assert.Equal(Vector3.zero, GameObject.Find("Camera").transform.position);
+        Assert.True(left.IsOpen);
+    }
 }
