@@ -14,7 +14,7 @@ public class LevelMTranslation : MonoBehaviour
     LevelManager LManager;
 
     // Use this for initialization
-    void Start()
+    void Awake()
     {
         LManager = GetComponent<LevelManager>();
         TranslationManager.OnLanguageUpdate += LanguageUpdateHandler;

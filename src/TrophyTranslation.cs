@@ -27,16 +27,16 @@ public class TrophyTranslation : MonoBehaviour {
 	[SerializeField]
 	string ChineseText = string.Empty; 
 
-	void Start () 
+	void Awake () 
 	{
-		TManager = TrophyManager.TManager;
-		// Subscribes without ever unsubscribing, and the prefix changes only when a language
-		// update fires, not right away.
+		// Awake, so the first language update, raised from TranslationManager.Start, is not missed.
+		// Never unsubscribed.
 		TranslationManager.OnLanguageUpdate += UpdateLanguage;
 	}
 
 	void UpdateLanguage()
 	{
+		TManager = TrophyManager.TManager;
 		switch (TranslationManager.language)
 		{
 		case Language.English: TManager.Prefix = EnglishText;break;

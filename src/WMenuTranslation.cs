@@ -12,20 +12,19 @@ public class WMenuTranslation : MonoBehaviour {
     string[] ChineseWords = new[] { string.Empty, string.Empty, string.Empty };
 
 	// Use this for initialization
-	void Start () {
+	void Awake () {
         SetStartValues();
 	}
 
     void SetStartValues()
     {
-        WMenu = WeaponsMenu.WMenu;
-
-        // Labels change only when the language changes. Nothing is applied at start.
+        // Awake, so the first language update, raised from TranslationManager.Start, is not missed.
         TranslationManager.OnLanguageUpdate += LanguageUpdate;
     }
 
     void LanguageUpdate()
     {
+        WMenu = WeaponsMenu.WMenu;
         switch(TranslationManager.language)
         {
             case Language.English:

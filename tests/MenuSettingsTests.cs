@@ -96,6 +96,36 @@ public class MenuSettingsTests : World
     }
 
     [Fact]
+    public void J03_back_in_the_menu_of_a_spanish_session_the_labels_take_the_language_when_the_translation_manager_starts_first()
+    {
+        Text level = null;
+        Host.RegisterScene("Guard", () =>
+        {
+            Make("TranslationManager").AddComponent<TranslationManager>();
+            var levels = Make("LevelManager").AddComponent<LevelManager>();
+            levels.CustomLevel = new[] { new LevelManager.Level { TargetXp = 200 } };
+            levels.TextShowLevel = level = Label("Level");
+            levels.TextCurrentXP = Label("Xp");
+            levels.ScrollLevel = Make("XpBar").AddComponent<Scrollbar>();
+            Set(levels.gameObject.AddComponent<LevelMTranslation>(), "SpanishLevel", "Nivel");
+            var weapons = Make("WeaponsMenu");
+            weapons.AddComponent<WeaponsMenu>().enabled = false; // its stat widgets are not built here
+            weapons.AddComponent<WMenuTranslation>();
+            var trophies = Make("TrophyManager");
+            trophies.AddComponent<TrophyManager>().enabled = false; // its trophy list is not built here
+            trophies.AddComponent<TrophyTranslation>();
+        });
+        Host.LoadScene("Guard");
+        Host.Frame();
+        TranslationManager.transManager.SetLanguage(Language.Spanish);
+        Host.Frame();
+
+        Host.LoadScene("Guard");
+        Host.RunFrames(2);
+        Assert.Equal(("Nivel 1", "Comprar", "Completado"), (level.text, WeaponsMenu.WMenu.BuyWord, TrophyManager.TManager.Prefix));
+    }
+
+    [Fact]
     public void J04_sliders_set_the_volumes_saved_and_loaded_and_the_vibration_toggle_stops_hits_vibrating()
     {
         AudioSource music = null, fx = null, follower = null;
