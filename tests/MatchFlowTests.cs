@@ -199,6 +199,26 @@ public class MatchFlowTests : World
     }
 
     [Fact]
+    public void J30_after_a_video_revive_the_next_death_offers_the_gem_revive()
+    {
+        withGemRevive = true;   // both offers: the Unity Ads video is ready, so the first death offers the video
+        Play(0, 5, new Vector3(0, 1, 60));
+        Assert.True(Host.RunUntil(() => Shown("RewardVideoPanel"), 5));
+        Assert.True(Host.Click("PlayVideoButton"));
+        Host.Frame();
+        Assert.False(Hero.Dead);
+
+        Hero.transform.position = new Vector3(0, 1, 60);
+        Assert.True(Host.RunUntil(() => Shown("GemRevivePanel"), 5));
+        Host.Frame();
+        Assert.Equal("2", Text("Price"));
+        Assert.True(Host.Click("BuyReviveButton"));
+        Host.Frame();
+        Assert.False(Hero.Dead);
+        Assert.Equal(3, ItemsManager.Gems);
+    }
+
+    [Fact]
     public void J31_pause_resume_exit_banks_the_match_once_restart_and_game_over()
     {
         Play(100, 5, new Vector3(0, 1, 5));

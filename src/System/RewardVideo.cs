@@ -194,6 +194,7 @@ public class RewardVideo : MonoBehaviour
     private void PlayVideo()
     {
         GAM.ShowRewardVideo();
+        CallEditorEvent();
         PanelRewardVideo.SetActive(false);
     }
 
