@@ -275,8 +275,8 @@ public class PlayerIsometric : MonoBehaviour
     public void RevivePlayer()
     {
         ReviveState= true;
-        // Revive always sets Health to 100, whatever TotalHealth is.
-        Health = 100;
+        // Revive restores full health, the maximum that AddHealth also restores to.
+        Health = TotalHealth;
         Dead = false;
         GMI.gameOverState = false;
         CallPlayerReviveEvent();

@@ -219,6 +219,18 @@ public class MatchFlowTests : World
     }
 
     [Fact]
+    public void J30_video_revive_restores_the_heros_own_total_health()
+    {
+        Play(0, 0, new Vector3(0, 1, 60));
+        Hero.TotalHealth = Hero.Health = 160;   // an equipped hero, set as EquipedManager does
+        Assert.True(Host.RunUntil(() => Shown("RewardVideoPanel"), 10));
+        Assert.True(Host.Click("PlayVideoButton"));
+        Host.Frame();
+        Assert.Equal(160, Hero.Health);
+        Assert.Equal("100 %", Text("HealthText"));
+    }
+
+    [Fact]
     public void J31_pause_resume_exit_banks_the_match_once_restart_and_game_over()
     {
         Play(100, 5, new Vector3(0, 1, 5));
