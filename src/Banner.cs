@@ -14,5 +14,19 @@ public class Banner : MonoBehaviour
         // here.
         GAM = GoogleAdsManager.googleAdsM;
         GMI = GameManagerIsometric.GManagerI;
+        // Requested once; a loaded banner shows at once.
+        GAM.RequestBanner();
+        SetBanner = true;
+    }
+
+    // Shown while the match is paused or over, hidden in play; GAM is told only on a change.
+    void Update()
+    {
+        bool show = GMI.GamePause || GMI.gameOverState;
+        if (show != SetBanner)
+        {
+            SetBanner = show;
+            GAM.SetBanner(show);
+        }
     }
 }

@@ -323,4 +323,23 @@ public class MatchFlowTests : World
         Host.RunFrames(2);
         Assert.Equal(2, InterstitialAd.ShowCount);
     }
+
+    [Fact]
+    public void J32_banner_shows_while_paused_or_at_game_over_and_hides_in_play()
+    {
+        Play(0, 0, new Vector3(0, 1, 5));
+        Host.Frame();
+        Assert.Equal(0, BannerView.ShownCount);
+        Host.Click("PauseButton");
+        Host.Frame();
+        Assert.Equal(1, BannerView.ShownCount);
+        Host.Click("ResumeButton");
+        Host.Frame();
+        Assert.Equal(0, BannerView.ShownCount);
+
+        Hero.ApplyDamage(100);
+        Assert.True(Host.RunUntil(() => GameManagerIsometric.GManagerI.gameOverState, 2));
+        Host.Frame();
+        Assert.Equal(1, BannerView.ShownCount);
+    }
 }
