@@ -199,6 +199,38 @@ public class MatchFlowTests : World
     }
 
     [Fact]
+    public void J30_after_a_video_revive_the_next_death_offers_the_gem_revive()
+    {
+        withGemRevive = true;   // both offers: the Unity Ads video is ready, so the first death offers the video
+        Play(0, 5, new Vector3(0, 1, 60));
+        Assert.True(Host.RunUntil(() => Shown("RewardVideoPanel"), 5));
+        Assert.True(Host.Click("PlayVideoButton"));
+        Host.Frame();
+        Assert.False(Hero.Dead);
+
+        Hero.transform.position = new Vector3(0, 1, 60);
+        Assert.True(Host.RunUntil(() => Shown("GemRevivePanel"), 5));
+        Host.Frame();
+        Assert.Equal("2", Text("Price"));
+        Assert.True(Host.Click("BuyReviveButton"));
+        Host.Frame();
+        Assert.False(Hero.Dead);
+        Assert.Equal(3, ItemsManager.Gems);
+    }
+
+    [Fact]
+    public void J30_video_revive_restores_the_heros_own_total_health()
+    {
+        Play(0, 0, new Vector3(0, 1, 60));
+        Hero.TotalHealth = Hero.Health = 160;   // an equipped hero, set as EquipedManager does
+        Assert.True(Host.RunUntil(() => Shown("RewardVideoPanel"), 10));
+        Assert.True(Host.Click("PlayVideoButton"));
+        Host.Frame();
+        Assert.Equal(160, Hero.Health);
+        Assert.Equal("100 %", Text("HealthText"));
+    }
+
+    [Fact]
     public void J31_pause_resume_exit_banks_the_match_once_restart_and_game_over()
     {
         Play(100, 5, new Vector3(0, 1, 5));
@@ -290,5 +322,24 @@ public class MatchFlowTests : World
         Host.Click("PauseButton");
         Host.RunFrames(2);
         Assert.Equal(2, InterstitialAd.ShowCount);
+    }
+
+    [Fact]
+    public void J32_banner_shows_while_paused_or_at_game_over_and_hides_in_play()
+    {
+        Play(0, 0, new Vector3(0, 1, 5));
+        Host.Frame();
+        Assert.Equal(0, BannerView.ShownCount);
+        Host.Click("PauseButton");
+        Host.Frame();
+        Assert.Equal(1, BannerView.ShownCount);
+        Host.Click("ResumeButton");
+        Host.Frame();
+        Assert.Equal(0, BannerView.ShownCount);
+
+        Hero.ApplyDamage(100);
+        Assert.True(Host.RunUntil(() => GameManagerIsometric.GManagerI.gameOverState, 2));
+        Host.Frame();
+        Assert.Equal(1, BannerView.ShownCount);
     }
 }
