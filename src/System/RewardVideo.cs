@@ -194,7 +194,7 @@ public class RewardVideo : MonoBehaviour
     private void PlayVideo()
     {
         GAM.ShowRewardVideo();
-        CallEditorEvent();
+        AdOpening();
         PanelRewardVideo.SetActive(false);
     }
 
@@ -221,7 +221,7 @@ public class RewardVideo : MonoBehaviour
 
     void AdOpening()
     {
-       
+        CallEditorEvent();
     }
 
 
