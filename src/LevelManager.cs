@@ -97,7 +97,7 @@ public class LevelManager : MonoBehaviour
 			CurrentXp = TestXP;
 		
 		//Check if we can save sent and action for unified the next level unlocked and sent the new level
-		if (CurrentXp > CustomLevel[CurrentIndex].TargetXp && CurrentLevel < CustomLevel.Length - 1)
+		if (CurrentXp > CustomLevel[CurrentIndex].TargetXp && CurrentIndex < CustomLevel.Length - 1)
 		{
 			CurrentLevel++;
 			

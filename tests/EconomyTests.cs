@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -269,6 +270,21 @@ public class EconomyTests : World
         Assert.Equal("Level 2", popup.TextTargetLevel.text);
         Assert.Equal(2, Load<LevelManager.LevelData>("LvlData").Lvl);
         Assert.False(locker.PanelLock.activeSelf);
+    }
+
+    [Fact]
+    public void J11_enough_xp_reaches_the_last_level_and_its_target()
+    {
+        Host.Build(() =>
+        {
+            Add<LevelManager>("LevelManager").CustomLevel = new[] { 150, 400, 800, 1300 }.Select(xp => new LevelManager.Level { TargetXp = xp }).ToArray();
+            Add<NextLevelUnlocked>("NextLevel");
+        });
+        Host.Frame();
+        LevelManager.AddXp(1500);
+        Host.RunFrames(4);
+        Assert.Equal("Level 4", Text("LevelManager.TextShowLevel"));
+        Assert.Equal("1500 Xp / 1300 Xp", Text("LevelManager.TextCurrentXP"));
     }
 
     [Fact]
