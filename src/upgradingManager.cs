@@ -107,11 +107,13 @@ public class UpgradeManager : MonoBehaviour
         WeaponUpgradeItem.WeaponUpgradedEvent += (object sender, UpgradeItem e) =>
         {
             isUpgradingW = false;
+            SaveValue();
         };
 
         CharacterUpgradeItem.CharacterUpgradedEvent += (object sender, UpgradeItem e) =>
         {
             isUpgradingC = false;
+            SaveValue();
         };
 
         // Deleting runs before LoadValue, so the flags keep their current static values for this

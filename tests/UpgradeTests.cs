@@ -146,4 +146,19 @@ public class UpgradeTests : World
         Assert.False(rifleUpgrade.isUpgrading);
         Assert.Equal(500 - 50 - 30, SerializationManager.LoadData<int>(ItemsManager.saveDataCoins));
     }
+
+    [Fact]
+    public void After_a_finished_upgrade_a_relaunch_offers_the_upgrade_button_again()
+    {
+        BuildMenu(5);
+        Assert.True(Host.RunUntil(() => GameTime.currentTime != null, 1f));
+        AcceptUpgrade("UpgradeWeaponButton");
+        Assert.True(Host.RunUntil(() => rifle.Level == 2, 10f));
+
+        Host.Reset(SaveDir);
+        NewLaunch();
+        BuildMenu(5);
+        Host.RunSeconds(1);
+        Assert.True(UpgradeButton("UpgradeWeaponButton").activeSelf);
+    }
 }
