@@ -316,21 +316,9 @@ public class NTime {
 						} else {
 							// First is computed but never read below.
 							bool First = (((to.minutes - from.minutes) - 1) <= 0) ? ((59 - from.seconds) == 0 ? true : false) : false;
-							if (to.minutes - from.minutes > 0)
-								Diffs = ((to.minutes) - from.minutes) - 1;
-
-							if (((to.minutes - from.minutes) - 1) <= 0) {
-								Diffs = 0;
-								if (to.seconds > from.seconds) {
-									Diffsec = to.seconds - from.seconds;
-								} else {
-									// Reached when to.seconds is not greater; e.g. from 50 to 10
-									// gives 0.
-									Diffsec = 60 - from.seconds - to.seconds;
-								}
-							} else {
-								Diffsec = 59 - from.seconds;
-							}
+							int SecondsLeft = (to.minutes - from.minutes) * 60 + to.seconds - from.seconds;
+							Diffs = SecondsLeft / 60;
+							Diffsec = SecondsLeft % 60;
 						}
 					}
 				}

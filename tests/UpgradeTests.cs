@@ -121,6 +121,17 @@ public class UpgradeTests : World
     }
 
     [Fact]
+    public void The_time_left_label_counts_minutes_and_seconds_above_one_minute()
+    {
+        BuildMenu(74);
+        Assert.True(Host.RunUntil(() => GameTime.currentTime != null, 1f));
+        AcceptUpgrade("UpgradeWeaponButton");
+        Assert.Matches("^1 : (13|14) left$", Text("UpgradeManager.TextWLeftTime"));
+        Host.RunSeconds(15);
+        Assert.Matches("^0 : (58|59) left$", Text("UpgradeManager.TextWLeftTime"));
+    }
+
+    [Fact]
     public void With_DurationPerCount_the_second_upgrade_takes_twice_as_long()
     {
         SerializationManager.SaveData(new WeaponUpgradeData(false, 1, null), "RifleUpgradeData");
