@@ -263,8 +263,8 @@ public class ItemsManager : MonoBehaviour
 		{
 			if (!Data[Index].EquipedI[i].IsUsed())
 			{
-				Data[Index].EquipedI[i].SetEquip(item,item.IndexPrefab);
 				EI = Data[Index].EquipedI[i];
+				Data[Index].EquipedI[i].SetEquip(item,item.IndexPrefab);
 				break;
 			}
 		}

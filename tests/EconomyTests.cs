@@ -152,6 +152,25 @@ public class EconomyTests : World
         Assert.Equal("Hero", Text("CharacterSlot.TextItemName"));
     }
 
+    [Fact]
+    public void J07_an_equipped_weapon_keeps_its_slot_after_a_relaunch_and_sends_its_upgraded_stats()
+    {
+        SerializationManager.SaveData(true, "TutorialSave");   // the menu tutorial is done: quitting keeps the shop's saves
+        Action guard = () => { Shop(100, 10); Set(Add<TutorialManager>("TutorialManager"), "Dialog", Add<DialogBox>("Dialog")); };
+        Host.RegisterScene("Guard", guard);
+        Host.LoadScene("Guard");
+        Host.RunSeconds(1);
+        Buy("Rifle", "WeaponsMenu");
+        SerializationManager.SaveData(new WeaponValues(40, 2.9f, 145), "weaponPrefix0");   // as a finished upgrade saves it
+
+        Host.Reset(SaveDir);
+        NewLaunch();
+        Host.RegisterScene("Guard", guard);
+        Host.LoadScene("Guard");
+        Host.RunFrames(2);
+        Assert.Equal(40, Load<GameEquipData>("ManagerEquiped").WParameters[0].Damage);
+    }
+
     static WeaponItem ShopGun(string name)
     {
         var gun = Add<WeaponItem>(name);
