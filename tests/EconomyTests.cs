@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -151,6 +152,25 @@ public class EconomyTests : World
         Assert.Equal("Hero", Text("CharacterSlot.TextItemName"));
     }
 
+    [Fact]
+    public void J07_an_equipped_weapon_keeps_its_slot_after_a_relaunch_and_sends_its_upgraded_stats()
+    {
+        SerializationManager.SaveData(true, "TutorialSave");   // the menu tutorial is done: quitting keeps the shop's saves
+        Action guard = () => { Shop(100, 10); Set(Add<TutorialManager>("TutorialManager"), "Dialog", Add<DialogBox>("Dialog")); };
+        Host.RegisterScene("Guard", guard);
+        Host.LoadScene("Guard");
+        Host.RunSeconds(1);
+        Buy("Rifle", "WeaponsMenu");
+        SerializationManager.SaveData(new WeaponValues(40, 2.9f, 145), "weaponPrefix0");   // as a finished upgrade saves it
+
+        Host.Reset(SaveDir);
+        NewLaunch();
+        Host.RegisterScene("Guard", guard);
+        Host.LoadScene("Guard");
+        Host.RunFrames(2);
+        Assert.Equal(40, Load<GameEquipData>("ManagerEquiped").WParameters[0].Damage);
+    }
+
     static WeaponItem ShopGun(string name)
     {
         var gun = Add<WeaponItem>(name);
@@ -269,6 +289,21 @@ public class EconomyTests : World
         Assert.Equal("Level 2", popup.TextTargetLevel.text);
         Assert.Equal(2, Load<LevelManager.LevelData>("LvlData").Lvl);
         Assert.False(locker.PanelLock.activeSelf);
+    }
+
+    [Fact]
+    public void J11_enough_xp_reaches_the_last_level_and_its_target()
+    {
+        Host.Build(() =>
+        {
+            Add<LevelManager>("LevelManager").CustomLevel = new[] { 150, 400, 800, 1300 }.Select(xp => new LevelManager.Level { TargetXp = xp }).ToArray();
+            Add<NextLevelUnlocked>("NextLevel");
+        });
+        Host.Frame();
+        LevelManager.AddXp(1500);
+        Host.RunFrames(4);
+        Assert.Equal("Level 4", Text("LevelManager.TextShowLevel"));
+        Assert.Equal("1500 Xp / 1300 Xp", Text("LevelManager.TextCurrentXP"));
     }
 
     [Fact]

@@ -121,6 +121,17 @@ public class UpgradeTests : World
     }
 
     [Fact]
+    public void The_time_left_label_counts_minutes_and_seconds_above_one_minute()
+    {
+        BuildMenu(74);
+        Assert.True(Host.RunUntil(() => GameTime.currentTime != null, 1f));
+        AcceptUpgrade("UpgradeWeaponButton");
+        Assert.Matches("^1 : (13|14) left$", Text("UpgradeManager.TextWLeftTime"));
+        Host.RunSeconds(15);
+        Assert.Matches("^0 : (58|59) left$", Text("UpgradeManager.TextWLeftTime"));
+    }
+
+    [Fact]
     public void With_DurationPerCount_the_second_upgrade_takes_twice_as_long()
     {
         SerializationManager.SaveData(new WeaponUpgradeData(false, 1, null), "RifleUpgradeData");
@@ -145,5 +156,20 @@ public class UpgradeTests : World
         Assert.True(soldierUpgrade.UpgradePanel.activeSelf);
         Assert.False(rifleUpgrade.isUpgrading);
         Assert.Equal(500 - 50 - 30, SerializationManager.LoadData<int>(ItemsManager.saveDataCoins));
+    }
+
+    [Fact]
+    public void After_a_finished_upgrade_a_relaunch_offers_the_upgrade_button_again()
+    {
+        BuildMenu(5);
+        Assert.True(Host.RunUntil(() => GameTime.currentTime != null, 1f));
+        AcceptUpgrade("UpgradeWeaponButton");
+        Assert.True(Host.RunUntil(() => rifle.Level == 2, 10f));
+
+        Host.Reset(SaveDir);
+        NewLaunch();
+        BuildMenu(5);
+        Host.RunSeconds(1);
+        Assert.True(UpgradeButton("UpgradeWeaponButton").activeSelf);
     }
 }
