@@ -39,6 +39,7 @@ public class CoverBox : MonoBehaviour
 
     void EnterCover()
     {
+        if (!GM.InCover) return;
         GM.Covering = true;
         // SyncSpineRoot on the player takes the hide spine while in cover.
         GM.Player.SendMessage("CoverMode", SendMessageOptions.DontRequireReceiver);

@@ -154,6 +154,29 @@ public class ThirdPersonTests : World
         Assert.Empty(Errors);
     }
 
+    // Walked through the cover's trigger and out of it, the soldier is not put in cover by the button.
+    [Fact]
+    public void J34_cover_button_away_from_cover_changes_nothing()
+    {
+        BuildScene(() =>
+        {
+            var box = Make("Cover").AddComponent<BoxCollider>();
+            box.isTrigger = true;
+            box.size = new Vector3(4, 2, 1);
+            box.transform.position = new Vector3(0, 1, 4);
+            box.gameObject.AddComponent<CoverBox>();
+        });
+        Host.SetAxis("Vertical", 1);
+        Assert.True(Host.RunUntil(() => gm.InCover, 10));
+        Assert.True(Host.RunUntil(() => !gm.InCover, 10));
+        Host.SetAxis("Vertical", 0);
+        Assert.True(Host.Click("CoverButton"));
+        Host.Frame();
+        Assert.False(gm.Covering);
+        Assert.Equal(20f, soldier.transform.Find("Spine").localEulerAngles.x, 2);
+        Assert.Empty(Errors);
+    }
+
     // A vehicle's camera: tagged MainCamera like the soldier's, off until the vehicle is boarded.
     static T VehicleCamera<T>(string name) where T : Component
     {
@@ -385,4 +408,5 @@ public class ThirdPersonTests : World
         Assert.True(gm.DamageIndicator.enabled);
         Assert.Empty(Errors);
     }
+
 }
