@@ -10,7 +10,7 @@ public class GroundVehicleInteraction : MonoBehaviour
 
     [Header("Settings")]
     public float EnterDistance = 10.0f;
-    float DistToTarget;
+    float DistToTarget = Mathf.Infinity;
 
     public string[] DetectedTags = new string[]
     {

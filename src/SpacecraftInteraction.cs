@@ -7,7 +7,7 @@ using System.Collections.Generic;
 public class SpacecraftInteraction : MonoBehaviour {
     private GameManager GM;
     private InteractionManager IM;
-    private float DistToTarget;
+    private float DistToTarget = Mathf.Infinity;
     [Header("Settings")]
     public float EnterDistance = 10;
     public string[] DetectedTags = new string[4] { "Player", "Enemy", "Friend", "Friendly" };

@@ -409,4 +409,24 @@ public class ThirdPersonTests : World
         Assert.Empty(Errors);
     }
 
+    // E pressed with the spacecraft and the hover tank out of reach arms neither: walking up to them
+    // later does not seat the soldier.
+    [Fact]
+    public void J36_E_pressed_out_of_reach_then_walking_up_does_not_board()
+    {
+        BuildScene(() =>
+        {
+            BuildSpacecraft().transform.position = new Vector3(-6, 0.5f, 15);
+            BuildHoverTank().transform.position = new Vector3(6, 1.2f, 15);
+        });
+        Host.RunFrames(5);
+        Host.PressKey(KeyCode.E); Host.Frame(); Host.ReleaseKey(KeyCode.E);
+        Host.SetAxis("Vertical", 1);
+        Assert.True(Host.RunUntil(() => soldier.transform.position.z > 13, 20));
+        Host.SetAxis("Vertical", 0);
+        Host.RunSeconds(1);
+        Assert.False(hands.Interacting);
+        Assert.Null(soldier.transform.parent);
+        Assert.Empty(Errors);
+    }
 }
