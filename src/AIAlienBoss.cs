@@ -275,7 +275,7 @@ public class AIAlienBoss : MonoBehaviour {
 			//ATTACK1
 			if(PbAttack <= BossAttackSettings.pbAttack1){
 				Result=0;
-			}else if(PbAttack >= BossAttackSettings.pbAttack2){ //ATTACK2
+			}else{ //ATTACK2
 				Result=1;
 			}
 		}else if(BossAttackSettings.pbAttack2 < BossAttackSettings.pbAttack1){
