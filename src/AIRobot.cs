@@ -110,6 +110,7 @@ public class AIRobot : MonoBehaviour {
 
 		if (AwakeMode == AwakingMode.InStart) {
 			StartCoroutine ("WaitToAwake");
+			IsAwake = true;
 		}
 
 		if (AwakeMode == AwakingMode.WhenEnemyIsClose && Type == Types.CloseDamage) {
