@@ -34,6 +34,7 @@ public class AIRobotBoss_2 : MonoBehaviour {
     [SerializeField]
     int Health = 3000;
     int TotalHealth;
+    bool Dead;
     Transform Target;
     float Dist;
     AudioSource Audio;
@@ -293,6 +294,13 @@ public class AIRobotBoss_2 : MonoBehaviour {
     void Die()
     {
         SetAnimations(false, false, false, false, false, false, true);
+
+        if (!Dead)
+        {
+            Dead = true;
+            Agent.ResetPath();
+            SetSound(false, false, true);
+        }
     }
 
     void SetValues()

@@ -381,6 +381,7 @@ namespace UnityEngine.AI
 
         public bool SetDestination(Vector3 target) { this.target = target; hasTarget = true; return true; }
         public void Stop() { isStopped = true; velocity = Vector3.zero; }
+        public void ResetPath() { hasTarget = false; velocity = Vector3.zero; }
         public void Resume() { isStopped = false; }
         public void Move(Vector3 offset) { transform.position += offset; }
         public bool Warp(Vector3 newPosition) { transform.position = newPosition; hasTarget = false; return true; }
