@@ -96,9 +96,13 @@ public class AISoldier : MonoBehaviour {
 			{
 				// A waypoint counts as reached inside DistToTakePoint, but an enemy target does
 				// not make the soldier stop here.
-				if (!TargetIsEnemy)
+				if (!TargetIsEnemy || !Target)
 				{
 					AISoldierState = AISoldierStates.Static;
+				}
+				else
+				{
+					AISoldierState = AISoldierStates.Dynamic;
 				}
 			}
 			else
@@ -270,9 +274,9 @@ public class AISoldier : MonoBehaviour {
 			Vector3 UVector = Geometry.UnitaryVector(Vector);
 
 			RaycastHit Hit;
-			// Any hit within twice the distance accepts the candidate, whatever the ray hits
-			// first.
-			if (Physics.Raycast(transform.position, UVector, out Hit, Vector.magnitude * 2))
+			// The candidate is accepted only when it is the first thing the ray hits within
+			// twice the distance.
+			if (Physics.Raycast(transform.position, UVector, out Hit, Vector.magnitude * 2) && Hit.collider.transform == PotentialTarget)
 			{
 				Target = PotentialTarget;
 				TargetIsEnemy = true;
