@@ -227,6 +227,11 @@ public class AIZombieBoss : MonoBehaviour
                     ShoutOfPower();
                     break;
                 case 2:
+                    if (!setAggressive)
+                    {
+                        setAggressive = true;
+                        StartCoroutine(OffSpecialAttack());
+                    }
                    
                     Aggressive();
                     break;
@@ -234,6 +239,7 @@ public class AIZombieBoss : MonoBehaviour
         }
     }
     bool setEAttack;
+    bool setAggressive;
     IEnumerator WaitToReset()
     {
         yield return new WaitForSeconds(3);
@@ -438,6 +444,7 @@ public class AIZombieBoss : MonoBehaviour
         MinionsCreated = false;
         cloneShout = null;
         ShoutAnim = false;
+        setAggressive = false;
     }
     public void MinionDown()
     {
