@@ -525,6 +525,8 @@ public class AIZombieBoss2_0 : MonoBehaviour
 
     private void BossGroundAttack()
     {
+        SetAniamtion(false, false, false, false, true, false, false);
+        Agent.SetDestination(transform.position);
         StartCoroutine("GroundImpact");
     }
 
