@@ -35,9 +35,9 @@ public class AnimationPanel : MonoBehaviour
     {
         if (!SetAnim)
         {
-            StartCoroutine(PlayAnimation(index));
-
             SetAnim = true;
+
+            StartCoroutine(PlayAnimation(index));
         }
 
         state = true;
@@ -47,8 +47,8 @@ public class AnimationPanel : MonoBehaviour
     {
         if (!SetAnim)
         {
-            StartCoroutine(PlayAnimation(IndexAction));
             SetAnim = true;
+            StartCoroutine(PlayAnimation(IndexAction));
         }
 
         state = false;
@@ -56,8 +56,14 @@ public class AnimationPanel : MonoBehaviour
 
     IEnumerator PlayAnimation(int index)
     {
-        // The index must be valid in BoolParameterName. The default array has one entry, yet
-        // IndexAction defaults to 1.
+        // An index outside BoolParameterName (the default array has one entry, while IndexAction
+        // defaults to 1) plays nothing and frees the panel for the next request.
+        if (index < 0 || index >= BoolParameterName.Length)
+        {
+            SetAnim = false;
+            yield break;
+        }
+
         Anim.SetBool(BoolParameterName[index], true);
 
         yield return new WaitForSeconds(ExecutionTime);
