@@ -176,56 +176,53 @@ public class CinematicPoints: MonoBehaviour
 				// SpeedStartTransition.
 				CinematicPointsList[0].IsStartPoint = true;
 				//IF IS IN STARTING POINT, CHANGE PLAYER ANIMATION TO TRANSITION STATE
-				for (int i = 0; i < CinematicPointsList.Count; i++)
+				if (InPoint)
 				{
-					if (InPoint)
+					
+					if (CinematicPointsList[ActualIndex].Ended)
 					{
-						
-						if (CinematicPointsList[ActualIndex].Ended)
-						{
-						
-							SetFalseParameters();
-						
-							ActualIndex++;
-						
-							InPoint = false;
-						
-						}
-						
-						else
-						
-						{
-							
-							CinematicPointsList[ActualIndex].ActionPoint();
-							
-							SetFalseParameters();
-							
-						}
+					
+						SetFalseParameters();
+					
+						ActualIndex++;
+					
+						InPoint = false;
+					
 					}
 					
-					else if (PlayerTransform && CinematicPointsList[ActualIndex])
+					else
 					
 					{
+						
+						CinematicPointsList[ActualIndex].ActionPoint();
+						
+						SetFalseParameters();
+						
+					}
+				}
+				
+				else if (PlayerTransform && CinematicPointsList[ActualIndex])
+				
+				{
+				
+					//MOVE TOWARD TO BETWEEN POINTS
+					if (!CinematicPointsList[ActualIndex].IsStartPoint)
+					{
+						
+						MovePlayerToTargetPoint();
+						
+					}
 					
-						//MOVE TOWARD TO BETWEEN POINTS
-						if (!CinematicPointsList[ActualIndex].IsStartPoint)
-						{
-							
-							MovePlayerToTargetPoint();
-							
-						}
+					//IF IS IN START TRANSITION TO FIRST POINT, MOVE TOWARD THE FIRST POINT
+					else
+					{
 						
-						//IF IS IN START TRANSITION TO FIRST POINT, MOVE TOWARD THE FIRST POINT
-						else
-						{
-							
-							MovePlayerToStartPoint();
-						
-						}
-						
+						MovePlayerToStartPoint();
+					
 					}
 					
 				}
+				
 			}
 		}
 	}
@@ -297,6 +294,7 @@ public class CinematicPoints: MonoBehaviour
 					}
 					
 					StartScene = true;
+					CurrentPCount = CinematicPointsList.Count;
 				
 				}
 				
@@ -453,6 +451,7 @@ public class CinematicPoints: MonoBehaviour
 					
 					// Later points are offset from the current last point.
 					LastPos = CinematicPointsList[CinematicPointsList.Count - 1].transform.position;
+					CinematicPointsList[CinematicPointsList.Count - 1].IsEndPoint = false;
 					
 				}
 				
