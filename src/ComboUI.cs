@@ -43,6 +43,7 @@ public class ComboUI : MonoBehaviour {
     private RectTransform rectTransform;	// RT
 	private bool StartMove;					// Aux variable
 	private bool Off;						// Aux variable
+	private Vector2 scaledTargetPos;		// Target position for the current screen size
 
 	void Start () {
 		GMI = GameManagerIsometric.GManagerI;
@@ -60,11 +61,11 @@ public class ComboUI : MonoBehaviour {
 	}
 
 	void Update () {
+		scaledTargetPos = TargetPos;
 		if(DynamicScreenResolution){
-			// This multiplies every frame, so the factor compounds; at 2048 wide the x scales by 2
-			// on each Update, not once.
-			TargetPos.x *= Screen.width / targetResolution.x;
-			TargetPos.y *= Screen.height / targetResolution.y;
+			// The factor is applied to a copy of TargetPos each frame, so it does not compound.
+			scaledTargetPos.x *= Screen.width / targetResolution.x;
+			scaledTargetPos.y *= Screen.height / targetResolution.y;
 		}
 		if(!player && GMI.Player){
 			player = GMI.Player;
@@ -123,7 +124,7 @@ public class ComboUI : MonoBehaviour {
 	private void MoveToTargetP(){
 		rectTransform.anchoredPosition = Vector2.MoveTowards(
 		rectTransform.anchoredPosition,
-		TargetPos,
+		scaledTargetPos,
 		MoveSpeed * Time.deltaTime * 75);
 	}
 
