@@ -27,6 +27,8 @@ public class Dispenser : MonoBehaviour {
 		MainSphereCollider.isTrigger = true;
 		MainSphereCollider.gameObject.layer = 2;
 
+		Objects.RemoveAll (C => !C);
+
 		// NextValue is shared by every collider, so each AddValueRate interval at most one object
 		// in the list gets the message, not each object.
 		foreach (Collider Col in Objects.ToArray())
