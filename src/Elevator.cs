@@ -108,4 +108,12 @@ public class Elevator : MonoBehaviour
             DownElevator = true;
         }
     }
+
+    void OnTriggerExit(Collider Other)
+    {
+        if (Other.transform.parent == ElevatorTransform)
+        {
+            Other.transform.parent = null;
+        }
+    }
 }
