@@ -18,9 +18,16 @@ public class EnabledD : MonoBehaviour
     // Use this for initialization
     void Start ()
     {
-        // GetComponent returns the first Behaviour on the object, which may be this component
-        // itself.
+        // Take the first Behaviour on the object other than this component.
         mainImage = GetComponent<Behaviour>();
+        foreach (Behaviour b in GetComponents<Behaviour>())
+        {
+            if (b != this)
+            {
+                mainImage = b;
+                break;
+            }
+        }
 
         UpdateDependence();
     }
