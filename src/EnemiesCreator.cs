@@ -124,7 +124,10 @@ public class EnemiesCreator : MonoBehaviour
         {
             for (int i = 0; i < enemies.ToArray().Length; i++)
             {
-                enemies[i].BroadcastMessage("ApplyDamage", int.MaxValue, SendMessageOptions.DontRequireReceiver);
+                if (enemies[i])
+                {
+                    enemies[i].BroadcastMessage("ApplyDamage", int.MaxValue, SendMessageOptions.DontRequireReceiver);
+                }
             }
         }
     }
