@@ -155,6 +155,11 @@ public class GameManagerIsometric : MonoBehaviour
 		{
 			Debug.Log ("Game over event");
 			lastGameOverState = gameOverState;
+
+			if (gameOverState)
+			{
+				CallgameOverEvent ();
+			}
 		}
 
 		if (CH) {
