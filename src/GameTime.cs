@@ -118,15 +118,28 @@ public class GameTime : MonoBehaviour {
 		date = System.DateTime.Today;
 		serverResponse = string.Empty;
 
-		// Port 13 is the daytime protocol; the connect and ReadToEnd block the main thread before
-		// the first yield.
-		using (TcpClient client = new TcpClient (Server, 13))
-		{
-			using (reader = new StreamReader (client.GetStream ()))
-			{
-					serverResponse = reader.ReadToEnd ();
+		// Port 13 is the daytime protocol; the connect and ReadToEnd run on a worker thread so
+		// the main thread keeps running while the coroutine waits for the reply.
+		string host = Server;
+		int timeout = (int)(TimeToChangeServer * 1000);
+		System.Threading.Thread worker = new System.Threading.Thread (() => {
+			try {
+				using (TcpClient client = new TcpClient (host, 13))
+				{
+					client.ReceiveTimeout = timeout;
+					using (reader = new StreamReader (client.GetStream ()))
+					{
+							serverResponse = reader.ReadToEnd ();
+					}
+				}
+			} catch (System.Exception) {
 			}
-		}
+		});
+		worker.IsBackground = true;
+		worker.Start ();
+		while (worker.IsAlive)
+			yield return null;
+		worker.Join ();
 		yield return serverResponse.Length > 40;
 
 		// Only a reply longer than 40 characters with UTC(NIST) at offset 38 is parsed; anything
