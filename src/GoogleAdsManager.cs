@@ -70,11 +70,13 @@ public class GoogleAdsManager : MonoBehaviour
 
     }
     /// <summary>
-    /// Each call creates a new BannerView without destroying the previous one, and only the latest
+    /// Each call destroys the previous BannerView before creating a new one, and only the latest
     /// is kept for SetBanner and OnDestroy.
     /// </summary>
     public void RequestBanner(AdPosition position)
     {
+        if (bannerView != null)
+            bannerView.Destroy();
         if (UseTestAds)
         bannerView = new BannerView(bannerUnitTestID, AdSize.Banner, position);
         else
@@ -85,6 +87,8 @@ public class GoogleAdsManager : MonoBehaviour
     }
     public void RequestBanner()
     {
+        if (bannerView != null)
+            bannerView.Destroy();
         if (UseTestAds)
         bannerView = new BannerView(bannerUnitTestID, AdSize.Banner, AdPosition.Bottom);
         else
