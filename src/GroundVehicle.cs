@@ -115,24 +115,16 @@ public class GroundVehicle : MonoBehaviour
         RotationTarget.eulerAngles = new Vector3(FollowRotation.eulerAngles.x, RotationTarget.eulerAngles.y, RotationTarget.eulerAngles.z);
         RaycastHit CurrentHit = new RaycastHit();
 
-        foreach(Collider Coll in VehicleColliders)
+        // The nearest hit below that is not one of the vehicle's own colliders.
+        if (CastGround(transform.position, -transform.up, out CurrentHit))
         {
-            // Each loop casts the same ray, so CurrentHit ends up holding the last cast; a hit is
-            // ignored only when it strikes the collider checked in that pass.
-            if (Physics.Raycast(transform.position, -transform.up, out CurrentHit, DetectGroundDistance) && CurrentHit.collider != Coll)
-            {
-                CurrentPoint = CurrentHit.point;
-            }
+            CurrentPoint = CurrentHit.point;
         }
 
-        RaycastHit FowardHit = new RaycastHit();
-
-        foreach (Collider Coll in VehicleColliders)
+        RaycastHit FowardHit;
+        if (CastGround(GroundDetector.position, -GroundDetector.up, out FowardHit))
         {
-            if (Physics.Raycast(GroundDetector.position, -GroundDetector.up, out FowardHit, DetectGroundDistance) && FowardHit.collider != Coll)
-            {
-                PotencialFowardHit = FowardHit.point;
-            }
+            PotencialFowardHit = FowardHit.point;
         }
 
         // Without a ground hit TargetPoint stays zero, so the vehicle then eases toward height 0.
@@ -155,6 +147,25 @@ public class GroundVehicle : MonoBehaviour
         // This pitch is applied to RotationTarget on the next frame, where only its x angle is
         // copied.
         FollowRotation = Quaternion.Slerp(RotationTarget.rotation, Quaternion.LookRotation(TargetDetectorPos - RotationTarget.position), GroundRotSpeed * Time.deltaTime * 75);
+    }
+
+    // Casts down and steps past the vehicle's own colliders (a ray that starts inside a collider
+    // misses it), so only another collider counts as ground; no hit leaves hit empty.
+    bool CastGround(Vector3 origin, Vector3 direction, out RaycastHit hit)
+    {
+        float left = DetectGroundDistance;
+        while (Physics.Raycast(origin, direction, out hit, left))
+        {
+            if (System.Array.IndexOf(VehicleColliders, hit.collider) < 0)
+            {
+                return true;
+            }
+            float step = hit.distance + 0.01f;
+            origin += direction.normalized * step;
+            left -= step;
+        }
+        hit = new RaycastHit();
+        return false;
     }
 
     void SetPropellers(bool PropellerState)
