@@ -25,6 +25,7 @@ public class HealthDispenser : MonoBehaviour {
 		MainSphereCollider.isTrigger = true;
 		MainSphereCollider.gameObject.layer = 2;
 
+		Objects.RemoveAll (C => C == null);
 		foreach (Collider Col in Objects.ToArray())
 		{
 			// One shared timer, so among several tracked colliders only one gets AddHealth per
