@@ -28,9 +28,9 @@ public class InteractionManager : MonoBehaviour
 	void Start () {
         for(int i = 0; i < OtherButtons.Length; i ++)
         {
-            // Every button calls the same handler, so one click sends every message in
-            // ButtonMessages, not just the one for that button.
-            OtherButtons[i].onClick.AddListener(() => OtherButtonsMessage());
+            // Each button sends only the message at its own index in ButtonMessages.
+            int index = i;
+            OtherButtons[i].onClick.AddListener(() => SendButtonMessage(index));
         }
 	}
 	
@@ -62,6 +62,14 @@ public class InteractionManager : MonoBehaviour
                 // ButtonMessages needs at least as many entries as OtherButtons.
                 InteractionObject.SendMessage(ButtonMessages[i], SendMessageOptions.DontRequireReceiver);
             }
+        }
+    }
+
+    private void SendButtonMessage(int index)
+    {
+        if (InteractionObject)
+        {
+            InteractionObject.SendMessage(ButtonMessages[index], SendMessageOptions.DontRequireReceiver);
         }
     }
 
