@@ -112,7 +112,7 @@ public class ItemsManager : MonoBehaviour
 	
 	/// <summary>
 	/// Marks which items in each category are already counted as equipped, so each is counted once;
-	/// the second size of 10 caps items per category.
+	/// the second size is the largest item count of any category.
 	/// </summary>
 	bool[,] SetCounts;
 	
@@ -152,7 +152,10 @@ public class ItemsManager : MonoBehaviour
 		
 		//Create referencie
 		CanEquips = new bool[Data.Length];
-		SetCounts = new bool[Data.Length,10];
+		int MaxItems = 0;
+		for (int i = 0 ; i < Data.Length ; i++)
+			MaxItems = Mathf.Max(MaxItems, Data[i].Items.Length);
+		SetCounts = new bool[Data.Length,MaxItems];
 		EquipedCounts = new int[Data.Length];
 		
 		// The start grant is only given when no first-reward marker exists, so a new save gets it
@@ -212,8 +215,8 @@ public class ItemsManager : MonoBehaviour
     {
 		if (changeState)
 		{
-			Coins = (int)Mathf.MoveTowards(Coins,TCoins,Settings.CoinsAddSpeed * (DifferenceC/200f));
-			Gems = (int)Mathf.MoveTowards(Gems,TGems,Settings.GemsAddSpeed * (DifferenceG/200f));
+			Coins = (int)Mathf.MoveTowards(Coins,TCoins,Mathf.Max(1f,Settings.CoinsAddSpeed * (DifferenceC/200f)));
+			Gems = (int)Mathf.MoveTowards(Gems,TGems,Mathf.Max(1f,Settings.GemsAddSpeed * (DifferenceG/200f)));
 		}
 		else
 		{
@@ -382,7 +385,7 @@ public class ItemsManager : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Compares against the shown balance, which can lag the target while it is still counting.
+	/// Compares against the target balance, not the shown one that can lag while it is still counting.
 	/// </summary>
 	public bool IsEnough (int RefValue, Item.Types type)
 	{
@@ -390,7 +393,7 @@ public class ItemsManager : MonoBehaviour
 		
 		if (type == Item.Types.Coins)
 		{
-			if (Coins >= RefValue)
+			if (TCoins >= RefValue)
 			{
 				Result = true;
 			}
@@ -401,7 +404,7 @@ public class ItemsManager : MonoBehaviour
 		}
 		else if (type == Item.Types.Gems)
 		{
-			if (Gems >= RefValue)
+			if (TGems >= RefValue)
 			{
 				Result = true;
 			}
