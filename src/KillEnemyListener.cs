@@ -10,6 +10,11 @@ public class KillEnemyListener : MonoBehaviour
         TL = TrophyListener.TListener;
     }
 
+    void OnDestroy()
+    {
+        WaveEnemy.DeadEnemyCustomEvent -= DieEvent;
+    }
+
     void Update()
     {
     }
