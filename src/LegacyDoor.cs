@@ -213,6 +213,8 @@ public class LegacyDoor : MonoBehaviour
                 }
             }
 
+            Objects.RemoveAll(o => o == null);
+
             for (int i = 0; i < Objects.ToArray().Length; ++i)
             {
                 // NextDetection is shared across the loop, so at most one tracked object is
