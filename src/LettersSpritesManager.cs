@@ -104,8 +104,8 @@ public class LettersSpritesManager : MonoBehaviour {
             case "U":
                 return SpriteOffLetters[15];
             default:
-                // Letters that are not listed get a new Sprite, not null.
-                return new Sprite();
+                // Letters that are not listed get null.
+                return null;
         }
     }
     public Sprite GetOnLetter(char letter)
@@ -145,7 +145,7 @@ public class LettersSpritesManager : MonoBehaviour {
             case "U":
                 return SpriteOnLetters[15];
             default:
-                return new Sprite();
+                return null;
         }
     }
 
