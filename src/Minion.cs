@@ -86,7 +86,6 @@ public class Minion : MonoBehaviour
             {
                 targetZombieB.MinionDown();
                 gameObject.BroadcastMessage("SkullKilled", SendMessageOptions.DontRequireReceiver);
-                gameObject.SendMessage("SkullKilled", SendMessageOptions.DontRequireReceiver);
                 SendDead = true;
             }
         }
