@@ -88,9 +88,12 @@ public class Minion_2 : MonoBehaviour
 
             if (!SendDead)
             {
-                // Each minion reports its death exactly once. The boss waits for the number of
-                // these calls to reach MinionsCount before ending the minion phase.
-                targetZombieB.MinionDown();
+                // Each minion with a boss reports its death exactly once. The boss waits for the
+                // number of these calls to reach MinionsCount before ending the minion phase.
+                if (targetZombieB)
+                {
+                    targetZombieB.MinionDown();
+                }
                 gameObject.BroadcastMessage("SkullKilled", SendMessageOptions.DontRequireReceiver);
                 gameObject.SendMessage("SkullKilled", SendMessageOptions.DontRequireReceiver);
                 SendDead = true;
