@@ -113,5 +113,10 @@ public class MobileFire : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
     {
         Shooting = false;
         SetPadPos = false;
+
+        FirePad.rectTransform.anchoredPosition = StartPos;
+        ActualPosition = StartPos;
+
+        SetStartPos = true;
     }
 }
