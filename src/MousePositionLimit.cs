@@ -116,7 +116,7 @@ public class MousePositionLimit : MonoBehaviour
 
 
 					}
-					else
+					else if (indexTouch < Input.touchCount)
 					{
 						t = Input.GetTouch(indexTouch);
 					}
