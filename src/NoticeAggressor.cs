@@ -21,10 +21,15 @@ public class NoticeAggressor : MonoBehaviour
 
 	void Start () 
 	{
-        // The static event handler is never removed here, so a destroyed instance stays
-        // subscribed.
+        // The static event handler is removed in OnDestroy, so a destroyed instance does not
+        // stay subscribed.
         PlayerIsometric.AttackerEvent += ReciveAttacker;
 	}
+
+    void OnDestroy()
+    {
+        PlayerIsometric.AttackerEvent -= ReciveAttacker;
+    }
 
     void ReciveAttacker (object sender, Aggressor attacker)
     {
