@@ -191,9 +191,10 @@ public class PlayerControl : MonoBehaviour
         else //if the player dies, its dies animation its enabled
         {
             Anim.SetLayerWeight(DieLayer, 1f);
-            // DieC is sent to the animator only on living frames, so the death state comes from
-            // the layer weight alone.
+            // DieC is also sent to the animator here, so the death state comes from both the
+            // layer weight and the die parameter.
             DieC = true;
+            Anim.SetBool(DieBParameterName, DieC);
         }
     }
     /// <summary>
