@@ -85,9 +85,8 @@ public class PlayerIntro : MonoBehaviour
             // STEPS AUDIO
             StepRate = MoveSpeed * StepRateCoefficient;
 
-            // Step sounds are timed from MoveSpeed, not from input, so they play whenever Active
-            // even when standing still.
-            if (Time.time > NextStep)
+            // Step sounds are timed from MoveSpeed and play only while there is horizontal input.
+            if (Walk != 0f && Time.time > NextStep)
             {
                 NextStep = Time.time + StepRate;
 
