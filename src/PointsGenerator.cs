@@ -51,14 +51,14 @@ public class PointsGenerator : MonoBehaviour
         {
             if (Points.Count > 0)
             {
-                foreach (Transform point in Points)
+                foreach (Transform point in Points.ToArray())
                 {
                     if(point != null)
                     {
                         DestroyImmediate(point.gameObject);
                     }
 
-                    if (!Points[Points.Count - 1])
+                    if (Points.Count > 0 && !Points[Points.Count - 1])
                     {
                         Points.Clear();
                         Clear = false;
