@@ -64,6 +64,7 @@ public class ProceduralPuddle : MonoBehaviour
         }
         // Vertices go in before triangles, because Unity rejects triangle indices beyond the
         // current vertex count.
+        mesh.Clear();
         mesh.vertices = MyMesh.GetVertex();
         mesh.triangles = MyMesh.GetTris();
         mesh.normals = MyMesh.GetNormals();
@@ -181,7 +182,7 @@ public class Face
 
     /// <summary>
     /// Face 0 returns all four corners, faces in the first row return two, faces in later rows
-    /// return corners 1 and 3, and the final face returns a single corner.
+    /// return corners 1 and 3 in the first column and a single corner elsewhere, as does the final face.
     /// </summary>
     public Face(int Index, float Dim, float quality, int Row, int Column)
     {
@@ -201,7 +202,7 @@ public class Face
         {
             ReturnVertex = new Vector3[2] { vertex[vertex.Length - 2], vertex[vertex.Length - 1] };
             ReturnNormal = new Vector3[2] { normals[normals.Length - 2], normals[vertex.Length - 1] };
-        }else if (Index >= Quality && Index < (Mathf.Pow(Quality,2) - 1)) 
+        }else if (Index >= Quality && Index < (Mathf.Pow(Quality,2) - 1) && ColumnIndex == 0) 
         {
             ReturnVertex = new Vector3[2] { vertex[1], vertex[3] };
             ReturnNormal = new Vector3[2] { normals[1], normals[3] };

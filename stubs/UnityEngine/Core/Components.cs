@@ -26,6 +26,7 @@ namespace UnityEngine
         public Vector3[] vertices { get; set; }
         public int[] triangles { get; set; }
         public Vector3[] normals { get; set; }
+        public void Clear() { vertices = new Vector3[0]; triangles = new int[0]; normals = new Vector3[0]; }
     }
     public class AudioClip : Object { public float length { get; set; } = 1f; }
 
