@@ -37,7 +37,7 @@ public class RewardAction : MonoBehaviour {
 		// the background stays as it is.
 		for (int i = 0; i < PanelRewards.Length; i++) {
 			if (i+1 < PanelRewards.Length) {
-				if (!PanelRewards [i].AnimPanel.state && !PanelRewards[i+1].AnimPanel.state) {
+				if (!PanelRewards [i].AnimPanel.state && !PanelRewards[i+1].AnimPanel.state && (!PanelReward || !PanelReward.state)) {
 					BakgroundPanel.SetActive (false);
 					// A Unity null check; once the card is destroyed the reference compares as
 					// null, so the mission is deleted only once.
@@ -69,10 +69,9 @@ public class RewardAction : MonoBehaviour {
 		for (int i = 0; i < PanelRewards.Length; i++)
 		{
 			PanelRewards [i].AnimPanel.Execute (0);
-			// Here the sprite is set on the panel chosen by the reward index, while the text goes
-			// to panel i, so indexReward needs as many entries as PanelRewards and each entry must
-			// be a valid panel index.
-			PanelRewards [indexReward [i]].ImageReward.sprite = SpriteReward [indexReward [i]];
+			// Here the sprite and the text both go to panel i, so indexReward needs as many
+			// entries as PanelRewards and each entry must be a valid sprite index.
+			PanelRewards [i].ImageReward.sprite = SpriteReward [indexReward [i]];
 			PanelRewards [i].TextReward.text = string.Format ("+{0}", RewardValue [i].ToString ());
 			PanelRewards [i].RewardPanel.SetRewardValues (currentIndex [i], CurrentRewards [i]);
 		}
@@ -85,7 +84,7 @@ public class RewardAction : MonoBehaviour {
 		for (int i = 0; i < PanelRewards.Length; i++)
 		{
 			PanelRewards [i].AnimPanel.Execute (0);
-			PanelRewards [indexReward [i]].ImageReward.sprite = SpriteReward [indexReward [i]];
+			PanelRewards [i].ImageReward.sprite = SpriteReward [indexReward [i]];
 			PanelRewards [i].TextReward.text = string.Format ("+{0}", RewardValue [i].ToString ());
 			PanelRewards [i].RewardPanel.SetRewardValues (currentIndex [i], CurrentRewards [i]);
 		}
