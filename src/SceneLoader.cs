@@ -77,10 +77,13 @@ public class SceneLoader : MonoBehaviour
             // does not depend on frame rate.
             LoadImage.rectTransform.Rotate((Vector3.forward * RotationUIImageSpeed * Time.deltaTime) * 75);
 
-            // Async is set only by LoadSceneAsync, so this line needs that path when UseUI is on.
+            // Async is set only by LoadSceneAsync, so the text updates only on that path.
             // AsyncOperation.progress stops at 0.9 until activation, so the text reads at most
             // 90%.
-            TextLoadPorcent.text = ((int)(Async.progress * 100) / 1).ToString() + "%";
+            if (Async != null)
+            {
+                TextLoadPorcent.text = ((int)(Async.progress * 100) / 1).ToString() + "%";
+            }
         }
     }
 
