@@ -88,12 +88,15 @@ public class ShowAction : MonoBehaviour
 		// at full alpha.
 		if (isActiveAndEnabled) 
 		{
-			StartCoroutine (WaitToOff (duration));
+			StopCoroutine ("WaitToOff");
+			StartCoroutine ("WaitToOff", duration);
 		}
 			
 		if (ChangePosition && isActiveAndEnabled)
 		{
 			// Started by name, so it can also be stopped by name.
+			StopCoroutine ("ShowPositionC");
+			StopCoroutine ("ClosePositionC");
 			StartCoroutine ("ShowPositionC");
 		}
 	}
