@@ -65,6 +65,11 @@ public class ShowHideButton : MonoBehaviour
 		ButtonShowHide.onClick.AddListener( ShowHideDialog );
 	}
 
+	private void OnDestroy()
+	{
+		TutorialManager.OnMissionAndTaskChange -= MissionAndTaskChange;
+	}
+
 
 	private void MissionAndTaskChange( int mIndex, int tIndex )
 	{
