@@ -158,11 +158,16 @@ public class SpacecraftInteraction : MonoBehaviour {
             }
         }
 
-        // If no direction is clear, TargetExitPos keeps its earlier value and is null on a first
-        // exit.
+        // If no direction is clear, TargetExitPos keeps its earlier value, or falls back to the
+        // first exit point on a first exit.
+        if (!TargetExitPos && ExitPositions.Count > 0) {
+            TargetExitPos = ExitPositions[0];
+        }
         TargetObject.SendMessage("Interact", false, SendMessageOptions.DontRequireReceiver);
         TargetObject.transform.parent = null;
-        TargetObject.transform.position = TargetExitPos.position;
+        if (TargetExitPos) {
+            TargetObject.transform.position = TargetExitPos.position;
+        }
         TargetObject.transform.rotation = Quaternion.identity;
     }
 
