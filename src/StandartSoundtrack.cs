@@ -64,8 +64,8 @@ public class StandartSoundtrack : MonoBehaviour
             values.Add(Clips[i].order);
         }
 
-        // Start clip is chosen by its Order value, but later sequential play uses startIndex as an
-        // array index.
+        // Start clip is chosen by its Order value; startIndex is then set to that clip's array
+        // index for sequential play.
         startIndex = Utilities.Min(values.ToArray());
 
         // When several clips share the lowest Order, the last match wins; with none, startClip
@@ -79,6 +79,8 @@ public class StandartSoundtrack : MonoBehaviour
                 startClip = Audio.clip;
             }
         }
+
+        startIndex = Array.FindLastIndex(Clips, c => c.order == startIndex);
 
         this.Audio.clip = startClip;
         this.Audio.Play();
