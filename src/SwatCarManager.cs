@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// Spawns CarCount cars at random creation points and gives each a destination from Points that no
-/// earlier car has taken.
+/// earlier car has taken; once every point has been taken, all points become free again.
 /// </summary>
 public class SwatCarManager : MonoBehaviour
 {
@@ -47,8 +47,12 @@ public class SwatCarManager : MonoBehaviour
             int Ind = Random.Range(0, CreationPoints.Length);
             AISwatCar Cr = Instantiate(CarPrefab, CreationPoints[Ind].position, CreationPoints[Ind].rotation);
             IndexC = Random.Range(0, Points.Length);
-            // Rerolls until the point is not already in UsedPointsList. The list is never cleared,
-            // so if CarCount across all calls exceeds Points.Length, this loop never ends.
+            // Rerolls until the point is not already in UsedPointsList. The list is cleared once
+            // every point is in it, so a free point always remains.
+            if (System.Array.TrueForAll(Points, p => UsedPointsList.Contains(p)))
+            {
+                UsedPointsList.Clear();
+            }
             while (System.Array.IndexOf(UsedPointsList.ToArray(), Points[IndexC]) != -1)
             {
                 IndexC = Random.Range(0, Points.Length);
