@@ -183,6 +183,7 @@ public class TextEffect : MonoBehaviour {
 		while (!Mathf.Approximately (TextShow.color.a, 0)) {
 			yield return new WaitForSeconds (0.1f);
 			TextShow.color = new Color (TextShow.color.r, TextShow.color.g, TextShow.color.b, Mathf.MoveTowards (TextShow.color.a, 0, 0.1f));
+			targetColor = new Color (targetColor.r, targetColor.g, targetColor.b, TextShow.color.a);
 		}
 		Destroy (gameObject);
 	}
