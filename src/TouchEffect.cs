@@ -57,7 +57,7 @@ public class TouchEffect : MonoBehaviour {
         //Set position if the Image if valid
         if (clone)
         {
-            clone.rectTransform.anchoredPosition = position;
+            clone.rectTransform.anchoredPosition = Vector2.Scale(position, Difference);
         }
 
         //Create random color of effect
