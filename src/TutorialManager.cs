@@ -171,8 +171,19 @@ public class TutorialManager : MonoBehaviour
 		}
 
 
-		// Subscribed even when inactive; the event is static and never unsubscribed here.
+		// Subscribed even when inactive; the event is static, so it is unsubscribed in OnDestroy.
 		TutorialMission.OnMissionComplete += MissionCompleted;
+	}
+
+
+	private void OnDestroy()
+	{
+		TutorialMission.OnMissionComplete -= MissionCompleted;
+
+		foreach( TutorialMission M in Missions )
+		{
+			M.Release();
+		}
 	}
 
 
@@ -206,6 +217,8 @@ public class TutorialManager : MonoBehaviour
 	/// </summary>
 	private void SetFirstMission()
 	{
+		CurrentMission = 0;
+		CurrentTask = 0;
 		Dialog.Write( Missions[ CurrentMission ].speech );
 		Missions[ CurrentMission ].SetMission( Dialog );
 	}

@@ -70,6 +70,13 @@ public class TutorialMission {
     }
 
     /// <summary>
+    /// Unsubscribes from the static tutorial event when its manager is destroyed.
+    /// </summary>
+    public void Release() {
+        TutorialManager.OnTutorialEvent -= TutorialEvent;
+    }
+
+    /// <summary>
     /// Complete mission.
     /// </summary>
     private void TutorialEvent() {
