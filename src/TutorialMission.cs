@@ -224,9 +224,10 @@ public sealed class Task {
     private void SetCheck() {
         // Only presses on the current mission count, and only for the current task or a later one.
         if (Index >= TutorialManager.currentTask && IndexM == TutorialManager.currentMission) {
-            // Pressing the last task marks the whole list complete and resets the task counter to
-            // 0. This runs before the order checks below.
-            if (Index >= AllTasks.Length - 1) {
+            // Pressing the last task, once the earlier task is checked and the previous mission is
+            // complete, marks the whole list complete and resets the task counter to 0.
+            if (Index >= AllTasks.Length - 1 && (Index == 0 || AllTasks[Index - 1].check) &&
+                (IndexM == 0 || AllMissions[IndexM - 1].isComplete)) {
                 TasksL.CompleteAllTask();
                 TutorialManager.currentTask = 0;
             }
