@@ -41,7 +41,7 @@ public class WaypointsPenguin : MonoBehaviour {
     [System.NonSerialized]
     public bool PlayerControl;
 
-    private bool SetSwichtC, SetSC, EndSwicht;
+    private bool SetSwichtC, SetSC, EndSwicht, SwichtStarted;
 
     [Space(10)]
     [Header("Settings")]
@@ -147,11 +147,15 @@ public class WaypointsPenguin : MonoBehaviour {
             }
         }
 
-        // StartCoroutine by name runs every frame while SetSwichtC is true, so several
-        // WaitToSetSwicht copies can run before the first sets it back to false.
+        // WaitToSetSwicht is started only once while SetSwichtC is true; it sets SetSwichtC
+        // back to false when it ends.
         if (SetSwichtC)
         {
-            StartCoroutine("WaitToSetSwicht");
+            if (!SwichtStarted)
+            {
+                SwichtStarted = true;
+                StartCoroutine("WaitToSetSwicht");
+            }
         }
         else
         {
