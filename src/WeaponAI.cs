@@ -30,6 +30,7 @@ public class WeaponAI : MonoBehaviour
   public AudioClip ReloadSound;
   bool PlayRS;
   bool ReloadC;
+  bool ReloadRunning;
   AudioSource Audio;
 
   [Space(10)]
@@ -64,13 +65,18 @@ public class WeaponAI : MonoBehaviour
 
       if (ReloadC)
       {
-        // This runs every frame while ReloadC is set, so a new coroutine starts each frame and
-        // each one refills when its own wait ends.
-        StartCoroutine("ReloadWeapon");
+        // This runs every frame while ReloadC is set, but only one reload coroutine is started
+        // until it finishes.
+        if (!ReloadRunning)
+        {
+          ReloadRunning = true;
+          StartCoroutine("ReloadWeapon");
+        }
       }
       else
       {
         StopCoroutine("ReloadWeapon");
+        ReloadRunning = false;
       }
 
       SetRenderers(true);
@@ -79,6 +85,13 @@ public class WeaponAI : MonoBehaviour
     {
       SetRenderers(false);
     }
+  }
+
+  void OnDisable()
+  {
+    // The reload stops with the weapon; Update starts it again on enable while ReloadC is set.
+    StopCoroutine("ReloadWeapon");
+    ReloadRunning = false;
   }
 
   /// <summary>
@@ -122,6 +135,7 @@ public class WeaponAI : MonoBehaviour
     }
 
     ReloadC = false;
+    ReloadRunning = false;
   }
 
   /// <summary>
