@@ -47,7 +47,7 @@ public class WeaponSprites : MonoBehaviour {
 
 		// The last slot in WeaponsIndex that differs from the active weapon wins. With two slots,
 		// the other slot is shown as the backup.
-		if(EM){for(int i = 0; i < EM.WeaponsIndex.Length; i++){if(CH.ActiveWeapon != EM.WeaponsIndex[i]){
+		if(EM && CH){for(int i = 0; i < EM.WeaponsIndex.Length; i++){if(CH.ActiveWeapon != EM.WeaponsIndex[i]){
 					ImageShowBackWeapon.sprite = WSprites[EM.WeaponsIndex[i]];
 
 					TextBackWeapon.text = WeaponsName[EM.WeaponsIndex[i]];
