@@ -1,8 +1,9 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 /// <summary>
-/// Takes spawn points from WRestriction and raises them by HeigthOffSet before each letter is
-/// created.
+/// Takes spawn points from WRestriction before each letter is created and raises each of them
+/// once by HeigthOffSet.
 /// </summary>
 public class WordFixInstancePos : MonoBehaviour {
 
@@ -14,6 +15,8 @@ public class WordFixInstancePos : MonoBehaviour {
 	private float HeigthOffSet = 0.5f;
 
 	public float heigthOffSet { get {return HeigthOffSet; } }
+
+	private HashSet<Transform> raisedPoints = new HashSet<Transform> ();
 
 	void Awake () {
 		// Runs in Awake so the points exist before WordCreator.Start creates the first letter.
@@ -28,10 +31,11 @@ public class WordFixInstancePos : MonoBehaviour {
 		WCreator.InstancePoints = WRestriction.instancePoints;
 		if (WCreator.InstancePoints != null && WCreator.InstancePoints.Length > 0) {
 			for (int i = 0; i < WCreator.InstancePoints.Length; i++) {
-				// The Transforms are shared and moved in place, so each call raises them by
-				// HeigthOffSet again; after three calls they sit 1.5 units higher at the default
-				// offset.
-				WCreator.InstancePoints[i].position = new Vector3 (WCreator.InstancePoints [i].position.x, WCreator.InstancePoints [i].position.y + HeigthOffSet, WCreator.InstancePoints[i].position.z);
+				// The Transforms are shared and moved in place, so each one is raised by
+				// HeigthOffSet only the first time it is seen.
+				if (raisedPoints.Add (WCreator.InstancePoints[i])) {
+					WCreator.InstancePoints[i].position = new Vector3 (WCreator.InstancePoints [i].position.x, WCreator.InstancePoints [i].position.y + HeigthOffSet, WCreator.InstancePoints[i].position.z);
+				}
 			}
 		} else {
 			SetDefaultPoints ();
