@@ -59,6 +59,7 @@ public class WordMission : MonoBehaviour
     private int CompletedLetters;
     private bool SetMark;
     private float StartSizeCheck;
+    private float StartSpacingY;
 
     [Space(10)] public DynamicPanel ShowPanel;
     public float DownDistance = 20f;
@@ -86,6 +87,7 @@ public class WordMission : MonoBehaviour
     private void Awake()
     {
         parent.startAxis = GridLayoutGroup.Axis.Horizontal;
+        StartSpacingY = parent.spacing.y;
     }
 
     private void Start()
@@ -230,7 +232,7 @@ public class WordMission : MonoBehaviour
         // Cells stay square by scaling both sides by the width factor only.
         parent.cellSize = new Vector2(LetterSize * Difference.x, LetterSize * Difference.x);
         parent.childAlignment = TextAnchor.MiddleCenter;
-        parent.spacing = new Vector2(LetterSpacing * Difference.x, parent.spacing.y * Difference.y);
+        parent.spacing = new Vector2(LetterSpacing * Difference.x, StartSpacingY * Difference.y);
     }
 
     void UpdateWord(bool state)
