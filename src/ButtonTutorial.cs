@@ -70,6 +70,10 @@ public class ButtonTutorial : MonoBehaviour {
 		TutorialManager.OnMissionAndTaskChange += MissionAndTaskChange;
 	}
 
+	void OnDestroy () {
+		TutorialManager.OnMissionAndTaskChange -= MissionAndTaskChange;
+	}
+
 	void UnableButton () {
 		MainButton = GetComponent <Button> ();
 

@@ -105,9 +105,14 @@ public class DialogSide : MonoBehaviour
 
 	private void Awake()
 	{
-		// Awake, so the first event, fired from TutorialManager.Start, is not missed. Never
-		// unsubscribed, so a destroyed instance stays on the static event.
+		// Awake, so the first event, fired from TutorialManager.Start, is not missed.
 		TutorialManager.OnMissionAndTaskChange += MissionAndTaskChange;
+	}
+
+
+	private void OnDestroy()
+	{
+		TutorialManager.OnMissionAndTaskChange -= MissionAndTaskChange;
 	}
 
 

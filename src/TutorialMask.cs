@@ -22,6 +22,10 @@ public class TutorialMask : MonoBehaviour {
         TutorialManager.OnMissionAndTaskChange += MissionAndTaskChange;
     }
 
+    private void OnDestroy() {
+        TutorialManager.OnMissionAndTaskChange -= MissionAndTaskChange;
+    }
+
     /// <summary>
     /// Set the position of the mask in the UI.
     /// </summary>
