@@ -173,7 +173,7 @@ public class ChangeJoystickPosition : MonoBehaviour
                                 touch = Input.GetTouch(i);
                             }
                         }
-                        else
+                        else if (SaveIndex < Input.touchCount)
                         {
                             touch = Input.GetTouch(SaveIndex);
                         }
