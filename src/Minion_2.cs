@@ -95,7 +95,6 @@ public class Minion_2 : MonoBehaviour
                     targetZombieB.MinionDown();
                 }
                 gameObject.BroadcastMessage("SkullKilled", SendMessageOptions.DontRequireReceiver);
-                gameObject.SendMessage("SkullKilled", SendMessageOptions.DontRequireReceiver);
                 SendDead = true;
             }
         }
