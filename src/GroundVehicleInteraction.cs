@@ -185,10 +185,19 @@ public class GroundVehicleInteraction : MonoBehaviour
             }
         }
 
+        // TargetExitPos keeps its last value if no direction is clear this time, or falls back to
+        // the first exit point on a first exit.
+        if (!TargetExitPos && ExitPositions.Count > 0)
+        {
+            TargetExitPos = ExitPositions[0];
+        }
+
         TargetObject.SendMessage("Interact", false, SendMessageOptions.DontRequireReceiver);
         TargetObject.transform.parent = null;
-        // TargetExitPos keeps its last value if no direction is clear this time.
-        TargetObject.transform.position = TargetExitPos.position;
+        if (TargetExitPos)
+        {
+            TargetObject.transform.position = TargetExitPos.position;
+        }
         TargetObject.transform.rotation = Quaternion.identity;
     }
 
