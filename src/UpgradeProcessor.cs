@@ -129,9 +129,9 @@ public class UpgradeProcessor : MonoBehaviour
         // and seconds.
         TextShowDuration.text = string.Format("Duration {0} : {1} ", duration.hour, duration.minutes);
 
-        // The accept button is hidden when coins are below the cost, for example 40 coins against
-        // a cost of 50.
-        UpgradeButton.gameObject.SetActive(ItemsManager.Coins >= Cost);
+        // The accept button is hidden when the coins, counted from the target balance, are below
+        // the cost, for example 40 coins against a cost of 50.
+        UpgradeButton.gameObject.SetActive(ItemsManager.IManager.IsEnough(Cost, Item.Types.Coins));
 
         State = true;
     }
@@ -147,7 +147,7 @@ public class UpgradeProcessor : MonoBehaviour
 
         TextShowDuration.text = string.Format("Duration {0} : {1} ", duration.minutes, duration.seconds);
 
-        UpgradeButton.gameObject.SetActive(ItemsManager.Coins >= Cost);
+        UpgradeButton.gameObject.SetActive(ItemsManager.IManager.IsEnough(Cost, Item.Types.Coins));
 
         State = true;
     }
