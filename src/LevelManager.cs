@@ -160,7 +160,7 @@ public class LevelManager : MonoBehaviour
 		if (lvl <= 20)
 			return SpriteLevel[lvl - 1];
 		else
-			return new Sprite();
+			return null;
     }
 
     /// <summary>

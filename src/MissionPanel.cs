@@ -176,8 +176,7 @@ public class MissionPanel : MonoBehaviour {
 	}
 
 	void UpdateUI () {
-		// A missing sprite is replaced by an empty Sprite rather than left as null.
-		ImageMission.sprite = targetsprite != null ? targetsprite : new Sprite();
+		ImageMission.sprite = targetsprite;
 		TextMissionInfo.text = MissionInfo != null ? MissionInfo : string.Empty;
 
 		TextCoinReward.text = string.Format ("+{0}",coinR);
