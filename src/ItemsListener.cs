@@ -30,6 +30,12 @@ public class ItemsListener : MonoBehaviour
         }
     }
 
+    void OnDestroy()
+    {
+        PowerUpC.CollectEvent -= PowerUpCollected;
+        BuyEvent.BuyIEvent -= RecibeBuy;
+    }
+
     void Update()
     {
         if (Collect)

@@ -21,6 +21,11 @@ public class WaveListener : MonoBehaviour
         LastWave = WS.CurrentWaveCount;
     }
 
+    void OnDestroy()
+    {
+        PlayerIsometric.DamageEvent -= ReciveDamage;
+    }
+
     /// <summary>
     /// Reaches every wave number, but when the count jumps by several in one frame it is credited
     /// as one survived wave.
