@@ -63,6 +63,13 @@ public class ConquestPoint : MonoBehaviour {
 		// renderer.
 		FlagRenderer.materials[MaterialIndex] = InstancedMaterial;	// Get the material instanced
 
+		// Destroyed units send no OnTriggerExit either; the loop below sets the flags again for
+		// the units still inside.
+		if(Objects.RemoveAll(C => !C) > 0){
+			AlliedInside = false;
+			EnemyInside = false;
+		}
+
 		SendMessageForPlayers();
 
 		// check all object is enabled and get the object inside
