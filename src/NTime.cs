@@ -56,28 +56,28 @@ public class NTime {
 	public NTime (long sec) {
 		long totalsec = sec;
 
-		int yin = 0;
-		int m = 0;
-		int ddhy = 0;
-		int hdm = 0;
-		int mds = 0;
-		int s = 0;
+		int years = 0;
+		int months = 0;
+		int days = 0;
+		int hours = 0;
+		int mins = 0;
+		int secs = 0;
 
 		// Seconds split with 31536000 per year, 2592000 per 30 day month, 86400 per day; e.g.
 		// 90061 gives 1 day 1 hour 1 minute 1 second.
-		yin = (int)(totalsec / 31536000);
-		m = (int)((totalsec % 31536000) / 2592000);
-		ddhy = (int)((totalsec % 31536000 % 2592000) / 86400);
-		hdm = (int)((totalsec % 86400) / 3600);
-		mds = (int)((totalsec % 3600) / 60);
-		s = (int)(totalsec % 60);
+		years = (int)(totalsec / 31536000);
+		months = (int)((totalsec % 31536000) / 2592000);
+		days = (int)((totalsec % 31536000 % 2592000) / 86400);
+		hours = (int)((totalsec % 86400) / 3600);
+		mins = (int)((totalsec % 3600) / 60);
+		secs = (int)(totalsec % 60);
 
-		Year = yin;
-		Month = m;
-		Day = ddhy;
-		Hour = hdm;
-		Minutes = mds;
-		Seconds = s;
+		Year = years;
+		Month = months;
+		Day = days;
+		Hour = hours;
+		Minutes = mins;
+		Seconds = secs;
 	}
 	/// <summary>
 	/// Same split as the long overload, done in int.
@@ -85,26 +85,26 @@ public class NTime {
 	public NTime (int sec) {
 		int totalsec = sec;
 
-		int yin = 0;
-		int m = 0;
-		int ddhy = 0;
-		int hdm = 0;
-		int mds = 0;
-		int s = 0;
+		int years = 0;
+		int months = 0;
+		int days = 0;
+		int hours = 0;
+		int mins = 0;
+		int secs = 0;
 
-		yin = (totalsec / 31536000);
-		m = (totalsec % 31536000) / 2592000;
-		ddhy = (totalsec % 31536000 % 2592000) / 86400;
-		hdm = (totalsec % 86400) / 3600;
-		mds = (totalsec % 3600) / 60;
-		s = totalsec % 60;
+		years = (totalsec / 31536000);
+		months = (totalsec % 31536000) / 2592000;
+		days = (totalsec % 31536000 % 2592000) / 86400;
+		hours = (totalsec % 86400) / 3600;
+		mins = (totalsec % 3600) / 60;
+		secs = totalsec % 60;
 
-		Year = yin;
-		Month = m;
-		Day = ddhy;
-		Hour = hdm;
-		Minutes = mds;
-		Seconds = s;
+		Year = years;
+		Month = months;
+		Day = days;
+		Hour = hours;
+		Minutes = mins;
+		Seconds = secs;
 	}
 
 	public int year {get{return Year;} set{Year = value;}}
@@ -227,49 +227,49 @@ public class NTime {
 	public static NTime operator +(NTime a, NTime b) {
 		NTime time;
 		int sumy = a.year + b.year;
-		int sumd;
-		int sumh;
-		int summ;
-		int sums;
+		int summonth;
+		int sumday;
+		int sumhour;
+		int summin;
 		int sumsec;
 
 		if (a.month + b.month > 12) {
 			sumy += 1;
 			int nextDiff = 12 - a.month;
-			sumd = b.month - nextDiff;
+			summonth = b.month - nextDiff;
 		} else {
-			sumd = a.month + b.month;
+			summonth = a.month + b.month;
 		}
 		if (a.day + b.day > 30) {
 			int nextDiff = 30 - a.day;
-			sumh = b.day - nextDiff;
-			sumd += 1;
+			sumday = b.day - nextDiff;
+			summonth += 1;
 		} else {
-			sumh = a.day + b.day;
+			sumday = a.day + b.day;
 		}
 		if (a.hour + b.hour > 24) {
 			int nextDiff = 24 - a.hour;
-			summ = b.hour - nextDiff;
-			sumh += 1;
+			sumhour = b.hour - nextDiff;
+			sumday += 1;
 		} else {
-			summ = a.hour + b.hour;
+			sumhour = a.hour + b.hour;
 		}
 		if (a.minutes + b.minutes > 59) {
 			int nextDiff = 59 - a.minutes;
-			sums = b.minutes - nextDiff;
-			summ += 1;
+			summin = b.minutes - nextDiff;
+			sumhour += 1;
 		} else {
-			sums = a.minutes + b.minutes;
+			summin = a.minutes + b.minutes;
 		}
 		if (a.seconds + b.seconds > 59) {
 			int nextDiff = 59 - a.seconds;
 			sumsec = b.seconds - nextDiff;
-			sums += 1;
+			summin += 1;
 		} else {
 			sumsec = a.seconds + b.seconds;
 		}
 
-		time = new NTime (sumy, sumd, sumh, summ, sums, sumsec);
+		time = new NTime (sumy, summonth, sumday, sumhour, summin, sumsec);
 		return time;
 	}
 
@@ -280,10 +280,10 @@ public class NTime {
 	public static NTime GetLessTime(NTime from, NTime to) {
 		NTime Less;
 		int Diffy = 0; 	// Years Diff
-		int Diffd = 0;	// Months Diff
-		int Diffh = 0;	// Days Diff
-		int Diffm = 0;	// Hours Diff
-		int Diffs = 0;	// Minutes Diff
+		int Diffmonth = 0;	// Months Diff
+		int Diffday = 0;	// Days Diff
+		int Diffhour = 0;	// Hours Diff
+		int Diffmin = 0;	// Minutes Diff
 		int Diffsec = 0;	// Seconds Diff
 
 		if (from.year > to.year) {	// Years
@@ -293,31 +293,31 @@ public class NTime {
 			Diffy = to.year - from.year;
 
 			if (from.month > to.month) { // Months
-				Diffd = 0;
+				Diffmonth = 0;
 
 			} else {
-				Diffd = to.month - from.month;
+				Diffmonth = to.month - from.month;
 
 				if (from.day > to.day) { // Days
-					Diffh = 0;
+					Diffday = 0;
 
 				} else {
-					Diffh = to.day - from.day;
+					Diffday = to.day - from.day;
 
 					if (from.hour > to.hour) { // Hours
-						Diffm = 0;
+						Diffhour = 0;
 
 					} else {
-						Diffm = to.hour - from.hour;
+						Diffhour = to.hour - from.hour;
 
 						if (from.minutes > to.minutes) {	// Minutes
-							Diffs = 0;
+							Diffmin = 0;
 
 						} else {
 							// First is computed but never read below.
 							bool First = (((to.minutes - from.minutes) - 1) <= 0) ? ((59 - from.seconds) == 0 ? true : false) : false;
 							int SecondsLeft = (to.minutes - from.minutes) * 60 + to.seconds - from.seconds;
-							Diffs = SecondsLeft / 60;
+							Diffmin = SecondsLeft / 60;
 							Diffsec = SecondsLeft % 60;
 						}
 					}
@@ -325,7 +325,7 @@ public class NTime {
 			}
 		}
 
-		Less = new NTime(Diffy, Diffd, Diffh, Diffm, Diffs, Diffsec);
+		Less = new NTime(Diffy, Diffmonth, Diffday, Diffhour, Diffmin, Diffsec);
 		return Less;
 	}
 
