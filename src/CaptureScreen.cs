@@ -8,7 +8,7 @@ public class CaptureScreen : MonoBehaviour
     public int ResWidth = 2550;
     public int ResHeight = 3300;
 
-    private bool tekHitResShot;
+    private bool takeHiResShot;
 
     /// <summary>
     /// Builds a path under the screenshots folder of Application.dataPath. Width, height and the
@@ -24,13 +24,13 @@ public class CaptureScreen : MonoBehaviour
 
     public void TakeHitResShot()
     {
-        tekHitResShot = true;
+        takeHiResShot = true;
     }
 
     // Renders this camera at ResWidth x ResHeight and saves it as a PNG once a shot was asked for.
     void LateUpdate()
     {
-        if (tekHitResShot)
+        if (takeHiResShot)
         {
             Camera cam = GetComponent<Camera>();
             RenderTexture rt = new RenderTexture(ResWidth, ResHeight, 24);
@@ -46,7 +46,7 @@ public class CaptureScreen : MonoBehaviour
             string fileName = ScreenShotName(ResWidth, ResHeight);
             System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(fileName));
             System.IO.File.WriteAllBytes(fileName, screenShot.EncodeToPNG());
-            tekHitResShot = false;
+            takeHiResShot = false;
         }
     }
 }

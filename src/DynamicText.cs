@@ -18,7 +18,7 @@ public class DynamicText : MonoBehaviour {
     [System.NonSerialized]
     public Color color;
 
-    bool Sh;
+    bool Shown;
 
     Vector2 StartSizeDelta;
     float StartFontSize;
@@ -37,10 +37,10 @@ public class DynamicText : MonoBehaviour {
         // 1200 with a reference of 600 doubles it.
         Text.fontSize =(int)(StartFontSize * Difference.y);
 
-        if (Sh)
+        if (Shown)
         {
             // Restarted by name every frame while shown, so many WaitToOff copies can run; the
-            // first to finish clears Sh.
+            // first to finish clears Shown.
             StartCoroutine("WaitToOff");
             Text.color = Utilities.SetAlphaColor(Text.color, 1, 0.01f);
         }
@@ -61,12 +61,12 @@ public class DynamicText : MonoBehaviour {
 
     public void Show()
     {
-        Sh = true;
+        Shown = true;
     }
 
     IEnumerator WaitToOff()
     {
         yield return new WaitForSeconds(Duration);       
-        Sh = false;
+        Shown = false;
     }
 }
