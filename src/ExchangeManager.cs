@@ -37,7 +37,7 @@ public class ExchangeManager : MonoBehaviour
     int GemsValue, GOutResult, CoinsValue, COutResult;
 
     /// <summary>
-    /// The value 520 is also written out directly below, so the two must change together.
+    /// Coins given for each gem.
     /// </summary>
     public const float ConversionFactor = 520.0f;
 
@@ -93,13 +93,13 @@ public class ExchangeManager : MonoBehaviour
             GemsValue = GOutResult;
 
             // Each gem gives 520 coins, e.g. 3 gems show 1560.
-            TextCoinsValue.text = (GemsValue * 520).ToString();
+            TextCoinsValue.text = (GemsValue * (int)ConversionFactor).ToString();
 
         }
 
         if (GemsValue > 0)
         {
-			TextAddedCoins.text = string.Format("+{0}", (GemsValue * 520).ToString());
+			TextAddedCoins.text = string.Format("+{0}", (GemsValue * (int)ConversionFactor).ToString());
             TextSubstractGems.text = (-GemsValue).ToString();
         }
         else
@@ -195,7 +195,7 @@ public class ExchangeManager : MonoBehaviour
 		// The balance is checked again at accept time. Coins are added before gems are taken, and
 		// the count then resets to 0.
 		if(IManager.IsEnough(GemsValue, Item.Types.Gems)){
-			IManager.AddCoins((GemsValue * 520));
+			IManager.AddCoins((GemsValue * (int)ConversionFactor));
 
 			IManager.AddGems(-GemsValue);
 

@@ -100,7 +100,7 @@ public class Geometry : MonoBehaviour {
     {
         // Acos returns 0 to 180 degrees, so the sign of the angle is lost; e.g. (0,1) and (0,-1)
         // both give 90.
-        float Angle = Mathf.Acos(Vector.x / Vector.magnitude) * 57.29578F;
+        float Angle = Mathf.Acos(Vector.x / Vector.magnitude) * Mathf.Rad2Deg;
 
         return Angle;
     }
@@ -109,7 +109,7 @@ public class Geometry : MonoBehaviour {
     /// </summary>
     public static float GetAngleRespectXR3(Vector3 Vector)
     {
-        float Angle = Mathf.Acos(Vector.x / Vector.magnitude) * 57.29578F;
+        float Angle = Mathf.Acos(Vector.x / Vector.magnitude) * Mathf.Rad2Deg;
 
         return Angle;
     }
@@ -118,7 +118,7 @@ public class Geometry : MonoBehaviour {
     /// </summary>
     public static float GetAngleRespectYR2(Vector2 Vector)
     {
-        float Angle = Mathf.Acos(Vector.y / Vector.magnitude) * 57.29578F;
+        float Angle = Mathf.Acos(Vector.y / Vector.magnitude) * Mathf.Rad2Deg;
 
         return Angle;
     }
@@ -127,7 +127,7 @@ public class Geometry : MonoBehaviour {
     /// </summary>
     public static float GetAngleRespectYR3(Vector3 Vector)
     {
-        float Angle = Mathf.Acos(Vector.y / Vector.magnitude) * 57.29578F;
+        float Angle = Mathf.Acos(Vector.y / Vector.magnitude) * Mathf.Rad2Deg;
 
         return Angle;
     }
@@ -136,7 +136,7 @@ public class Geometry : MonoBehaviour {
     /// </summary>
     public static float GetAngleRespectZR3(Vector3 Vector)
     {
-        float Angle = Mathf.Acos(Vector.z / Vector.magnitude) * 57.29578F;
+        float Angle = Mathf.Acos(Vector.z / Vector.magnitude) * Mathf.Rad2Deg;
 
         return Angle;
     }
@@ -151,7 +151,7 @@ public class Geometry : MonoBehaviour {
 
         // Float rounding can push the ratio slightly past 1 or -1 for parallel vectors, where Acos
         // yields NaN.
-        float Angle = Mathf.Acos(SP / (VectorA.magnitude * VectorB.magnitude)) * 57.29578F;
+        float Angle = Mathf.Acos(SP / (VectorA.magnitude * VectorB.magnitude)) * Mathf.Rad2Deg;
 
         return Angle;
     }
@@ -162,7 +162,7 @@ public class Geometry : MonoBehaviour {
     {
         float SP = ScalarProductR3(VectorA, VectorB);
 
-        float Angle = Mathf.Acos(SP / (VectorA.magnitude * VectorB.magnitude)) * 57.29578F;
+        float Angle = Mathf.Acos(SP / (VectorA.magnitude * VectorB.magnitude)) * Mathf.Rad2Deg;
 
         return Angle;
     }

@@ -76,7 +76,7 @@ namespace UnityEngine
         public static Quaternion AngleAxis(float angle, Vector3 axis)
         {
             float mag = axis.magnitude;
-            if (mag <= 0.000001f) return identity;
+            if (mag <= kEpsilon) return identity;
             double half = angle * Mathf.Deg2Rad * 0.5;
             float s = (float)Math.Sin(half) / mag;
             return new Quaternion(axis.x * s, axis.y * s, axis.z * s, (float)Math.Cos(half));
@@ -217,7 +217,7 @@ namespace UnityEngine
             Vector3 v = Vector3.Cross(from, to);
             float e = Vector3.Dot(from, to);
             float f = Math.Abs(e);
-            if (f > 1f - 0.000001f)
+            if (f > 1f - kEpsilon)
             {
                 float[] fr = { from.x, from.y, from.z };
                 float[] t = { to.x, to.y, to.z };
