@@ -269,14 +269,14 @@ namespace UnityEngine
             if (dot < 0.95f)
             {
                 float angle = (float)Math.Acos(dot);
-                float sinadiv = 1f / (float)Math.Sin(angle);
-                float sinat = (float)Math.Sin(angle * t);
-                float sinaomt = (float)Math.Sin(angle * (1f - t));
+                float invSinAngle = 1f / (float)Math.Sin(angle);
+                float sinAngleT = (float)Math.Sin(angle * t);
+                float sinAngleOneMinusT = (float)Math.Sin(angle * (1f - t));
                 return new Quaternion(
-                    (a.x * sinaomt + b.x * sinat) * sinadiv,
-                    (a.y * sinaomt + b.y * sinat) * sinadiv,
-                    (a.z * sinaomt + b.z * sinat) * sinadiv,
-                    (a.w * sinaomt + b.w * sinat) * sinadiv);
+                    (a.x * sinAngleOneMinusT + b.x * sinAngleT) * invSinAngle,
+                    (a.y * sinAngleOneMinusT + b.y * sinAngleT) * invSinAngle,
+                    (a.z * sinAngleOneMinusT + b.z * sinAngleT) * invSinAngle,
+                    (a.w * sinAngleOneMinusT + b.w * sinAngleT) * invSinAngle);
             }
             return LerpUnclamped(a, b, t);
         }
