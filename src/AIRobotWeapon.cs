@@ -47,7 +47,7 @@ public class AIRobotWeapon : MonoBehaviour {
 
 	public void Shoot(Transform target)
 	{
-		Bullet CurrentBullet  =  (Bullet)Instantiate(Bullet, ShootPoint.position, ShootPoint.rotation);
+		Bullet CurrentBullet  =  Instantiate(Bullet, ShootPoint.position, ShootPoint.rotation);
 		// Position is copied now, so the bullet aims where the target stood when fired.
 		CurrentBullet.TargetPos = target.position;
 		CurrentBullet.Damage = Damage;

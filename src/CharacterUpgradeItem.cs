@@ -162,7 +162,7 @@ public class CharacterUpgradeItem : MonoBehaviour {
 		// The increase is a percentage of the menu maximum, added to the current base. For
 		// example, with base 5, max 10 and 15%, the speed becomes 5 + 1.5 = 6.5.
 		newCSpeed = startSpeed + UM.CMenu.MaxSpeed * (UpgradePorcent / 100);
-		newCHealth = startHealth + (int)((float)UM.CMenu.MaxHealth * (UpgradePorcent / 100));
+		newCHealth = startHealth + (int)(UM.CMenu.MaxHealth * (UpgradePorcent / 100));
 
 		// Timer progress and completion are checked only while this character is selected;
 		// otherwise the upgrade waits even after its target time has passed.

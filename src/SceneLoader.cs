@@ -82,7 +82,7 @@ public class SceneLoader : MonoBehaviour
             // 90%.
             if (Async != null)
             {
-                TextLoadPorcent.text = ((int)(Async.progress * 100) / 1).ToString() + "%";
+                TextLoadPorcent.text = ((int)(Async.progress * 100)).ToString() + "%";
             }
         }
     }

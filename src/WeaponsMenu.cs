@@ -94,7 +94,7 @@ public class WeaponsMenu : MonoBehaviour
 		{
 			// Fire speed is a float, so this ratio keeps its fraction: 4.5 of 6 gives 0.75.
 			ScrollFireSpeed.size =
-				Mathf.MoveTowards (ScrollFireSpeed.size, ((float)WFireSpeed * 100 / MaxFireSpeed) * 0.01f, SmoothSpeed);
+				Mathf.MoveTowards (ScrollFireSpeed.size, (WFireSpeed * 100 / MaxFireSpeed) * 0.01f, SmoothSpeed);
 
 			TextFireSpeedValue.text = WFireSpeed.ToString ();
 		}

@@ -354,7 +354,7 @@ public class UpgradeManager : MonoBehaviour
     {
         ScrollWTargetShootSpeed.size = targetFireSpeed / WMenu.MaxFireSpeed;
         ScrollWTargetDamage.size = (float)targetDamage / (float)WMenu.MaxDamage;
-        ScrollWTargetAmmo.size = (float)targetAmmo / WMenu.MaxAmmo;
+        ScrollWTargetAmmo.size = targetAmmo / WMenu.MaxAmmo;
     }
 
     public void SetUpgradeItem(float targetSpeed, int targetHealth)
