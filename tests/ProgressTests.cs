@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 13: daily missions, word mission, trophies, unlock badges, map select and loading screen.
+// Daily missions, word mission, trophies, unlock badges, map select and loading screen.
 public class ProgressTests : World
 {
     public ProgressTests() { SerializationManager.SaveData(true, "TutorialSave"); } // the player has done the menu tutorial
