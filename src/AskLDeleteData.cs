@@ -5,7 +5,7 @@ public class AskLDeleteData : MonoBehaviour
 {
 	public void DeletData() 
 	{
-		// Deleting the key means the next LoadData finds no saved data, so the panels are hidden
+		// Deleting the key means the next LoadData finds no saved data, so the panels show
 		// again.
 		SerializationManager.DestroyData (AskLanguage.saveDataFirst);
 	}

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// First-run language prompt: the panels stay off until the accept button saves the key.
+/// First-run language prompt: the panels show until the accept button saves the key.
 /// </summary>
 public class AskLanguage : MonoBehaviour 
 {
@@ -30,13 +30,13 @@ public class AskLanguage : MonoBehaviour
 		get { return Panels; }
 	}
 
-	private static bool IsFirstTime;									//If is first time?
+	private static bool IsLanguageSaved;								//If the language was accepted before.
 
 	private static string SaveDataFirst = "FirstEnter";			
 
-	public static bool isFirstTime 
+	public static bool isLanguageSaved 
 	{
-		get { return IsFirstTime; }
+		get { return IsLanguageSaved; }
 	}
 
 	public static string saveDataFirst 
@@ -61,14 +61,14 @@ public class AskLanguage : MonoBehaviour
 	{
 		foreach (GameObject GO in Panels) 
 		{
-			// Panels are active only when the key exists in saved data.
-			GO.SetActive (!IsFirstTime);
+			// Panels are active only while the key is missing from saved data.
+			GO.SetActive (!IsLanguageSaved);
 		}
 	}
 		
 	void LoadData() 
 	{
-		IsFirstTime = SerializationManager.DataExist (SaveDataFirst);
+		IsLanguageSaved = SerializationManager.DataExist (SaveDataFirst);
 	}
 
 	void AcceptLanguage() 
