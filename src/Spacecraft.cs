@@ -260,8 +260,8 @@ public class Spacecraft : MonoBehaviour
 
     IEnumerator DeploySpaceCraft()
     {
-        // The upward push is applied once, at the start. Flight resumes only after TimeToDeploy
-        // seconds.
+        // Update starts this every frame while SetDeploy is set, so the ship is pushed up each
+        // frame, scaled by the frame time. Flight resumes after TimeToDeploy seconds.
         Rigid.AddForce(transform.up * DeployForce * Time.deltaTime * 75);
 
         yield return new WaitForSeconds(TimeToDeploy);
