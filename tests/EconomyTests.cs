@@ -171,6 +171,48 @@ public class EconomyTests : World
         Assert.Equal(40, Load<GameEquipData>("ManagerEquiped").WParameters[0].Damage);
     }
 
+    [Fact]
+    public void A_shop_category_of_eleven_weapons_runs_clean_and_ten_added_coins_reach_the_wallet()
+    {
+        Host.RegisterScene("Guard", () =>
+        {
+            Shop(100, 10);
+            var im = GameObject.Find("ItemsManager").GetComponent<ItemsManager>();
+            im.Data[0].Items = im.Data[0].Items.Concat(Enumerable.Range(3, 8).Select(i => Gun("Gun" + i, 30, 0, 10, 1, 50))).ToArray();
+        });
+        Host.LoadScene("Guard");
+        Host.RunSeconds(1);
+        Assert.Empty(Errors);
+        Assert.Equal(100, ItemsManager.Coins);
+
+        ItemsManager.IManager.AddCoins(10);
+        Host.RunSeconds(2);
+        Assert.Equal(110, ItemsManager.Coins);
+        Assert.Equal(110, Load<int>("coinsPath"));
+    }
+
+    [Fact]
+    public void A_second_purchase_while_the_balance_still_counts_down_is_refused()
+    {
+        Host.RegisterScene("Guard", () => Shop(90, 10));
+        Host.LoadScene("Guard");
+        Host.RunSeconds(1);
+        foreach (string gun in new[] { "Rifle", "Laser" })   // 60 then 40 coins, a few frames apart
+        {
+            Host.Click(gun + ".ButtonItem");
+            Host.Frame();
+            Host.Click("WeaponsMenu.ActionButton");
+            Host.Frame();
+            Host.Click("ItemProcessor.ButtonBuy");
+            Host.Frame();
+        }
+        Host.RunSeconds(2);
+        Assert.Equal(30, Load<int>("coinsPath"));
+        Assert.Equal(30, ItemsManager.Coins);
+        Assert.True(Load<ItemSaveData>("Item00").Bought);
+        Assert.False(Load<ItemSaveData>("Item01").Bought);
+    }
+
     static WeaponItem ShopGun(string name)
     {
         var gun = Add<WeaponItem>(name);

@@ -145,6 +145,32 @@ public class EnemyTests : World
     }
 
     [Fact]
+    public void A_soldier_that_spots_the_hero_already_close_shoots_him()
+    {
+        PlayerIsometric hero = Host.Build(BuildHero);
+        AISoldier ai = Host.Build(() =>
+        {
+            var prefabs = Make("Prefabs");
+            prefabs.SetActive(false);
+            var soldier = Make("Soldier");
+            soldier.transform.position = new Vector3(3, 0, 3);   // inside DistToTakePoint (6)
+            var rifle = Make("Rifle", soldier.transform).AddComponent<WeaponAI>();
+            rifle.ShootPoint = Make("Muzzle", rifle.transform).transform;
+            rifle.ShootPoint.localPosition = new Vector3(0, 1, 1);
+            rifle.BulletPref = EnemyBullet(prefabs.transform, 15);
+            rifle.FlashPref = Make("Flash", prefabs.transform);
+            soldier.AddComponent<AISoldierAnimations>().Animator = soldier.AddComponent<Animator>();
+            soldier.AddComponent<AISoldierWeapons>().Weapons = new[] { rifle };
+            var s = soldier.AddComponent<AISoldier>();
+            s.MoveToOtherDirectionsPB = 1;
+            return s;
+        });
+        Assert.True(Vector3.Distance(ai.transform.position, hero.transform.position) < ai.DistToTakePoint);
+        Assert.True(Host.RunUntil(() => hero.Health < 100, 5f));
+        Assert.Empty(Errors);
+    }
+
+    [Fact]
     public void A_robot_soldier_reloads_when_its_magazine_runs_dry()
     {
         UnityEngine.Random.InitState(3);

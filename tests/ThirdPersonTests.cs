@@ -429,4 +429,49 @@ public class ThirdPersonTests : World
         Assert.Null(soldier.transform.parent);
         Assert.Empty(Errors);
     }
+
+    // A spacecraft with only two exit points (fewer than the four directions it checks) lets the
+    // soldier out at its first exit point.
+    [Fact]
+    public void soldier_leaves_a_spacecraft_with_two_exit_points_at_the_first()
+    {
+        Spacecraft ship = null;
+        BuildScene(() =>
+        {
+            ship = BuildSpacecraft();
+            ship.GetComponent<SpacecraftInteraction>().ExitPositions.RemoveRange(2, 2);
+        });
+        Host.RunFrames(5);
+        Assert.True(Host.Click("InteractionButton"));
+        Host.RunSeconds(1.5f);
+        Assert.Same(ship.transform, soldier.transform.parent);
+        Assert.True(Host.Click("InteractionButton"));
+        Host.Frame();
+        Vector3 exit = ship.transform.Find("ExitFront").position;
+        Assert.Null(soldier.transform.parent);
+        Assert.Equal(exit.x, soldier.transform.position.x, 1);
+        Assert.Equal(exit.z, soldier.transform.position.z, 1);
+        Host.Frame();
+        Assert.False(hands.Interacting);
+        Assert.Empty(Errors);
+    }
+
+    // A second collider of the hover tank's own below its pivot (a skirt) is not taken for the
+    // ground: the tank keeps hovering at its height.
+    [Fact]
+    public void hover_tank_with_a_skirt_collider_below_it_keeps_its_height()
+    {
+        GroundVehicle tank = null;
+        BuildScene(() =>
+        {
+            tank = BuildHoverTank();
+            var skirt = Make("Skirt", tank.transform).AddComponent<BoxCollider>();
+            skirt.transform.localPosition = new Vector3(0, -0.6f, 0);
+            skirt.size = new Vector3(3, 0.2f, 4);
+            tank.VehicleColliders = new Collider[] { tank.VehicleColliders[0], skirt };
+        });
+        Host.RunSeconds(3);
+        Assert.Equal(1.2f, tank.transform.position.y, 1);
+        Assert.Empty(Errors);
+    }
 }

@@ -124,6 +124,36 @@ public class TutorialTests : World
     }
 
     [Fact]
+    public void Reloading_the_menu_mid_tutorial_starts_mission_0_again_and_its_first_task_advances_it()
+    {
+        DialogBox dialog = null;
+        RectTransform mask = null;
+        Host.RegisterScene("Guard", () =>
+        {
+            var canvas = Make("Canvas").transform;
+            dialog = TutorialScene(Mission("Welcome! Open the shop.", Button("ShopButton", canvas, 0, 0), Button("BuyButton", canvas, 0, 1)), Mission("Now play a match.", Button("PlayButton", canvas, 1, 0)));
+            var tutorialMask = Make("TutorialMask").AddComponent<TutorialMask>();
+            Set(tutorialMask, "MaskPanel", mask = Make("MaskPanel", canvas).AddComponent<RectTransform>());
+            Set(tutorialMask, "MaskTasks", new[] { MaskAt(0, 0, new Vector2(-200, 100)), MaskAt(0, 1, new Vector2(0, 100)), MaskAt(1, 0, new Vector2(200, -100)) });
+        });
+        Host.LoadScene("Guard");
+        Host.RunSeconds(1f);
+        Host.Click("ShopButton");
+        Host.RunSeconds(0.5f);
+
+        Host.LoadScene("Guard");   // the same run: no new launch
+        Host.RunSeconds(1f);
+        Assert.Equal("Welcome! Open the shop.", dialog.text.text);
+        Assert.Equal(new Vector2(-200, 100), mask.anchoredPosition);
+        Host.Click("ShopButton");
+        Host.RunSeconds(0.5f);
+        Assert.Equal(new Vector2(0, 100), mask.anchoredPosition);
+        Host.Click("BuyButton");
+        Host.RunSeconds(0.5f);
+        Assert.Equal("Now play a match.", dialog.text.text);
+    }
+
+    [Fact]
     public void J18_tutorial_opening_line_is_in_the_saved_language()
     {
         SerializationManager.SaveData(Language.Spanish, "TranslationData");

@@ -406,6 +406,54 @@ public class WaveTests : World
     }
 
     [Fact]
+    public void SwatCarManager_called_twice_sends_a_car_to_each_drop_point_again()
+    {
+        SwatCarManager manager = null;
+        Host.Build(() =>
+        {
+            BuildMatch();
+            manager = Ui<SwatCarManager>("SwatCarManager");
+            manager.CarPrefab = SwatCar();
+            manager.CreationPoints = new[] { Point("Gate", new Vector3(40, 0, 10)) };
+            manager.Points = new[] { Point("DropA", new Vector3(8, 0, 10)), Point("DropB", new Vector3(-8, 0, 10)) };
+        });
+        // Two presidents call for the SWAT; a hang fails the test instead of stalling it.
+        Assert.True(System.Threading.Tasks.Task.Run(() => { manager.CreateSwats(); manager.CreateSwats(); }).Wait(5000));
+        Assert.Equal(4, Alive("SwatCar").Length);
+        Assert.True(Host.RunUntil(() => Alive("SwatCar").All(c => Mathf.Abs(c.transform.position.x) == 8), 8));
+        Assert.Equal(2, Alive("SwatCar").Count(c => c.transform.position.x == 8));
+        Assert.Empty(Errors);
+    }
+
+    [Fact]
+    public void A_Minion_2_without_a_boss_dies_cleanly_and_reports_its_skull_kill_once()
+    {
+        Minion_2 minion = null;
+        Host.Build(() =>
+        {
+            BuildMatch();
+            var m = Make("Minion2");
+            m.transform.position = new Vector3(10, 0, 0);
+            m.AddComponent<CapsuleCollider>();
+            minion = m.AddComponent<Minion_2>();
+            minion.Anim = m.AddComponent<Animator>();
+            m.AddComponent<DMissionEvents>().eventType = DMissionEvents.Type.Skull;
+        });
+        int skulls = 0;
+        EventHandler<EventArgs> onSkull = (sender, e) => skulls++;
+        DMissionEvents.KillSkullEvent += onSkull;
+        try
+        {
+            Host.RunSeconds(0.5f);
+            Kill(new[] { minion.gameObject });
+            Host.RunSeconds(0.5f);
+        }
+        finally { DMissionEvents.KillSkullEvent -= onSkull; }
+        Assert.Equal(1, skulls);
+        Assert.Empty(Errors);
+    }
+
+    [Fact]
     public void AIBullet_passes_the_layers_it_ignores_and_hits_the_hero()
     {
         ObjectDestructiveProperty shooter = null;

@@ -113,6 +113,45 @@ public class WorldPropsTests : Match
     }
 
     [Fact]
+    public void HealthDispenser_heals_the_hero_after_a_unit_tracked_before_him_is_destroyed_inside()
+    {
+        PlayerControl hero = null; GameObject enemy = null;
+        Host.Build(() =>
+        {
+            var floor = Make("Floor");
+            floor.transform.position = new Vector3(0, -0.5f, 0);
+            floor.AddComponent<BoxCollider>().size = new Vector3(200, 1, 200);
+            var gm = Make("GameManager").AddComponent<GameManager>();
+            gm.DamageIndicator = UI("DamageIndicator").AddComponent<Image>();
+            gm.PlayerHealthScroll = UI("PlayerHealth").AddComponent<Scrollbar>();
+            gm.PlayerHealthText = UI("PlayerHealthText").AddComponent<Text>();
+            Sphere<HealthDispenser>("HealthDispenser", new Vector3(40, 0, 0), 3).AddHealthValue = 10;
+
+            enemy = Make("Enemy");
+            enemy.tag = "Enemy";
+            enemy.transform.position = new Vector3(41, 1, 0);   // inside from the start
+            enemy.AddComponent<CapsuleCollider>();
+            enemy.AddComponent<Rigidbody>().isKinematic = true;
+
+            var go = Make("Hero");
+            go.tag = "Player";
+            go.transform.position = new Vector3(0, 1, 0);
+            go.AddComponent<CapsuleCollider>();
+            hero = go.AddComponent<PlayerControl>();
+            go.GetComponent<Rigidbody>().freezeRotation = true;
+            hero.Anim = go.AddComponent<Animator>();
+            gm.Player = hero;
+        });
+        Host.RunSeconds(0.5f);
+        hero.SendMessage("ApplyDamage", 50);
+        hero.transform.position = new Vector3(39, 1, 0);
+        Host.Frame();
+        Object.Destroy(enemy);   // killed inside: no exit event
+        Assert.True(Host.RunUntil(() => hero.Health > 50, 2));
+        Assert.Empty(Errors);
+    }
+
+    [Fact]
     public void J37_DoorElevatorRavensSmoke()
     {
         Transform panel = null, platform = null, gate = null, lowerPanel = null, perchB = null;
