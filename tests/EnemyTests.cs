@@ -120,25 +120,30 @@ public class EnemyTests : World
         Assert.Empty(Errors);
     }
 
+    // An AI soldier with a rifle whose bullets do 15 damage.
+    static AISoldier Soldier(Vector3 at)
+    {
+        var prefabs = Make("Prefabs");
+        prefabs.SetActive(false);
+        var soldier = Make("Soldier");
+        soldier.transform.position = at;
+        var rifle = Make("Rifle", soldier.transform).AddComponent<WeaponAI>();
+        rifle.ShootPoint = Make("Muzzle", rifle.transform).transform;
+        rifle.ShootPoint.localPosition = new Vector3(0, 1, 1);
+        rifle.BulletPref = EnemyBullet(prefabs.transform, 15);
+        rifle.FlashPref = Make("Flash", prefabs.transform);
+        soldier.AddComponent<AISoldierAnimations>().Animator = soldier.AddComponent<Animator>();
+        soldier.AddComponent<AISoldierWeapons>().Weapons = new[] { rifle };
+        var ai = soldier.AddComponent<AISoldier>();
+        ai.MoveToOtherDirectionsPB = 1;
+        return ai;
+    }
+
     [Fact]
     public void A_soldier_spots_the_hero_turns_to_him_and_its_rifle_bullets_hurt_him()
     {
         PlayerIsometric hero = Host.Build(BuildHero);
-        Host.Build(() =>
-        {
-            var prefabs = Make("Prefabs");
-            prefabs.SetActive(false);
-            var soldier = Make("Soldier");
-            soldier.transform.position = new Vector3(4, 0, 8);
-            var rifle = Make("Rifle", soldier.transform).AddComponent<WeaponAI>();
-            rifle.ShootPoint = Make("Muzzle", rifle.transform).transform;
-            rifle.ShootPoint.localPosition = new Vector3(0, 1, 1);
-            rifle.BulletPref = EnemyBullet(prefabs.transform, 15);
-            rifle.FlashPref = Make("Flash", prefabs.transform);
-            soldier.AddComponent<AISoldierAnimations>().Animator = soldier.AddComponent<Animator>();
-            soldier.AddComponent<AISoldierWeapons>().Weapons = new[] { rifle };
-            soldier.AddComponent<AISoldier>().MoveToOtherDirectionsPB = 1;
-        });
+        Host.Build(() => Soldier(new Vector3(4, 0, 8)));
         Assert.True(Host.RunUntil(() => hero.Health < 100, 10f));
         Assert.Equal(85, hero.Health);
         Assert.Empty(Errors);
@@ -148,23 +153,7 @@ public class EnemyTests : World
     public void A_soldier_that_spots_the_hero_already_close_shoots_him()
     {
         PlayerIsometric hero = Host.Build(BuildHero);
-        AISoldier ai = Host.Build(() =>
-        {
-            var prefabs = Make("Prefabs");
-            prefabs.SetActive(false);
-            var soldier = Make("Soldier");
-            soldier.transform.position = new Vector3(3, 0, 3);   // inside DistToTakePoint (6)
-            var rifle = Make("Rifle", soldier.transform).AddComponent<WeaponAI>();
-            rifle.ShootPoint = Make("Muzzle", rifle.transform).transform;
-            rifle.ShootPoint.localPosition = new Vector3(0, 1, 1);
-            rifle.BulletPref = EnemyBullet(prefabs.transform, 15);
-            rifle.FlashPref = Make("Flash", prefabs.transform);
-            soldier.AddComponent<AISoldierAnimations>().Animator = soldier.AddComponent<Animator>();
-            soldier.AddComponent<AISoldierWeapons>().Weapons = new[] { rifle };
-            var s = soldier.AddComponent<AISoldier>();
-            s.MoveToOtherDirectionsPB = 1;
-            return s;
-        });
+        AISoldier ai = Host.Build(() => Soldier(new Vector3(3, 0, 3)));   // inside DistToTakePoint (6)
         Assert.True(Vector3.Distance(ai.transform.position, hero.transform.position) < ai.DistToTakePoint);
         Assert.True(Host.RunUntil(() => hero.Health < 100, 5f));
         Assert.Empty(Errors);

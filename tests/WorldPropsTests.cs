@@ -18,6 +18,37 @@ public class WorldPropsTests : Match
         return go.AddComponent<T>();
     }
 
+    // The third-person map's GameManager with its HUD, its soldier at the origin, and a unit of
+    // the enemy side.
+    static GameManager HudManager()
+    {
+        var gm = Make("GameManager").AddComponent<GameManager>();
+        gm.DamageIndicator = UI("DamageIndicator").AddComponent<Image>();
+        gm.PlayerHealthScroll = UI("PlayerHealth").AddComponent<Scrollbar>();
+        gm.PlayerHealthText = UI("PlayerHealthText").AddComponent<Text>();
+        return gm;
+    }
+    static PlayerControl Soldier(GameManager gm)
+    {
+        var go = Make("Hero");
+        go.tag = "Player";
+        go.transform.position = new Vector3(0, 1, 0);
+        go.AddComponent<CapsuleCollider>();
+        var hero = go.AddComponent<PlayerControl>();
+        go.GetComponent<Rigidbody>().freezeRotation = true;
+        hero.Anim = go.AddComponent<Animator>();
+        return gm.Player = hero;
+    }
+    static GameObject EnemyUnit(Vector3 at)
+    {
+        var enemy = Make("Enemy");
+        enemy.tag = "Enemy";
+        enemy.transform.position = at;
+        enemy.AddComponent<CapsuleCollider>();
+        enemy.AddComponent<Rigidbody>().isKinematic = true;
+        return enemy;
+    }
+
     [Fact]
     public void J35_ConquestPointAndDispensers()
     {
@@ -28,10 +59,7 @@ public class WorldPropsTests : Match
             floor.transform.position = new Vector3(0, -0.5f, 0);
             floor.AddComponent<BoxCollider>().size = new Vector3(200, 1, 200);
 
-            gm = Make("GameManager").AddComponent<GameManager>();
-            gm.DamageIndicator = UI("DamageIndicator").AddComponent<Image>();
-            gm.PlayerHealthScroll = UI("PlayerHealth").AddComponent<Scrollbar>();
-            gm.PlayerHealthText = UI("PlayerHealthText").AddComponent<Text>();
+            gm = HudManager();
 
             mc = Make("ManagerConquest").AddComponent<ManagerConquest>();
             mc.ConquistText = UI("ConquistText").AddComponent<Text>();
@@ -47,20 +75,9 @@ public class WorldPropsTests : Match
             var dispenser = Sphere<Dispenser>("AmmoBox", new Vector3(-40, 0, 0), 3);
             dispenser.Message = "AddHealth"; dispenser.Value = 5; dispenser.AddValueRate = 2;
 
-            var go = Make("Hero");
-            go.tag = "Player";
-            go.transform.position = new Vector3(0, 1, 0);
-            go.AddComponent<CapsuleCollider>();
-            hero = go.AddComponent<PlayerControl>();
-            go.GetComponent<Rigidbody>().freezeRotation = true;
-            hero.Anim = go.AddComponent<Animator>();
-            gm.Player = hero;
+            hero = Soldier(gm);
 
-            enemy = Make("Enemy");
-            enemy.tag = "Enemy";
-            enemy.transform.position = new Vector3(20, 1, 0);
-            enemy.AddComponent<CapsuleCollider>();
-            enemy.AddComponent<Rigidbody>().isKinematic = true;
+            enemy = EnemyUnit(new Vector3(20, 1, 0));
         });
 
         // The hero alone in the point takes it for the allies: "Conquering", the bar and flag turn blue.
@@ -121,26 +138,12 @@ public class WorldPropsTests : Match
             var floor = Make("Floor");
             floor.transform.position = new Vector3(0, -0.5f, 0);
             floor.AddComponent<BoxCollider>().size = new Vector3(200, 1, 200);
-            var gm = Make("GameManager").AddComponent<GameManager>();
-            gm.DamageIndicator = UI("DamageIndicator").AddComponent<Image>();
-            gm.PlayerHealthScroll = UI("PlayerHealth").AddComponent<Scrollbar>();
-            gm.PlayerHealthText = UI("PlayerHealthText").AddComponent<Text>();
+            var gm = HudManager();
             Sphere<HealthDispenser>("HealthDispenser", new Vector3(40, 0, 0), 3).AddHealthValue = 10;
 
-            enemy = Make("Enemy");
-            enemy.tag = "Enemy";
-            enemy.transform.position = new Vector3(41, 1, 0);   // inside from the start
-            enemy.AddComponent<CapsuleCollider>();
-            enemy.AddComponent<Rigidbody>().isKinematic = true;
+            enemy = EnemyUnit(new Vector3(41, 1, 0));   // inside from the start
 
-            var go = Make("Hero");
-            go.tag = "Player";
-            go.transform.position = new Vector3(0, 1, 0);
-            go.AddComponent<CapsuleCollider>();
-            hero = go.AddComponent<PlayerControl>();
-            go.GetComponent<Rigidbody>().freezeRotation = true;
-            hero.Anim = go.AddComponent<Animator>();
-            gm.Player = hero;
+            hero = Soldier(gm);
         });
         Host.RunSeconds(0.5f);
         hero.SendMessage("ApplyDamage", 50);
