@@ -30,7 +30,7 @@ public class InteractionManager : MonoBehaviour
         {
             // Each button sends only the message at its own index in ButtonMessages.
             int index = i;
-            OtherButtons[i].onClick.AddListener(() => SendButtonMessage(index));
+            OtherButtons[i].onClick.AddListener(() => OtherButtonsMessage(index));
         }
 	}
 	
@@ -53,23 +53,12 @@ public class InteractionManager : MonoBehaviour
         OtherButtons[Index].gameObject.SetActive(ButtonState);
     }
 
-    void OtherButtonsMessage()
-    {
-        for (int i = 0; i < OtherButtons.Length; i++)
-        {
-            if (InteractionObject)
-            {
-                // ButtonMessages needs at least as many entries as OtherButtons.
-                InteractionObject.SendMessage(ButtonMessages[i], SendMessageOptions.DontRequireReceiver);
-            }
-        }
-    }
-
-    private void SendButtonMessage(int index)
+    void OtherButtonsMessage(int i)
     {
         if (InteractionObject)
         {
-            InteractionObject.SendMessage(ButtonMessages[index], SendMessageOptions.DontRequireReceiver);
+            // ButtonMessages needs at least as many entries as OtherButtons.
+            InteractionObject.SendMessage(ButtonMessages[i], SendMessageOptions.DontRequireReceiver);
         }
     }
 
