@@ -371,6 +371,16 @@ public class WaveTests : World
         return ai;
     }
 
+    // The SWAT car manager: cars come in at the gate and drop their troopers at x 8 and -8.
+    SwatCarManager SwatCars()
+    {
+        var manager = Ui<SwatCarManager>("SwatCarManager");
+        manager.CarPrefab = SwatCar();
+        manager.CreationPoints = new[] { Point("Gate", new Vector3(40, 0, 10)) };
+        manager.Points = new[] { Point("DropA", new Vector3(8, 0, 10)), Point("DropB", new Vector3(-8, 0, 10)) };
+        return manager;
+    }
+
     static AISwat[] Troopers() { return UnityEngine.Object.FindObjectsOfType<AISwat>(); }
 
     [Fact]
@@ -385,10 +395,7 @@ public class WaveTests : World
             president.SpeakerPB = 100;
             president.ChangePosPB = 1;
             Point("Stage", new Vector3(20, 0, 8), Point("PresidentPoints", new Vector3(20, 0, 8)));
-            var manager = Ui<SwatCarManager>("SwatCarManager");
-            manager.CarPrefab = SwatCar();
-            manager.CreationPoints = new[] { Point("Gate", new Vector3(40, 0, 10)) };
-            manager.Points = new[] { Point("DropA", new Vector3(8, 0, 10)), Point("DropB", new Vector3(-8, 0, 10)) };
+            SwatCars();
         });
         Assert.True(Host.RunUntil(() => Alive("SwatCar").Length > 0, 8));
         Assert.Equal(2, Alive("SwatCar").Length);
@@ -412,10 +419,7 @@ public class WaveTests : World
         Host.Build(() =>
         {
             BuildMatch();
-            manager = Ui<SwatCarManager>("SwatCarManager");
-            manager.CarPrefab = SwatCar();
-            manager.CreationPoints = new[] { Point("Gate", new Vector3(40, 0, 10)) };
-            manager.Points = new[] { Point("DropA", new Vector3(8, 0, 10)), Point("DropB", new Vector3(-8, 0, 10)) };
+            manager = SwatCars();
         });
         // Two presidents call for the SWAT; a hang fails the test instead of stalling it.
         Assert.True(System.Threading.Tasks.Task.Run(() => { manager.CreateSwats(); manager.CreateSwats(); }).Wait(5000));
