@@ -29,8 +29,7 @@ public class StandartSoundtrack : MonoBehaviour
     [SerializeField] private bool RandomOrder;
 
     /// <summary>
-    /// Indices never picked in random mode; if it covers every clip index the picking loop never
-    /// ends.
+    /// Indices never picked in random mode, unless it covers every clip index.
     /// </summary>
     [SerializeField] int[] excludedIndex = new int[1];
 
@@ -135,7 +134,7 @@ public class StandartSoundtrack : MonoBehaviour
         if (RandomOrder)
         {
             int index = UnityEngine.Random.Range(0, Clips.Length);
-            while (System.Array.IndexOf(excludedIndex, index) != -1)
+            while (System.Array.IndexOf(excludedIndex, index) != -1 && System.Array.Exists(Clips, c => System.Array.IndexOf(excludedIndex, System.Array.IndexOf(Clips, c)) == -1))
             {
                 index = UnityEngine.Random.Range(0, Clips.Length);
             }

@@ -269,6 +269,22 @@ public class MenuSettingsTests : World
     }
 
     [Fact]
+    public void A_random_soundtrack_of_one_excluded_clip_plays_it_again()
+    {
+        AudioSource source = null;
+        Host.Build(() =>
+        {
+            var random = Make("RandomSoundtrack").AddComponent<StandartSoundtrack>();
+            Set(random, "Clips", Clips(new AudioClip { name = "A", length = 2 }));
+            Set(random, "RandomOrder", true);
+            source = random.GetComponent<AudioSource>();
+        });
+        // A hang fails the test instead of stalling it.
+        Assert.True(System.Threading.Tasks.Task.Run(() => Host.RunSeconds(3)).Wait(5000));
+        Assert.Equal(2, source.playCount);
+    }
+
+    [Fact]
     public void J38_a_hi_res_shot_writes_a_png_of_the_asked_size_at_the_ScreenShotName_path()
     {
         Host.Build(() =>
