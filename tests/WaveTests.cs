@@ -341,6 +341,26 @@ public class WaveTests : World
         Assert.Empty(Errors);
     }
 
+    [Fact]
+    public void BossV1_fires_its_bullet_weapon_with_the_default_fire_rates()
+    {
+        AIInteligence.AIBossV1Weapon weapon = null;
+        Host.Build(() =>
+        {
+            BuildMatch();
+            var b = Make("BossV1");
+            b.AddComponent<AIInteligence.AIBossV1>().Spine = Make("Spine", b.transform).transform;
+            weapon = b.AddComponent<AIInteligence.AIBossV1Weapon>();
+            weapon.BulletPrefs = new[] { Asset("BossBullet").AddComponent<AIBullet>() };
+            weapon.InstancePoints = new[] { null, new AIInteligence.AIBossV1Weapon.ShootPoints { ShootPoint1 = Make("Muzzle", b.transform).transform } };
+            weapon.ShootSound = new AudioClip[2];
+        });
+        Host.RunSeconds(0.1f);
+        weapon.WeaponIndex = 1;   // as the boss's Defense state sets it
+        weapon.Shoot();
+        Assert.Single(Alive("BossBullet"));
+    }
+
     AISwatCar SwatCar()
     {
         var bullet = Asset("SBullet");

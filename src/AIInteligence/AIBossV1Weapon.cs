@@ -13,10 +13,10 @@ namespace AIInteligence{
 		public int WeaponIndex;
 
 		/// <summary>
-		/// Indexed by WeaponIndex, so it needs an entry for every index used; the default has only
-		/// index 0.
+		/// Indexed by WeaponIndex, so it needs an entry for every index used; the default covers
+		/// the rockets (0) and the bullets (1) that the boss switches between.
 		/// </summary>
-		public float[] FireRate = new float[]{0.3f};
+		public float[] FireRate = new float[]{0.3f,0.3f};
 
 		
 		public MiniRockets MiniRocketPrefab;
