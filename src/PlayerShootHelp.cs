@@ -42,6 +42,7 @@ public class PlayerShootHelp : MonoBehaviour
     {
         mainPlayer.SetEditing(false);
     }
+    RecalculateTargets();
     if(RoundColliders !=null)
     {
      foreach(Collider col in RoundColliders)
@@ -62,7 +63,7 @@ public class PlayerShootHelp : MonoBehaviour
     }
     void RecalculateTargets() 
     {
-        // RoundColliders is filled only here; Update only reads the last result.
+        // Update refreshes RoundColliders here each frame before it looks for the nearest enemy.
         RoundColliders = Physics.OverlapSphere(transform.position, EnemyRange);
     }
 }

@@ -65,6 +65,23 @@ public class InputTests : Match
         Assert.True(Hero.transform.forward.x > 0.9f, Hero.transform.forward.ToString());
     }
     [Fact]
+    public void Aim_stick_near_an_enemy_lets_shoot_help_turn_the_hero_onto_it()
+    {
+        BuildMatch(true, () =>
+        {
+            var help = Hero.gameObject.AddComponent<PlayerShootHelp>();
+            (help.EnemyRange, help.enemyTags, help.MinDifferenceToHelp) = (15, new[] { "Enemy" }, 10);   // as the scene sets them
+            var enemy = Make("Enemy");
+            enemy.tag = "Enemy";
+            enemy.transform.position = new Vector3(10, 1, 1);
+            enemy.AddComponent<CapsuleCollider>();
+        });
+        Host.Frame();
+        Host.SetAxis("Mouse X", 1f);
+        Host.RunSeconds(1f);
+        Assert.True(Vector3.Angle(Hero.transform.forward, new Vector3(10, 0, 1)) < 1f, Hero.transform.forward.ToString());
+    }
+    [Fact]
     public void Move_stick_takes_a_new_touch_after_a_drag_made_beside_the_aim_stick()
     {
         BuildMatch(true, () =>
