@@ -234,9 +234,9 @@ public class ChangeJoystickPosition : MonoBehaviour
                 }
                 else
                 {
-                    // With no touches left the local touch is the default one, whose phase is
-                    // Began, so this branch only runs if that default changes.
-                    if (touch.phase == TouchPhase.Ended)
+                    // With no touches left, a touch still tracked has lifted without an Ended
+                    // phase being seen, so it is released here.
+                    if (TouchFinded)
                     {
                         if (setPosition)
                         {

@@ -47,6 +47,11 @@ public class InputTests : Match
         Touches();
         Host.RunSeconds(0.5f);
         Assert.Equal(0f, CrossPlatformInputManager.GetAxis("Horizontal"));
+        Touches((200, TouchPhase.Began));
+        Touches((280, TouchPhase.Moved));
+        Touches();   // the finger lifts unseen, as when the app loses focus
+        Host.RunSeconds(0.5f);
+        Assert.Equal(0f, CrossPlatformInputManager.GetAxis("Horizontal"));
 
         GM.MobileInput = false;
         start = Hero.transform.position;
