@@ -243,10 +243,9 @@ public class DailyMissionManager : MonoBehaviour {
         }
         for (int i = 0; i < Missions.Length; i++)
         {
-            // object.Equals compares references here, and an object loaded fresh from storage is a
-            // different instance from reference, so success only turns true when the two are the
-            // same object.
-            if (object.Equals(Missions[i], reference))
+            // An object loaded fresh from storage is a different instance from reference, so the
+            // mission is matched by name, as GetMissionIndex does.
+            if (Missions[i].MissionName == reference.MissionName)
             {
                 Current = Missions[i];
                 success = true;
@@ -424,15 +423,14 @@ public class DailyMissionManager : MonoBehaviour {
         {
 
             // Each loop makes a panel first and then draws a mission for it.
-            for (int i = 0; i < MissionsNumber; i++)
+            for (int i = 0; i < MissionsNumber && i < Missions.Length; i++)
             {
                 MissionPanel Mp = Instantiate(MissionP, Parent);
                 MissionPanels.Add(Mp);
                 DMission New = new DMission();
                 int num = UnityEngine.Random.Range(0, Missions.Length);
-                // It tries at most Missions.Length random draws for a mission not yet used; if
-                // every draw hits a used one, New stays a default DMission, which has IconMission
-                // 0.
+                // From a random start it steps through the pool once, so it finds a mission not
+                // yet used while the pool holds one.
                 for (int j = 0; j < Missions.Length; j++)
                 {
                     if (System.Array.IndexOf(UsedMissions.ToArray(), Missions[num]) == -1)
@@ -443,7 +441,7 @@ public class DailyMissionManager : MonoBehaviour {
                     }
                     else
                     {
-                        num = UnityEngine.Random.Range(0, Missions.Length);
+                        num = (num + 1) % Missions.Length;
                     }
                 }
                 // IconMission indexes MissionSprites, so the array needs an entry for every icon

@@ -162,6 +162,23 @@ public class ProgressTests : World
         Assert.All(Cards(), c => Assert.Equal("0 / 2", c.TextShowProgress.text));
     }
 
+    [Fact]
+    public void A_daily_set_asking_more_missions_than_the_pool_holds_shows_each_once_and_finds_them_by_name()
+    {
+        Host.RegisterScene("Guard", () =>
+        {
+            DailyMenu(Mission("A", 0, 1, 1, 1), Mission("B", 1, 1, 1, 1), Mission("C", 3, 1, 1, 1));
+            GameObject.Find("DailyMissions").GetComponent<DailyMissionManager>().MissionRange = new Vector2(4, 4);
+        });
+        Host.LoadScene("Guard");
+        Host.RunFrames(3);
+        Assert.Equal(new[] { "A", "B", "C" }, Cards().Select(c => c.TextMissionInfo.text).OrderBy(n => n));
+        Assert.Equal(3, SerializationManager.LoadData<DailyMissionManager.DMission[]>("SaveStartGeneration").Length);
+        bool found = false;
+        Assert.Equal(1, DailyMissionManager.GetMission(Mission("B", 1, 1, 1, 1), ref found).IconMission);
+        Assert.True(found);
+    }
+
     // ---------------------------------------------------------------- J14
     static void WordMatch()
     {
