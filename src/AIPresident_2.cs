@@ -270,8 +270,7 @@ public class AIPresident_2 : MonoBehaviour
 
 			if (isSpeaker)
 			{
-				// Runs every frame in speaker range, as does PlayOneShot below, so the sound
-				// restarts each frame.
+				// Runs every frame in speaker range; the sound plays with each damage tick.
 				Debug.Log("Speaking");
 				Speaker();
 			}
@@ -304,22 +303,21 @@ public class AIPresident_2 : MonoBehaviour
 	{
 		if(Time.time > NextSpeaker)
 		{
-			// Damage and sound are separate: damage is limited to once per SpeakerDamageRate, the
-			// sound is not.
+			// Damage and sound come once per SpeakerDamageRate.
 			NextSpeaker = Time.time + SpeakerDamageRate;
 
 			Target.SendMessage("ApplyDamage", SpeakerDamage, SendMessageOptions.DontRequireReceiver);
 			Target.SendMessage("SendAttack", transform, SendMessageOptions.DontRequireReceiver);
+
+			if (SpeakerSound)
+			{
+				Audio.PlayOneShot(SpeakerSound);
+			}
 		}
 
 		Agent.SetDestination(transform.position);
 
 		SetAnimations(false, false, true, false, false);
-
-		if (SpeakerSound)
-		{
-			Audio.PlayOneShot(SpeakerSound);
-		}
 	}
 
 	void Die()

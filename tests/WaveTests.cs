@@ -342,6 +342,26 @@ public class WaveTests : World
     }
 
     [Fact]
+    public void President_2_speaker_sounds_once_a_damage_tick()
+    {
+        AudioSource audio = null;
+        Host.Build(() =>
+        {
+            BuildMatch();
+            var p = Make("President2");
+            p.transform.position = new Vector3(3, 1, 0);
+            p.AddComponent<CapsuleCollider>();
+            var boss = p.AddComponent<AIPresident_2>();
+            Set(boss, "Anim", p.AddComponent<Animator>());
+            Set(boss, "SpeakerSound", new AudioClip { name = "Speaker" });
+            audio = p.GetComponent<AudioSource>();
+        });
+        Host.RunSeconds(1.1f);   // ticks 0.6 s apart
+        Assert.Equal(2, audio.playCount);
+        Assert.Empty(Errors);
+    }
+
+    [Fact]
     public void BossV1_fires_its_bullet_weapon_with_the_default_fire_rates()
     {
         AIInteligence.AIBossV1Weapon weapon = null;
