@@ -191,8 +191,8 @@ public class AIDrone : MonoBehaviour
 
             DroneBullet droneBullet = Instantiate(bullet, ShootPoint[i].position, ShootPoint[i].rotation);
 
-            // This is a direction scaled far out, not a world point in front of the muzzle.
-            droneBullet.targetPos = ShootPoint[i].forward * 1000f;
+            // A world point far out in front of the muzzle.
+            droneBullet.targetPos = ShootPoint[i].position + ShootPoint[i].forward * 1000f;
         }
     }
 

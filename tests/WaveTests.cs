@@ -526,14 +526,16 @@ public class WaveTests : World
     }
 
     [Fact]
-    public void AIDrone_plays_its_shoot_sound_when_it_fires()
+    public void AIDrone_plays_its_shoot_sound_and_fires_along_its_muzzle_away_from_the_origin()
     {
         AIDrone drone = null;
         Host.Build(() =>
         {
             BuildMatch();
             drone = Make("Drone").AddComponent<AIDrone>();
-            drone.transform.position = new Vector3(3, 1, 0);
+            hero.transform.position = new Vector3(0, 1, 300);
+            drone.transform.position = new Vector3(3, 1, 300);
+            drone.transform.rotation = Quaternion.LookRotation(-Vector3.right);   // facing the hero
             drone.FtEffect = Make("Rotor", drone.transform).transform;
             drone.ShootPoint = new[] { drone.FtEffect };
             drone.Flash = Asset("Flash");
@@ -543,6 +545,7 @@ public class WaveTests : World
         });
         Host.RunSeconds(0.5f);
         Assert.Same(drone.ShootShound, drone.GetComponent<AudioSource>().lastPlayed);
+        Assert.All(Alive("DroneBullet"), b => Assert.Equal(300, b.transform.position.z, 1));
         Assert.Empty(Errors);
     }
 }
