@@ -165,32 +165,47 @@ public class Timing : ISerializationCallbackReceiver
         int minute = 0;
         int second = 0;
 
-        // Each field is the absolute gap. Month and year are then adjusted: a.month 3 and b.month
-        // 5 give month 2 and one year less, while a.month 5 and b.month 3 give month 12 - 2 = 10.
-        year = Mathf.Abs(a.year - b.year);
-        month = Mathf.Abs(a.month - b.month);
+        // Each field is a's value less b's, a being the later stamp. A negative field borrows one
+        // unit from the field above it, from the seconds up: 10:00 less 9:59 gives 0:01.
+        year = a.year - b.year;
+        month = a.month - b.month;
+        day = a.day - b.day;
+        hour = a.hour - b.hour;
+        minute = a.minute - b.minute;
+        second = a.second - b.second;
 
-        if (a.month < b.month)
+        if (second < 0)
         {
-            year--;
+            second += 60;
+            minute--;
         }
-        else
+
+        if (minute < 0)
         {
-            month = 12 - Mathf.Abs(a.month - b.month);
+            minute += 60;
+            hour--;
         }
 
-        day = Mathf.Abs(a.day - b.day);
-
-        // A smaller day in a takes one month off the result.
-        if (a.day < b.day)
+        if (hour < 0)
         {
+            hour += 24;
+            day--;
+        }
+
+        // A day borrow adds the length of the month before a's, by the addition's month lengths,
+        // so the 25th of March to the 5th of April gives 11 days.
+        if (day < 0)
+        {
+            int previous = a.month == 1 ? 12 : a.month - 1;
+            day += previous == 2 ? (a.year % 4 == 0 ? 29 : 28) : (previous % 2 == 0 ? 30 : 31);
             month--;
         }
 
-        // Hours, minutes and seconds are plain absolute differences with no borrowing.
-        hour = Mathf.Abs(a.hour - b.hour);
-        minute = Mathf.Abs(a.minute - b.minute);
-        second = Mathf.Abs(a.second - b.second);
+        if (month < 0)
+        {
+            month += 12;
+            year--;
+        }
 
         Timing memory = new Timing(year, month, day, hour, minute, second);
 
@@ -273,12 +288,12 @@ public class Timing : ISerializationCallbackReceiver
             hour = (a.hour + b.hour);
         }
 
-        // Minute and second sums above 59 subtract 59 and carry one unit up. For example, 30 + 40
-        // minutes gives minute 11 plus one hour.
+        // Minute and second sums above 59 subtract 60 and carry one unit up. For example, 30 + 40
+        // minutes gives minute 10 plus one hour.
         if (a.minute + b.minute > 59)
         {
             AddHour(ref year, ref month, ref leap, ref day, ref hour);
-            minute = (a.minute + b.minute) - 59;
+            minute = (a.minute + b.minute) - 60;
         }
         else
         {
@@ -288,7 +303,7 @@ public class Timing : ISerializationCallbackReceiver
         if (a.second + b.second > 59)
         {
             AddMinute(ref year, ref month, ref leap, ref day, ref hour, ref minute);
-            second = (a.second + b.second) - 59;
+            second = (a.second + b.second) - 60;
         }
         else
         {

@@ -131,6 +131,23 @@ public class UpgradeTests : World
         Assert.Matches("^0 : (58|59) left$", Text("UpgradeManager.TextWLeftTime"));
     }
 
+    [Theory]
+    [InlineData(new[] { 2024, 5, 1, 0, 0, 0 }, new[] { 2024, 3, 1, 0, 0, 0 }, new[] { 0, 2, 0, 0, 0, 0 })]
+    [InlineData(new[] { 2024, 4, 5, 0, 0, 0 }, new[] { 2024, 3, 25, 0, 0, 0 }, new[] { 0, 0, 11, 0, 0, 0 })]
+    [InlineData(new[] { 2024, 3, 1, 10, 0, 0 }, new[] { 2024, 3, 1, 9, 59, 0 }, new[] { 0, 0, 0, 0, 1, 0 })]
+    public void A_later_stamp_less_an_earlier_one_gives_the_time_between(int[] later, int[] earlier, int[] between)
+    {
+        Timing t = new Timing(later[0], later[1], later[2], later[3], later[4], later[5]) - new Timing(earlier[0], earlier[1], earlier[2], earlier[3], earlier[4], earlier[5]);
+        Assert.Equal(between, new[] { t.year, t.month, t.day, t.hour, t.minute, t.second });
+    }
+
+    [Fact]
+    public void Thirty_and_forty_minutes_add_up_to_an_hour_and_ten()
+    {
+        Timing t = new Timing(0, 0, 0, 0, 30, 0) + new Timing(0, 0, 0, 0, 40, 0);
+        Assert.Equal((1, 10), (t.hour, t.minute));
+    }
+
     [Fact]
     public void With_DurationPerCount_the_second_upgrade_takes_twice_as_long()
     {
