@@ -151,9 +151,10 @@ public class CharacterUpgradeItem : MonoBehaviour {
 
 		if (DurationPerCount)
 		{
-			// Changes only the Duration field. NtimeDuration, which StartUpgrade uses, was fixed
-			// in Start, so this has no effect on the timer. At count 0 it also gives 0.
-			Duration = StartDuration * UpgradeCount;
+			// Each upgrade takes one more base duration, as the weapon's do; StartUpgrade uses
+			// NtimeDuration, so it is rebuilt too.
+			Duration = StartDuration * (UpgradeCount + 1);
+			NtimeDuration = new NTime(Duration);
 		}
 
 		CI.Level = UpgradeCount + 1;

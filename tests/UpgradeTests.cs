@@ -149,9 +149,10 @@ public class UpgradeTests : World
     }
 
     [Fact]
-    public void With_DurationPerCount_the_second_upgrade_takes_twice_as_long()
+    public void With_DurationPerCount_the_second_upgrade_takes_twice_as_long_for_weapons_and_characters()
     {
         SerializationManager.SaveData(new WeaponUpgradeData(false, 1, null), "RifleUpgradeData");
+        SerializationManager.SaveData(new CharacterUpgradeData(false, 1, null), "SoldierUpgradeData");
         BuildMenu(10, durationPerCount: true);
         Assert.True(Host.RunUntil(() => GameTime.currentTime != null, 1f));
 
@@ -159,6 +160,10 @@ public class UpgradeTests : World
         float started = Time.time;
         Assert.True(Host.RunUntil(() => rifle.Level == 3, 30f));
         Assert.InRange(Time.time - started, 19f, 21f);
+
+        soldierUpgrade.DurationPerCount = true;
+        AcceptUpgrade("UpgradeCharacterButton");   // twice the soldier's 600 s
+        Assert.Matches("^(19|20) : [0-9]+ left$", Text("UpgradeManager.TextCLeftTime"));
     }
 
     [Fact]
