@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -134,7 +135,9 @@ public class StandartSoundtrack : MonoBehaviour
         if (RandomOrder)
         {
             int index = UnityEngine.Random.Range(0, Clips.Length);
-            while (System.Array.IndexOf(excludedIndex, index) != -1 && System.Array.Exists(Clips, c => System.Array.IndexOf(excludedIndex, System.Array.IndexOf(Clips, c)) == -1))
+            // With every clip index excluded, the first draw plays.
+            bool anyAllowed = Enumerable.Range(0, Clips.Length).Any(i => System.Array.IndexOf(excludedIndex, i) == -1);
+            while (anyAllowed && System.Array.IndexOf(excludedIndex, index) != -1)
             {
                 index = UnityEngine.Random.Range(0, Clips.Length);
             }
