@@ -224,8 +224,7 @@ public class WeaponItemManager : MonoBehaviour
 
     void SetButtonStates()
     {
-        // Not bought: offer Buy and hide the upgrade buttons. Upgrades are never switched back on
-        // here.
+        // Not bought: offer Buy and hide the upgrade buttons. Bought: show them again.
         if (!TargetWeaponItem.mainShopItem.Bought) //Bought value false
         {
             ImageActionButton.color = Color.green;
@@ -235,6 +234,7 @@ public class WeaponItemManager : MonoBehaviour
         }
         else //Bought value true
         {
+            SetUpgradeButtons(true);
             if(!TargetWeaponItem.mainShopItem.Equiped) //Equiped value false
             {
                 // Equip is offered only while at least one slot is free.

@@ -224,12 +224,13 @@ public class EconomyTests : World
     [Fact]
     public void J08_cash_buys_shop_weapons_and_only_two_can_be_equipped()
     {
+        WeaponItemManager shop = null;
         Host.Build(() =>
         {
             Add<GeneralGameManager>("GeneralGameManager").Cash = 100;
             var buy = Add<BuyProcessor>("BuyProcessor");
             buy.ButtonBuy.transform.SetParent(buy.BuyProcessorPanel.transform, false);
-            var shop = Add<WeaponItemManager>("WeaponShop");
+            shop = Add<WeaponItemManager>("WeaponShop");
             shop.BuyProcessor = buy;
             shop.ButtonAction.gameObject.AddComponent<Image>();
             shop.WeaponItems = new[] { ShopGun("Gun0"), ShopGun("Gun1"), ShopGun("Gun2") };
@@ -249,6 +250,7 @@ public class EconomyTests : World
             Host.RunFrames(2);
             if (gun == "Gun2") break;
             Assert.Equal("Equip", Text("WeaponShop.TextAction"));
+            Assert.True(shop.ButtonUpgradeDamage.gameObject.activeSelf);   // hidden while it was not bought
             Host.Click("WeaponShop.ButtonAction");
             Host.Frame();
         }
