@@ -31,7 +31,7 @@ public class AISwat : MonoBehaviour
 
 
     public AISWeapon Weapon;//Штурмовая винтовка для штурмовика
-    public float ShootDistance = 10f;//Дистанция, когда можно вести огонь по цели
+    public float ShootDistance = 20f;//Дистанция, когда можно вести огонь по цели
     float NextShootState;
     [Space(5)]
     public float ChangeShootStateRate = 2f;//Как часто изменять вариацию поведения 

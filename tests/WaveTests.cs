@@ -453,6 +453,22 @@ public class WaveTests : World
     }
 
     [Fact]
+    public void A_SWAT_trooper_with_the_default_distances_fires_its_rifle_at_fifteen_metres()
+    {
+        Host.Build(() =>
+        {
+            BuildMatch();
+            var defaults = Asset("SwatDefaults").AddComponent<AISwat>();
+            var swat = SwatCar().Swats[0];
+            swat.AttackDistance = defaults.AttackDistance;
+            swat.ShootDistance = defaults.ShootDistance;
+            swat.StartMode = AISwat.Mode.Deployed;
+            UnityEngine.Object.Instantiate(swat, new Vector3(15, 0, 0), Quaternion.identity);
+        });
+        Assert.True(Host.RunUntil(() => Alive("SBullet").Length > 0, 3));
+    }
+
+    [Fact]
     public void SwatCarManager_called_twice_sends_a_car_to_each_drop_point_again()
     {
         SwatCarManager manager = null;
