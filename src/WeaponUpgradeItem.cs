@@ -123,7 +123,10 @@ public class WeaponUpgradeItem : MonoBehaviour
         // Level is derived from the count, so a fresh weapon is level 1.
         WI.Level = upgradeCount + 1;
 
-        UpgradePanel.SetActive(isUpgrading);
+        if (UpgradePanel)
+        {
+            UpgradePanel.SetActive(isUpgrading);
+        }
 
         if (DurationPerCount)
         {

@@ -181,6 +181,17 @@ public class UpgradeTests : World
     }
 
     [Fact]
+    public void A_weapon_upgrade_without_an_upgrade_panel_still_finishes()
+    {
+        BuildMenu(5);
+        Set(rifleUpgrade, "UpgradePanel", null);   // optional, as Start allows
+        Assert.True(Host.RunUntil(() => GameTime.currentTime != null, 1f));
+        AcceptUpgrade("UpgradeWeaponButton");
+        Assert.True(Host.RunUntil(() => rifle.Level == 2, 10f));
+        Assert.Empty(Errors);
+    }
+
+    [Fact]
     public void After_a_finished_upgrade_a_relaunch_offers_the_upgrade_button_again()
     {
         BuildMenu(5);
