@@ -150,9 +150,9 @@ public class NTime {
 					minutes += 1;
 				} else {
 					minutes = 0;
-					// Hour goes up to 24 before wrapping, and day wraps from 30 to 1, month from
-					// 11 to 1.
-					if (hour < 24) {
+					// Hour wraps after 23, day from 30 to 1, and month from 12 to 1 of the next
+					// year.
+					if (hour < 23) {
 						hour += 1;
 					} else {
 						hour = 0;
@@ -161,7 +161,7 @@ public class NTime {
 						} else {
 							day = 1;
 
-							if (month < 11) {
+							if (month < 12) {
 								month += 1;
 							} else {
 								month = 1;
@@ -221,7 +221,7 @@ public class NTime {
 	}
 
 	/// <summary>
-	/// Each carry subtracts from the limit, e.g. minutes 50 plus 20 give 11 and one more hour; the
+	/// Each carry subtracts from the limit, e.g. minutes 50 plus 20 give 10 and one more hour; the
 	/// carry is not checked again against the next limit.
 	/// </summary>
 	public static NTime operator +(NTime a, NTime b) {
@@ -255,14 +255,14 @@ public class NTime {
 			sumhour = a.hour + b.hour;
 		}
 		if (a.minutes + b.minutes > 59) {
-			int nextDiff = 59 - a.minutes;
+			int nextDiff = 60 - a.minutes;
 			summin = b.minutes - nextDiff;
 			sumhour += 1;
 		} else {
 			summin = a.minutes + b.minutes;
 		}
 		if (a.seconds + b.seconds > 59) {
-			int nextDiff = 59 - a.seconds;
+			int nextDiff = 60 - a.seconds;
 			sumsec = b.seconds - nextDiff;
 			summin += 1;
 		} else {

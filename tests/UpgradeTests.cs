@@ -146,6 +146,19 @@ public class UpgradeTests : World
     {
         Timing t = new Timing(0, 0, 0, 0, 30, 0) + new Timing(0, 0, 0, 0, 40, 0);
         Assert.Equal((1, 10), (t.hour, t.minute));
+        NTime n = new NTime(0, 0, 0, 0, 30, 30) + new NTime(0, 0, 0, 0, 40, 40);
+        Assert.Equal((1, 11, 10), (n.hour, n.minutes, n.seconds));
+    }
+
+    [Fact]
+    public void The_network_clock_runs_from_the_last_second_of_November_into_December()
+    {
+        daytime.Clock = () => new DateTime(2024, 11, 30, 23, 59, 59, DateTimeKind.Utc);
+        BuildMenu(5);
+        Assert.True(Host.RunUntil(() => GameTime.currentTime != null, 1f));
+        Assert.True(Host.RunUntil(() => GameTime.currentTime.seconds != 59, 2f));
+        NTime now = GameTime.currentTime;
+        Assert.Equal(new[] { 2024, 12, 1, 0, 0, 0 }, new[] { now.year, now.month, now.day, now.hour, now.minutes, now.seconds });
     }
 
     [Fact]
