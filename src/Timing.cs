@@ -57,11 +57,12 @@ public class Timing : ISerializationCallbackReceiver
         // result of subtraction.
         Month = Mathf.Clamp(Month, 0, 12);
 
-        // Years divisible by 4 let February reach 29 days. Other even months cap at 30 and odd
-        // months at 31. For example, year 8, month 2, day 31 is stored as day 29.
+        // Years divisible by 4 let February reach 29 days. Other even months up to July, and odd
+        // months from August, cap at 30; the rest at 31. For example, year 8, month 2, day 31 is
+        // stored as day 29, and month 12 keeps day 31.
         if (Year % 4 == 0)
         {
-            if (Month % 2 == 0)
+            if (Month % 2 == (Month < 8 ? 0 : 1))
             {
                 if (Month == 2)
                 {
@@ -79,7 +80,7 @@ public class Timing : ISerializationCallbackReceiver
         }
         else
         {
-            if (Month % 2 == 0)
+            if (Month % 2 == (Month < 8 ? 0 : 1))
             {
                 if (Month == 2)
                 {
@@ -197,7 +198,7 @@ public class Timing : ISerializationCallbackReceiver
         if (day < 0)
         {
             int previous = a.month == 1 ? 12 : a.month - 1;
-            day += previous == 2 ? (a.year % 4 == 0 ? 29 : 28) : (previous % 2 == 0 ? 30 : 31);
+            day += previous == 2 ? (a.year % 4 == 0 ? 29 : 28) : (previous % 2 == (previous < 8 ? 0 : 1) ? 30 : 31);
             month--;
         }
 
@@ -241,9 +242,10 @@ public class Timing : ISerializationCallbackReceiver
         // Leap status is taken from the summed year, after the month carry.
         leap = year % 4 == 0;
 
-        // Day overflow uses the same month lengths as OnBeforeSerialize: February 28 or 29, other
-        // even months 30, odd months 31. Days 20 + 15 in month 4 give day 5 of month 5.
-        if (month % 2 == 0)
+        // Day overflow uses the same month lengths as OnBeforeSerialize: February 28 or 29, April,
+        // June, September and November 30, the rest 31. Days 20 + 15 in month 4 give day 5 of
+        // month 5.
+        if (month % 2 == (month < 8 ? 0 : 1))
         {
             if (month == 2)
             {
@@ -335,7 +337,7 @@ public class Timing : ISerializationCallbackReceiver
     /// </summary>
     private static void AddDay(ref int YearR, ref int MonthR, ref int RefDay, ref bool Leap)
     {
-        if (MonthR % 2 == 0)
+        if (MonthR % 2 == (MonthR < 8 ? 0 : 1))
         {
             if (MonthR == 2)
             {

@@ -135,6 +135,7 @@ public class UpgradeTests : World
     [InlineData(new[] { 2024, 5, 1, 0, 0, 0 }, new[] { 2024, 3, 1, 0, 0, 0 }, new[] { 0, 2, 0, 0, 0, 0 })]
     [InlineData(new[] { 2024, 4, 5, 0, 0, 0 }, new[] { 2024, 3, 25, 0, 0, 0 }, new[] { 0, 0, 11, 0, 0, 0 })]
     [InlineData(new[] { 2024, 3, 1, 10, 0, 0 }, new[] { 2024, 3, 1, 9, 59, 0 }, new[] { 0, 0, 0, 0, 1, 0 })]
+    [InlineData(new[] { 2024, 9, 5, 0, 0, 0 }, new[] { 2024, 8, 25, 0, 0, 0 }, new[] { 0, 0, 11, 0, 0, 0 })]
     public void A_later_stamp_less_an_earlier_one_gives_the_time_between(int[] later, int[] earlier, int[] between)
     {
         Timing t = new Timing(later[0], later[1], later[2], later[3], later[4], later[5]) - new Timing(earlier[0], earlier[1], earlier[2], earlier[3], earlier[4], earlier[5]);
@@ -148,6 +149,15 @@ public class UpgradeTests : World
         Assert.Equal((1, 10), (t.hour, t.minute));
         NTime n = new NTime(0, 0, 0, 0, 30, 30) + new NTime(0, 0, 0, 0, 40, 40);
         Assert.Equal((1, 11, 10), (n.hour, n.minutes, n.seconds));
+    }
+
+    [Fact]
+    public void December_and_August_have_31_days()
+    {
+        var newYearsEve = new Timing(2023, 12, 31, 0, 0, 0);
+        newYearsEve.OnBeforeSerialize();
+        Timing t = new Timing(2024, 8, 20, 0, 0, 0) + new Timing(0, 0, 15, 0, 0, 0);
+        Assert.Equal((31, 9, 4), (newYearsEve.day, t.month, t.day));
     }
 
     [Fact]
